@@ -1,0 +1,119 @@
+using CRM.Business.Services;
+using CRM.DataAccess.Entities;
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Telerik.Web.UI;
+
+namespace Web.Loyalty
+{
+    public partial class EditLoyalty : System.Web.UI.Page
+    {
+        LOYALTY loy;
+        string prevPage = string.Empty;
+        string requestEdit = string.Empty;
+        USER user;
+        Nullable<Int64> assignedToID = null;
+        CRM.DataAccess.Entities.ROLE r;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            user = (USER)Session["User"];
+            if (IsPostBack)
+                return;
+            if (Request.UrlReferrer != null)
+            {
+                prevPage = Request.UrlReferrer.ToString();
+                hdntxtPrevPage.Value = prevPage;
+            }
+            if (user != null)
+            {
+                r = RoleService.GetRoleByID(user.ROLE_ID.Value);
+                if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
+                {
+                    assignedToID = user.ID;
+                    divAssignedTo.Visible = false;
+                }
+
+                requestEdit = Request.QueryString["id"].Trim();
+                LoadAllUser();
+                LoadLoyaltyInfo();
+            }
+        }
+
+        void LoadAllUser()
+        {
+            ddlAssignedTo.Items.Clear();
+            var userList = UserService.ListAll();
+            if (userList != null)
+            {
+                foreach (var item in userList)
+                {
+                    ddlAssignedTo.Items.Add(new RadComboBoxItem(item.SUR_NAME + " " + item.NAME, item.ID.ToString()));
+                }
+            }
+        }
+
+        void LoadLoyaltyInfo()
+        {
+            try
+            {
+                loy = LoyaltyService.GetLoyaltyByID(Convert.ToInt64(requestEdit));
+                txtName.Text = loy.NAME;
+                txtDescription.Text = loy.DESCRIPTION;
+                rntxtPointToAward.Value = loy.POINTS_TO_AWARD;
+                rntxtExchangeRate.Value = loy.EXCHANGE_RATE;
+
+                RadComboBoxItem item = ddlAssignedTo.FindItemByValue(loy.ASSIGN_TO_ID.ToString());
+                if (item != null)
+                {
+                    ddlAssignedTo.ClearSelection();
+                    item.Selected = true;
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        int updateInvoice()
+        {
+            requestEdit = Request.QueryString["id"].Trim();
+            loy = LoyaltyService.GetLoyaltyByID(Convert.ToInt64(requestEdit));
+            LOYALTY loy1 = new LOYALTY();
+            loy1.ID = loy.ID;
+            DateTime dtime = DateTime.Now;
+            loy1.DATE_MODIFIED = dtime;
+            loy1.DATE_CREATED = loy.DATE_CREATED;
+            loy1.NAME = txtName.Text;
+            loy1.DESCRIPTION = txtDescription.Text;
+            loy1.POINTS_TO_AWARD = rntxtPointToAward.Value;
+            loy1.EXCHANGE_RATE = rntxtExchangeRate.Value;
+
+            if (user.IS_ADMIN.Value)
+            {
+                if (ddlAssignedTo.SelectedValue != "-1")
+                {
+                    loy1.ASSIGN_TO_ID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+                    loy1.ASSIGN_TO_NAME = ddlAssignedTo.SelectedItem.Text;
+                }
+            }
+            else
+            {
+                loy1.ASSIGN_TO_ID = user.ID;
+                loy1.ASSIGN_TO_NAME = user.SUR_NAME + " " + user.NAME;
+            }
+
+            return LoyaltyService.UpdateLoyalty(loy1);
+        }
+
+        protected void btn_Save_Click(object sender, EventArgs e)
+        {
+            int result = updateInvoice();
+            if (result == 1)
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Update loyalty successful !','Loyalty.aspx');");
+            else
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not update loyalty !');");
+        }
+    }
+}
