@@ -6,7 +6,6 @@ using System.Threading;
 using Telerik.Web.UI;
 using System.Web.UI.HtmlControls;
 using CRM.Business.Services;
-using CRM.Business.Core;
 
 namespace Web
 {

@@ -138,9 +138,9 @@ namespace Web.Account
                 message.IsBodyHtml = false;
                 message.Body = body;
 
-                smtpClient.Host = "smtp.gmail.com";
-                smtpClient.Port = 587;
-                smtpClient.EnableSsl = true;
+                smtpClient.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
+                smtpClient.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
+                smtpClient.EnableSsl = Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["SmtpEnableSsl"]);
                 smtpClient.UseDefaultCredentials = true;
                 smtpClient.Credentials = new NetworkCredential("noreply@mailer.example", "<SMTP_PASSWORD>");
 

@@ -7,12 +7,10 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Telerik.Web.UI;
 using System.Collections.Generic;
-using Telerik.Web.UI.Calendar;
 using System.Web.Services;
 
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
-using CRM.Business.Utils;
 
 namespace Web.Company
 {

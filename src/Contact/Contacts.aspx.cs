@@ -8,7 +8,6 @@ using System.Data;
 using System.Data.SqlClient;
 using CRM.DataAccess;
 using CRM.DataAccess.Entities;
-using CRM.Business.Helpers;
 using CRM.Business.Services;
 using CRM.Encryption;
 using Telerik.Web.UI;

@@ -5,12 +5,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using CRM.Business.Product.Masterfile;
-using CRM.Business.Product.Transaction;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
-using CRM.DataAccess.Technical;
-using CRM.Business.Common;
 
 namespace Web.Delivery_Note
 {

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using CRM.Business.Common;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
 namespace Web.EmailTemplate

@@ -6,11 +6,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using CRM.Business.Common;
-using CRM.Business.Product.Masterfile;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
-using CRM.DataAccess.Technical;
 
 namespace Web.EmailTemplate
 {

@@ -4,9 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CRM.DataAccess.Entities;
 using CRM.Business.Services;
-using Telerik.Web.UI.Upload;
 using Telerik.Web.UI;
-using Telerik.Web.UI.GridExcelBuilder;
 namespace Web.Product
 {
     public partial class AddNewSupplier : System.Web.UI.Page

@@ -10,7 +10,6 @@ using Microsoft.Reporting.WebForms;
 
 using System.Data.SqlClient;
 
-using CRM.DataAccess.Related_Entities;
 
 
 namespace Web.Report

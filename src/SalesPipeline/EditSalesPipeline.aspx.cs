@@ -1,7 +1,6 @@
 using System;
 using System.Web.UI.HtmlControls;
 using CRM.DataAccess.Entities;
-using CRM.DataAccess.Services;
 using CRM.Business.Services;
 using System.Collections.Generic;
 

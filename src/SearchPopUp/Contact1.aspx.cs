@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using CRM.Business.Core;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
 using Telerik.Web.UI;

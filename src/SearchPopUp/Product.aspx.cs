@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
 using Telerik.Web.UI;
-using CRM.Business.Core;
 
 namespace Web.SearchPopUp
 {

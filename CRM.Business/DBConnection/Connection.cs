@@ -1,0 +1,19 @@
+using System;
+using System.Configuration;
+using Npgsql;
+
+namespace CRM.Business.DBConnection
+{
+    public static class Connection
+    {
+        // The "CRM" connection string of the web site, or CRM_DB for the tests.
+        public static NpgsqlConnection Open()
+        {
+            ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["CRM"];
+            string connectionString = setting != null ? setting.ConnectionString : Environment.GetEnvironmentVariable("CRM_DB");
+            NpgsqlConnection connection = new NpgsqlConnection(connectionString);
+            connection.Open();
+            return connection;
+        }
+    }
+}

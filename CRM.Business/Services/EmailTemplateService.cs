@@ -1,0 +1,6 @@
+namespace CRM.Business.Services
+{
+    public static class EmailTemplateService
+    {
+    }
+}

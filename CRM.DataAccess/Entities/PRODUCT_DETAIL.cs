@@ -1,0 +1,9 @@
+using System;
+
+namespace CRM.DataAccess.Entities
+{
+    public class PRODUCT_DETAIL
+    {
+        public long ID { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace CRM.DataAccess.Entities
+{
+    public class QUOTE_DETAIL
+    {
+        public long? ASSIGN_TO_ID { get; set; }
+        public long CONTACT_ID { get; set; }
+        public string CONTACT_NAME { get; set; }
+        public string HOME_ADDRESS { get; set; }
+        public string HOME_CITY { get; set; }
+        public string HOME_COUNTRY { get; set; }
+        public string HOME_POSTAL_CODE { get; set; }
+        public string HOME_PO_BOX { get; set; }
+        public string HOME_STATE { get; set; }
+        public long? ITEM_ID { get; set; }
+        public string OFFICE_ADDRESS { get; set; }
+        public string OFFICE_CITY { get; set; }
+        public string OFFICE_COUNTRY { get; set; }
+        public string OFFICE_POSTAL_CODE { get; set; }
+        public string OFFICE_PO_BOX { get; set; }
+        public string OFFICE_STATE { get; set; }
+        public string ORGANIZATION_NAME { get; set; }
+        public long OrgID { get; set; }
+        public long? QUOTE_STAGE_ID { get; set; }
+        public long QuoteID { get; set; }
+        public string SUBJECT { get; set; }
+        public DateTime? VALID_UNTIL { get; set; }
+    }
+}
