@@ -235,7 +235,7 @@ CREATE TABLE item (
 CREATE TABLE item_detail (
     id bigserial PRIMARY KEY,
     item_id bigint NOT NULL REFERENCES item(id) ON DELETE CASCADE,
-    product_id bigint REFERENCES product(id),
+    product_id bigint NOT NULL REFERENCES product(id),
     unit_price double precision,
     quantity double precision,
     gst double precision,
@@ -305,3 +305,83 @@ CREATE TABLE email_template (
     description text,
     message text
 );
+
+-- views: products, quotes, invoices
+-- Owner and contact names read as the pages show a user: surname, then name.
+CREATE VIEW product_detail AS
+SELECT p.id, p.product_name, p.serial_no, p.description, p.unit_price, p.gst_percent, p.balance, p.image,
+       p.assign_to AS assign_to_id, NULLIF(trim(concat(u.sur_name, ' ', u.name)), '') AS assign_to_name, p.date_entered
+FROM product p
+LEFT JOIN users u ON u.id = p.assign_to;
+
+CREATE VIEW quote_detail AS
+SELECT q.id AS quoteid, q.subject, q.quote_stage_id, s.name AS quote_stage_name, q.valid_until,
+       q.contact_id, NULLIF(trim(concat(c.sur_name, ' ', c.name)), '') AS contact_name,
+       q.organization_id AS orgid, o.organization_name, q.item_id, i.total_price,
+       q.office_address, q.office_po_box, q.office_city, q.office_state, q.office_postal_code, q.office_country,
+       q.home_address, q.home_po_box, q.home_city, q.home_state, q.home_postal_code, q.home_country,
+       q.assigned_to AS assign_to_id, NULLIF(trim(concat(u.sur_name, ' ', u.name)), '') AS assign_to_name, q.date_entered
+FROM quote q
+LEFT JOIN quote_stage s ON s.id = q.quote_stage_id
+LEFT JOIN contact c ON c.id = q.contact_id
+LEFT JOIN organization o ON o.id = q.organization_id
+LEFT JOIN item i ON i.id = q.item_id
+LEFT JOIN users u ON u.id = q.assigned_to;
+
+CREATE VIEW invoice_detail AS
+SELECT v.id AS invoiceid, v.invoice_number, v.customer_no, v.purchase_order, v.invoice_date, v.due_date,
+       v.sales_commission, v.status_id, s.name AS status_name,
+       v.contact_id, NULLIF(trim(concat(c.sur_name, ' ', c.name)), '') AS contact_name, c.phone_mobile,
+       v.organization_id AS orgid, o.organization_name, v.item_id, i.total_price,
+       v.office_address, v.office_po_box, v.office_city, v.office_state, v.office_postal_code, v.office_country,
+       v.home_address, v.home_po_box, v.home_city, v.home_state, v.home_postal_code, v.home_country,
+       v.assigned_to AS assign_to_id, NULLIF(trim(concat(u.sur_name, ' ', u.name)), '') AS assign_to_name, v.date_entered
+FROM invoice v
+LEFT JOIN invoice_status s ON s.id = v.status_id
+LEFT JOIN contact c ON c.id = v.contact_id
+LEFT JOIN organization o ON o.id = v.organization_id
+LEFT JOIN item i ON i.id = v.item_id
+LEFT JOIN users u ON u.id = v.assigned_to;
+
+-- A line of a quote or an invoice with its product; UNIT_PRICE and GST fall back to the product's
+-- (quote lines store neither); BALANCE is the product's current stock.
+CREATE VIEW item_details AS
+SELECT d.id AS item_detail_id, d.item_id, d.product_id, p.product_name, p.description, p.image,
+       COALESCE(d.gst, p.gst_percent) AS gst_percent, uu.name AS usage_unit_name, p.balance,
+       COALESCE(d.unit_price, p.unit_price) AS unit_price, d.quantity, d.discount_percent, d.discount_price, d.price
+FROM item_detail d
+JOIN product p ON p.id = d.product_id
+LEFT JOIN product_usage_unit uu ON uu.id = p.usage_unit_id;
+
+-- views: users, companies, contacts
+CREATE VIEW user_detail AS
+SELECT u.*, u.id AS userid, r.role_name
+FROM users u
+LEFT JOIN role r ON r.id = u.role_id;
+
+CREATE VIEW organization_detail AS
+SELECT o.*, o.assign_to AS assign_to_id
+FROM organization o;
+
+-- A contact with its company, owner and the five sales steps flattened as EditContact reads them.
+CREATE VIEW contact_detail AS
+SELECT c.*, c.id AS contact_id, NULLIF(trim(concat(c.sur_name, ' ', c.name)), '') AS contact_name,
+       c.organization_id AS orgid, o.organization_name,
+       c.assigned_user_id AS assign_to_id, NULLIF(trim(concat(u.sur_name, ' ', u.name)), '') AS assign_to_name,
+       a.appointment1 AS appointment, a.no_reason AS no_appointment_reason,
+       q.quotation_issue, q.is_pending AS quotation_issue_is_pending, q.is_rejected AS quotation_issue_is_rejected,
+       q.is_call_back AS quotation_issue_is_call_back, q.is_appointment AS quotation_issue_is_appointment,
+       q.rejected_reason AS quotation_issue_rejected_rreason,
+       d.deposit_collected, d.amount AS deposit_collected_amount, d.no_reason AS deposit_collected_no_reason,
+       d.deposit_invoice_issue, d.no_deposit_invoice_issue_reason,
+       p.full_invoice_issue AS process_order_full_invoice_issue, p.is_pending AS process_order_is_pending,
+       p.is_completed AS process_order_is_completed, p.pending_date AS process_order_pending_date,
+       pc.payment_collection, pc.no_reason AS payment_collection_no_reason
+FROM contact c
+LEFT JOIN organization o ON o.id = c.organization_id
+LEFT JOIN users u ON u.id = c.assigned_user_id
+LEFT JOIN appointment a ON a.contact_id = c.id
+LEFT JOIN quotation_issues q ON q.contact_id = c.id
+LEFT JOIN deposit_collections d ON d.contact_id = c.id
+LEFT JOIN process_orders p ON p.contact_id = c.id
+LEFT JOIN payment_collections pc ON pc.contact_id = c.id;

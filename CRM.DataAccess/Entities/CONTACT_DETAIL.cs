@@ -6,6 +6,7 @@ namespace CRM.DataAccess.Entities
     {
         public bool? APPOINTMENT { get; set; }
         public long? ASSIGN_TO_ID { get; set; }
+        public string ASSIGN_TO_NAME { get; set; }
         public long CONTACT_ID { get; set; }
         public string CONTACT_NAME { get; set; }
         public DateTime? DATE_ENTERED { get; set; }
@@ -36,7 +37,7 @@ namespace CRM.DataAccess.Entities
         public string OFFICE_STREET { get; set; }
         public string OFFICE_ZIP { get; set; }
         public string ORGANIZATION_NAME { get; set; }
-        public long OrgID { get; set; }
+        public long? OrgID { get; set; }
         public bool? PAYMENT_COLLECTION { get; set; }
         public string PAYMENT_COLLECTION_NO_REASON { get; set; }
         public string PHONE_HOME { get; set; }
@@ -56,6 +57,7 @@ namespace CRM.DataAccess.Entities
         public string QUOTATION_ISSUE_REJECTED_RREASON { get; set; }
         public long? SALUTATION_ID { get; set; }
         public long? STATUS_ID { get; set; }
+        public string STATUS_FINAL_STEP { get; set; }
         public string STATUS_NOTE { get; set; }
         public DateTime? SUPPORT_END_DATE { get; set; }
         public DateTime? SUPPORT_START_DATE { get; set; }

@@ -5,8 +5,10 @@ namespace CRM.DataAccess.Entities
     public class QUOTE_DETAIL
     {
         public long? ASSIGN_TO_ID { get; set; }
-        public long CONTACT_ID { get; set; }
+        public string ASSIGN_TO_NAME { get; set; }
+        public long? CONTACT_ID { get; set; }
         public string CONTACT_NAME { get; set; }
+        public DateTime? DATE_ENTERED { get; set; }
         public string HOME_ADDRESS { get; set; }
         public string HOME_CITY { get; set; }
         public string HOME_COUNTRY { get; set; }
@@ -21,10 +23,12 @@ namespace CRM.DataAccess.Entities
         public string OFFICE_PO_BOX { get; set; }
         public string OFFICE_STATE { get; set; }
         public string ORGANIZATION_NAME { get; set; }
-        public long OrgID { get; set; }
-        public long? QUOTE_STAGE_ID { get; set; }
+        public long? OrgID { get; set; }
         public long QuoteID { get; set; }
+        public long? QUOTE_STAGE_ID { get; set; }
+        public string QUOTE_STAGE_NAME { get; set; }
         public string SUBJECT { get; set; }
+        public double? TOTAL_PRICE { get; set; }
         public DateTime? VALID_UNTIL { get; set; }
     }
 }

@@ -24,6 +24,7 @@ namespace CRM.DataAccess.Entities
         public string PHONE_SECONDARY { get; set; }
         public string PRIMARY_EMAIL { get; set; }
         public long? ROLE_ID { get; set; }
+        public string ROLE_NAME { get; set; }
         public string SUR_NAME { get; set; }
         public string TITLE { get; set; }
         public string USER_NAME { get; set; }
