@@ -141,7 +141,6 @@ namespace Web.Account
                 smtpClient.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
                 smtpClient.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                 smtpClient.EnableSsl = Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["SmtpEnableSsl"]);
-                smtpClient.UseDefaultCredentials = true;
                 smtpClient.Credentials = new NetworkCredential("noreply@mailer.example", "<SMTP_PASSWORD>");
 
                 smtpClient.Send(message);
