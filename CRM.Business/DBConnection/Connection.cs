@@ -15,5 +15,21 @@ namespace CRM.Business.DBConnection
             connection.Open();
             return connection;
         }
+
+        // 1 or 0 from the write; 0 too when it fails (e.g. the database refuses it for a foreign key).
+        public static int Run(Func<NpgsqlConnection, int> write)
+        {
+            try
+            {
+                using (NpgsqlConnection c = Open())
+                {
+                    return write(c);
+                }
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
     }
 }

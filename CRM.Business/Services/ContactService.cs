@@ -85,7 +85,7 @@ namespace CRM.Business.Services
 
         public static int AddNewContact(CONTACT contact, APPOINTMENT appointment, QUOTATION_ISSUES quotationIssue, DEPOSIT_COLLECTIONS depositCollection, PROCESS_ORDERS processOrder, PAYMENT_COLLECTIONS paymentCollection)
         {
-            return Run(c =>
+            return Connection.Run(c =>
             {
                 using (NpgsqlTransaction tx = c.BeginTransaction())
                 {
@@ -100,7 +100,7 @@ namespace CRM.Business.Services
 
         public static int UpdateContact(CONTACT contact, APPOINTMENT appointment, QUOTATION_ISSUES quotationIssue, DEPOSIT_COLLECTIONS depositCollection, PROCESS_ORDERS processOrder, PAYMENT_COLLECTIONS paymentCollection)
         {
-            return Run(c =>
+            return Connection.Run(c =>
             {
                 using (NpgsqlTransaction tx = c.BeginTransaction())
                 {
@@ -118,7 +118,7 @@ namespace CRM.Business.Services
         // The steps go with the contact (ON DELETE CASCADE); 0 while a quote or invoice names it.
         public static int DeleteContact(long id)
         {
-            return Run(c => c.Execute("DELETE FROM contact WHERE id = @id", new { id }) == 1 ? 1 : 0);
+            return Connection.Run(c => c.Execute("DELETE FROM contact WHERE id = @id", new { id }) == 1 ? 1 : 0);
         }
 
         // Writes the steps given and removes those passed as null.
@@ -142,22 +142,6 @@ namespace CRM.Business.Services
             p.Add("contactID", contactID);
             c.Execute("INSERT INTO " + table + " (contact_id, " + string.Join(", ", columns) + ") VALUES (@contactID, @" + string.Join(", @", columns)
                 + ") ON CONFLICT (contact_id) DO UPDATE SET " + string.Join(", ", columns.Select(x => x + " = EXCLUDED." + x)), p, tx);
-        }
-
-        // 1 or 0 from the write; 0 too when the database refuses it (e.g. a foreign key).
-        private static int Run(Func<NpgsqlConnection, int> write)
-        {
-            try
-            {
-                using (NpgsqlConnection c = Connection.Open())
-                {
-                    return write(c);
-                }
-            }
-            catch (NpgsqlException)
-            {
-                return 0;
-            }
         }
     }
 }

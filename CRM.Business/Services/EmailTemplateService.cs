@@ -31,50 +31,29 @@ namespace CRM.Business.Services
 
         public static int addNewEmailTemplate(EMAIL_TEMPLATE template)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    template.ID = c.ExecuteScalar<long>("INSERT INTO email_template (template_name, subject, description, message) "
-                        + "VALUES (@TEMPLATE_NAME, @SUBJECT, @DESCRIPTION, @MESSAGE) RETURNING id", template);
-                    return 1;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                template.ID = c.ExecuteScalar<long>("INSERT INTO email_template (template_name, subject, description, message) "
+                    + "VALUES (@TEMPLATE_NAME, @SUBJECT, @DESCRIPTION, @MESSAGE) RETURNING id", template);
+                return 1;
+            });
         }
 
         public static int UpdateEmailTemplate(EMAIL_TEMPLATE template)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    return c.Execute("UPDATE email_template SET template_name = @TEMPLATE_NAME, subject = @SUBJECT, description = @DESCRIPTION, message = @MESSAGE "
-                        + "WHERE id = @ID", template) == 1 ? 1 : 0;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                return c.Execute("UPDATE email_template SET template_name = @TEMPLATE_NAME, subject = @SUBJECT, description = @DESCRIPTION, message = @MESSAGE "
+                    + "WHERE id = @ID", template) == 1 ? 1 : 0;
+            });
         }
 
         public static int DeleteEmailTemplate(long id)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    return c.Execute("DELETE FROM email_template WHERE id = @id", new { id }) == 1 ? 1 : 0;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                return c.Execute("DELETE FROM email_template WHERE id = @id", new { id }) == 1 ? 1 : 0;
+            });
         }
     }
 }

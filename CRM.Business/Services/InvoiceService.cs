@@ -60,9 +60,8 @@ namespace CRM.Business.Services
         // Inserts the item, its lines and the invoice, and takes the lines' quantities from stock, in one transaction.
         public static int AddNewInvoice(INVOICE invoice, ITEM item, List<ITEM_DETAIL> itemDetails)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
                 using (var t = c.BeginTransaction())
                 {
                     ItemService.SaveItem(c, t, item, itemDetails);
@@ -72,19 +71,14 @@ namespace CRM.Business.Services
                     t.Commit();
                     return 1;
                 }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+            });
         }
 
         // Gives back the stock of the invoice's old lines, replaces the lines, takes the new ones, in one transaction.
         public static int UpdateInvoice(INVOICE invoice, ITEM item, List<ITEM_DETAIL> itemDetails)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
                 using (var t = c.BeginTransaction())
                 {
                     var old = c.Query<long?>("SELECT item_id FROM invoice WHERE id = @ID FOR UPDATE", invoice, t).ToList();
@@ -103,11 +97,7 @@ namespace CRM.Business.Services
                     t.Commit();
                     return 1;
                 }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+            });
         }
     }
 }

@@ -34,18 +34,11 @@ namespace CRM.Business.Services
         // Deletes the item and (by cascade) its lines; an item that is already gone counts as deleted.
         public static int DeleteItem(long id)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    c.Execute("DELETE FROM item WHERE id = @id", new { id });
-                    return 1;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                c.Execute("DELETE FROM item WHERE id = @id", new { id });
+                return 1;
+            });
         }
 
         // Inserts the item (ID 0) or updates its total, then replaces its lines; sets the new IDs.

@@ -41,51 +41,30 @@ namespace CRM.Business.Services
 
         public static int AddNewLoyalty(LOYALTY loyalty)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    loyalty.ID = c.ExecuteScalar<long>("INSERT INTO loyalty (name, description, points_to_award, exchange_rate, assign_to_id, date_created, date_modified) "
-                        + "VALUES (@NAME, @DESCRIPTION, @POINTS_TO_AWARD, @EXCHANGE_RATE, @ASSIGN_TO_ID, @DATE_CREATED, @DATE_MODIFIED) RETURNING id", loyalty);
-                    return 1;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                loyalty.ID = c.ExecuteScalar<long>("INSERT INTO loyalty (name, description, points_to_award, exchange_rate, assign_to_id, date_created, date_modified) "
+                    + "VALUES (@NAME, @DESCRIPTION, @POINTS_TO_AWARD, @EXCHANGE_RATE, @ASSIGN_TO_ID, @DATE_CREATED, @DATE_MODIFIED) RETURNING id", loyalty);
+                return 1;
+            });
         }
 
         public static int UpdateLoyalty(LOYALTY loyalty)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    return c.Execute("UPDATE loyalty SET name = @NAME, description = @DESCRIPTION, points_to_award = @POINTS_TO_AWARD, exchange_rate = @EXCHANGE_RATE, "
-                        + "assign_to_id = @ASSIGN_TO_ID, date_created = @DATE_CREATED, date_modified = @DATE_MODIFIED WHERE id = @ID", loyalty) == 1 ? 1 : 0;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                return c.Execute("UPDATE loyalty SET name = @NAME, description = @DESCRIPTION, points_to_award = @POINTS_TO_AWARD, exchange_rate = @EXCHANGE_RATE, "
+                    + "assign_to_id = @ASSIGN_TO_ID, date_created = @DATE_CREATED, date_modified = @DATE_MODIFIED WHERE id = @ID", loyalty) == 1 ? 1 : 0;
+            });
         }
 
         // A loyalty that a contact holds cannot be deleted (0).
         public static int DeleteLoyalty(long id)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    return c.Execute("DELETE FROM loyalty WHERE id = @id", new { id }) == 1 ? 1 : 0;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                return c.Execute("DELETE FROM loyalty WHERE id = @id", new { id }) == 1 ? 1 : 0;
+            });
         }
     }
 }

@@ -79,7 +79,7 @@ namespace CRM.Business.Services
 
         public static int AddNewOrganization(ORGANIZATION org)
         {
-            return Run(c =>
+            return Connection.Run(c =>
             {
                 org.ID = c.ExecuteScalar<long>(Insert, org);
                 return 1;
@@ -88,29 +88,13 @@ namespace CRM.Business.Services
 
         public static int UpdateOrganization(ORGANIZATION org)
         {
-            return Run(c => c.Execute(Update, org) == 1 ? 1 : 0);
+            return Connection.Run(c => c.Execute(Update, org) == 1 ? 1 : 0);
         }
 
         // 0 while contacts, subsidiaries, quotes or invoices name the company (foreign keys).
         public static int DeleteOrganization(long id)
         {
-            return Run(c => c.Execute("DELETE FROM organization WHERE id = @id", new { id }) == 1 ? 1 : 0);
-        }
-
-        // 1 or 0 from the write; 0 too when the database refuses it (e.g. a foreign key).
-        private static int Run(Func<NpgsqlConnection, int> write)
-        {
-            try
-            {
-                using (NpgsqlConnection c = Connection.Open())
-                {
-                    return write(c);
-                }
-            }
-            catch (NpgsqlException)
-            {
-                return 0;
-            }
+            return Connection.Run(c => c.Execute("DELETE FROM organization WHERE id = @id", new { id }) == 1 ? 1 : 0);
         }
     }
 }

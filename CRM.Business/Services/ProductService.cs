@@ -68,65 +68,37 @@ namespace CRM.Business.Services
 
         public static int AddNewProduct(PRODUCT product)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    product.ID = c.ExecuteScalar<long>("INSERT INTO product (" + Fields + ") VALUES (" + Values + ") RETURNING id", product);
-                    return 1;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                product.ID = c.ExecuteScalar<long>("INSERT INTO product (" + Fields + ") VALUES (" + Values + ") RETURNING id", product);
+                return 1;
+            });
         }
 
         public static int UpdateProduct(PRODUCT product)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    return c.Execute("UPDATE product SET (" + Fields + ") = (" + Values + ") WHERE id = @ID", product) == 1 ? 1 : 0;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                return c.Execute("UPDATE product SET (" + Fields + ") = (" + Values + ") WHERE id = @ID", product) == 1 ? 1 : 0;
+            });
         }
 
         // A product that a quote or invoice line names cannot be deleted (0).
         public static int DeleteProduct(long id)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    return c.Execute("DELETE FROM product WHERE id = @id", new { id }) == 1 ? 1 : 0;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                return c.Execute("DELETE FROM product WHERE id = @id", new { id }) == 1 ? 1 : 0;
+            });
         }
 
         public static int AddNewSupplier(PRODUCT_MANUFACTURER manufacturer)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
-                {
-                    manufacturer.ID = c.ExecuteScalar<long>("INSERT INTO product_manufacturer (name, website, primary_email) VALUES (@NAME, @WEBSITE, @PRIMARY_EMAIL) RETURNING id", manufacturer);
-                    return 1;
-                }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+                manufacturer.ID = c.ExecuteScalar<long>("INSERT INTO product_manufacturer (name, website, primary_email) VALUES (@NAME, @WEBSITE, @PRIMARY_EMAIL) RETURNING id", manufacturer);
+                return 1;
+            });
         }
     }
 }

@@ -58,9 +58,8 @@ namespace CRM.Business.Services
         // Inserts the item, its lines and the quote in one transaction; sets item.ID, quote.ITEM_ID and quote.ID.
         public static int AddNewQuote(QUOTE quote, ITEM item, List<ITEM_DETAIL> itemDetails)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
                 using (var t = c.BeginTransaction())
                 {
                     ItemService.SaveItem(c, t, item, itemDetails);
@@ -69,19 +68,14 @@ namespace CRM.Business.Services
                     t.Commit();
                     return 1;
                 }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+            });
         }
 
         // Saves the item (its lines replaced) and the quote, which then points at that item.
         public static int UpdateQuote(QUOTE quote, ITEM item, List<ITEM_DETAIL> itemDetails)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
                 using (var t = c.BeginTransaction())
                 {
                     ItemService.SaveItem(c, t, item, itemDetails);
@@ -93,19 +87,14 @@ namespace CRM.Business.Services
                     t.Commit();
                     return 1;
                 }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+            });
         }
 
         // Deletes the quote and its item with the lines.
         public static int DeleteQuote(long id)
         {
-            try
+            return Connection.Run(c =>
             {
-                using (var c = Connection.Open())
                 using (var t = c.BeginTransaction())
                 {
                     var deleted = c.Query<long?>("DELETE FROM quote WHERE id = @id RETURNING item_id", new { id }, t).ToList();
@@ -117,11 +106,7 @@ namespace CRM.Business.Services
                     t.Commit();
                     return 1;
                 }
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+            });
         }
     }
 }

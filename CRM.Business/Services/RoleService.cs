@@ -48,7 +48,7 @@ namespace CRM.Business.Services
 
         public static int AddNewRole(ROLE role)
         {
-            return Run(c =>
+            return Connection.Run(c =>
             {
                 role.ID = c.ExecuteScalar<long>("INSERT INTO role (role_name, description, active, is_manager) VALUES (@ROLE_NAME, @DESCRIPTION, @ACTIVE, @IS_MANAGER) RETURNING id", role);
                 return 1;
@@ -57,29 +57,13 @@ namespace CRM.Business.Services
 
         public static int UpdateRole(ROLE role)
         {
-            return Run(c => c.Execute("UPDATE role SET role_name = @ROLE_NAME, description = @DESCRIPTION, active = @ACTIVE, is_manager = @IS_MANAGER WHERE id = @ID", role) == 1 ? 1 : 0);
+            return Connection.Run(c => c.Execute("UPDATE role SET role_name = @ROLE_NAME, description = @DESCRIPTION, active = @ACTIVE, is_manager = @IS_MANAGER WHERE id = @ID", role) == 1 ? 1 : 0);
         }
 
         // 0 while a user holds the role (foreign key).
         public static int DeleteRole(long id)
         {
-            return Run(c => c.Execute("DELETE FROM role WHERE id = @id", new { id }) == 1 ? 1 : 0);
-        }
-
-        // 1 or 0 from the write; 0 too when the database refuses it (e.g. a foreign key).
-        private static int Run(Func<NpgsqlConnection, int> write)
-        {
-            try
-            {
-                using (NpgsqlConnection c = Connection.Open())
-                {
-                    return write(c);
-                }
-            }
-            catch (NpgsqlException)
-            {
-                return 0;
-            }
+            return Connection.Run(c => c.Execute("DELETE FROM role WHERE id = @id", new { id }) == 1 ? 1 : 0);
         }
     }
 }

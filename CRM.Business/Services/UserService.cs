@@ -85,7 +85,7 @@ namespace CRM.Business.Services
 
         public static int AddNewUser(USER user)
         {
-            return Run(c =>
+            return Connection.Run(c =>
             {
                 user.ID = c.ExecuteScalar<long>(Insert, user);
                 return 1;
@@ -94,35 +94,19 @@ namespace CRM.Business.Services
 
         public static int UpdateUser(USER user)
         {
-            return Run(c => c.Execute(Update, user) == 1 ? 1 : 0);
+            return Connection.Run(c => c.Execute(Update, user) == 1 ? 1 : 0);
         }
 
         // Sets only the hash and the date the password changed.
         public static int ChangePassword(USER user)
         {
-            return Run(c => c.Execute("UPDATE users SET user_hash = @USER_HASH, pwd_last_changed = @now WHERE id = @ID",
+            return Connection.Run(c => c.Execute("UPDATE users SET user_hash = @USER_HASH, pwd_last_changed = @now WHERE id = @ID",
                 new { user.USER_HASH, now = DateTime.Now, user.ID }) == 1 ? 1 : 0);
         }
 
         public static int DeleteUser(long id)
         {
-            return Run(c => c.Execute("DELETE FROM users WHERE id = @id", new { id }) == 1 ? 1 : 0);
-        }
-
-        // 1 or 0 from the write; 0 too when the database refuses it (e.g. a foreign key).
-        private static int Run(Func<NpgsqlConnection, int> write)
-        {
-            try
-            {
-                using (NpgsqlConnection c = Connection.Open())
-                {
-                    return write(c);
-                }
-            }
-            catch (NpgsqlException)
-            {
-                return 0;
-            }
+            return Connection.Run(c => c.Execute("DELETE FROM users WHERE id = @id", new { id }) == 1 ? 1 : 0);
         }
     }
 }
