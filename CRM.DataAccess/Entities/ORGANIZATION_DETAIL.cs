@@ -17,6 +17,7 @@ namespace CRM.DataAccess.Entities
         public string HOME_PO_BOX { get; set; }
         public string HOME_STATE { get; set; }
         public long? INDUSTRY_ID { get; set; }
+        public long? MEMBER_OF_ORG_ID { get; set; }
         public string OFFICE_ADDRESS { get; set; }
         public string OFFICE_CITY { get; set; }
         public string OFFICE_COUNTRY { get; set; }

@@ -75,7 +75,7 @@ namespace Web.Account
             int i = updateRole();
             if (i == 1)
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Update Role successful !','Contacts.aspx');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Update Role successful !','Roles.aspx');");
             }
             else
             {

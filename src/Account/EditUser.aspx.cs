@@ -12,7 +12,7 @@ namespace Web.Account
         static long UserID;
         static string prevPage = string.Empty;
         static USER user;
-        static string defaultImage = "../UserImages/noavatar.png";
+        static string defaultImage = "~/UserImages/noavatar.png";
         static bool clickdelete = false;
         static USER usersession;
 
@@ -20,6 +20,7 @@ namespace Web.Account
         {
             if (IsPostBack)
                 return;
+            clickdelete = false;
             if (Request.UrlReferrer != null)
             {
                 prevPage = Request.UrlReferrer.ToString();
@@ -131,7 +132,7 @@ namespace Web.Account
             u.ADDRESS_POSTALCODE = txtPostalCode.Text;
             u.ADDRESS_STATE = txtState.Text;
 
-            string imageOld = u.IMAGE;
+            string imageOld = u.IMAGE ?? defaultImage;
 
             if (AsyncUpload1.UploadedFiles.Count > 0)
             {

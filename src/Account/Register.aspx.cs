@@ -70,7 +70,6 @@ namespace Web.Account
             {
                 newUser.ROLE_ID = Convert.ToInt64(ddlRole.SelectedValue);
             }
-            newUser.ACTIVE = true;
             newUser.TITLE = txtTitle.Text;
             newUser.FAX = txtFax.Text;
             newUser.DEPARTMENT = txtDepartment.Text;

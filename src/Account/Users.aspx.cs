@@ -141,7 +141,7 @@ namespace Web.Account
                     if (result == 1)
                     {
                         UserDetails.Remove(UserDetails.Where(x => x.UserID == userID).FirstOrDefault());
-                        System.IO.File.Delete(Server.MapPath(imgurl));                    
+                        if (imgurl != "~/UserImages/noavatar.png") System.IO.File.Delete(Server.MapPath(imgurl));                    
                         RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessage('Delete user successful !');");
                     }
                     else
@@ -227,7 +227,7 @@ namespace Web.Account
                 combo.DataSource = RoleService.GetRoles();
                 combo.DataBind();
                 combo.Items.Insert(0, new RadComboBoxItem("Select an option", "-1"));
-                RadComboBoxItem selectedItem = combo.FindItemByValue(item.GetDataKeyValue("ROLE_ID").ToString());
+                RadComboBoxItem selectedItem = combo.FindItemByValue(Convert.ToString(item.GetDataKeyValue("ROLE_ID")));
                 if (selectedItem != null)
                 {
                     combo.ClearSelection();
@@ -286,7 +286,6 @@ namespace Web.Account
 
         protected void lbtnExportToCSV_ServerClick(object sender, EventArgs e)
         {
-            check = true;
             RadGrid1.ExportSettings.IgnorePaging = true;
             RadGrid1.ExportSettings.OpenInNewWindow = true;
             RadGrid1.ExportSettings.UseItemStyles = true;

@@ -127,13 +127,10 @@ namespace Web.Contact
                     break;
                 case "Delete":
                     long contactID = Convert.ToInt64(item.GetDataKeyValue("CONTACT_ID").ToString());
-                    // The row is dropped from the cached list before the delete call, so it leaves
-                    // the grid even when the delete reports failure.
-                    contactDetails.Remove(contactDetails.Where(x => x.CONTACT_ID == contactID).FirstOrDefault());
                     int flag = ContactService.DeleteContact(contactID);
                     // Only a return value of 1 counts as success.
                     if (flag == 1)
-                    { RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Delete contact successful !');"); }
+                    { contactDetails.Remove(contactDetails.Where(x => x.CONTACT_ID == contactID).FirstOrDefault()); RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Delete contact successful !');"); }
                     else
                     { RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not delete contact !');"); }
                     break;

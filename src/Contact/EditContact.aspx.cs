@@ -12,20 +12,26 @@ namespace Web.Contact
 {
     public partial class EditContact : System.Web.UI.Page
     {
-        static List<HtmlAnchor> aStepControls;
-        static List<HtmlGenericControl> divStepControls;
+        List<HtmlAnchor> aStepControls;
+        List<HtmlGenericControl> divStepControls;
 
-        static USER user;
-        static CONTACT_DETAIL conDe;
-        static ROLE r;
+        USER user;
+        CONTACT_DETAIL conDe;
+        ROLE r;
 
         static string prevPage = string.Empty;
-        static string requestEdit = string.Empty;
+        string requestEdit = string.Empty;
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            user = (USER)Session["User"];
+            requestEdit = Request.QueryString["id"];
             if (IsPostBack)
+            {
+                r = RoleService.GetRoleByID((long)user.ROLE_ID);
+                conDe = ContactService.GetContactDetailByID(Convert.ToInt64(requestEdit));
                 return;
+            }
 
             txtPrimaryEmail.Attributes.Add("onblur", "CheckNull();");
 
@@ -36,10 +42,8 @@ namespace Web.Contact
                 hdntxtPrevPage.Value = prevPage;
             }
             //Get user
-            user = (USER)Session["User"];
             if (user != null)
             {
-                requestEdit = Request.QueryString["id"];
                 if (requestEdit != null && requestEdit.Trim() != "") // load contact info
                 {
                     aStepControls = new List<HtmlAnchor>();
@@ -375,6 +379,7 @@ namespace Web.Contact
 
             DateTime nowTime = DateTime.Now;
             c.DATE_ENTERED = conDe.DATE_ENTERED;
+            c.STATUS_NOTE = conDe.STATUS_NOTE;
             c.DATE_MODIFIED = nowTime;
             c.SUPPORT_START_DATE = dpSupportStartDate.SelectedDate;
             c.SUPPORT_END_DATE = dbSupportEndDate.SelectedDate;
@@ -553,7 +558,7 @@ namespace Web.Contact
             }
             else
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("showMessage('Can not delete contact !');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not delete contact !');");
             }
         }
     }

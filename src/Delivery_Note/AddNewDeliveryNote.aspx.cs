@@ -129,27 +129,12 @@ namespace Web.Delivery_Note
 
             if (e.CommandName == "Delete")
             {
-                // Works on the ViewState copy, so unsaved edits in other rows are lost on rebind.
-                DataTable dt = (DataTable)ViewState["Products"];
+                // Reads the typed values first, so unsaved edits in other rows are kept.
+                DataTable dt = GetAllRow();
 
-                TextBox txtProduct = (TextBox)item.FindControl("txtProduct");
-                DataRow deletedRow = null;
-                // Matches by product name and removes the first hit only. Two blank or identical
-                // names delete the earliest one. No match leaves the table unchanged.
-                foreach (DataRow r in dt.Rows)
-                {
-                    if (r["ProductName"].ToString() == txtProduct.Text)
-                    {
-                        deletedRow = r;
-                        break;
-                    }
-                }
+                dt.Rows.RemoveAt(item.ItemIndex);
 
-                if (deletedRow != null)
-                {
-                    dt.Rows.Remove(deletedRow);
-                }
-
+                ViewState["Products"] = dt;
                 RadGrid1.DataSource = dt;
                 RadGrid1.DataBind();
             }

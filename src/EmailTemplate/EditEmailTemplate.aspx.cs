@@ -94,7 +94,7 @@ namespace Web.EmailTemplate
                     }
                     else
                     {
-                        RadAjaxManager.GetCurrent(this).ResponseScripts.Add("showMessage('Can not update this email template !');");
+                        RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not update this email template !');");
                     }
         }
     

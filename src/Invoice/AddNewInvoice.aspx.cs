@@ -185,6 +185,7 @@ namespace Web.Invoice
             Nullable<double> sum = 0;
             foreach (GridDataItem item in this.RadGrid1.Items)
             {
+                if (!long.TryParse(Convert.ToString(item.GetDataKeyValue("ProductID")), out long productID) || productID < 1) continue;
                 var quantity = (RadNumericTextBox)item.FindControl("rntxtQuantity");
                 var totalprice = (RadNumericTextBox)item.FindControl("rntxtTotalPrice");
                 var discountper = (RadNumericTextBox)item.FindControl("rntxtDiscountPercent");

@@ -345,6 +345,7 @@ namespace Web.Invoice
             double? total = 0;
             foreach (GridDataItem dataItem in RadGrid1.Items)
             {
+                if (!long.TryParse(Convert.ToString(dataItem.GetDataKeyValue("ProductID")), out long productID) || productID < 1) continue;
                 RadNumericTextBox rntxtQuantity = (RadNumericTextBox)dataItem.FindControl("rntxtQuantity");
                 RadNumericTextBox rntxtTotalPrice = (RadNumericTextBox)dataItem.FindControl("rntxtTotalPrice");
                 RadNumericTextBox rntxtDiscountPercent = (RadNumericTextBox)dataItem.FindControl("rntxtDiscountPercent");
@@ -536,7 +537,7 @@ namespace Web.Invoice
                 double? total = 0;
                 GridFooterItem footerItem = (GridFooterItem)e.Item;
                 RadNumericTextBox rntxtTotalPriceFooter = footerItem["TotalPrice"].FindControl("rntxtTotalPriceFooter") as RadNumericTextBox;
-                if (rntxtTotalPriceFooter != null)
+                if (rntxtTotalPriceFooter != null && table != null)
                 {
                     foreach (DataRow row in table.Rows)
                     {
@@ -676,7 +677,7 @@ namespace Web.Invoice
                     }
 
                     double? totalPrice = 0;
-                    totalPrice = getTotalPrice(Convert.ToDouble(row["UnitPrice"].ToString()), Convert.ToDouble(row["Quantity"].ToString()), Convert.ToDouble(row["DiscountPercent"].ToString()), Convert.ToDouble(row["DiscountPrice"].ToString()), Convert.ToDouble(row["GST"].ToString()));
+                    totalPrice = getTotalPrice(Convert.ToDouble(row["UnitPrice"].ToString()), Convert.ToDouble(row["Quantity"].ToString()), row["DiscountType"].ToString() == "Pri" ? (double?)null : Convert.ToDouble(row["DiscountPercent"].ToString()), Convert.ToDouble(row["DiscountPrice"].ToString()), Convert.ToDouble(row["GST"].ToString()));
                     row["Totalprice"] = totalPrice;
 
                     if (table == null)
@@ -700,7 +701,7 @@ namespace Web.Invoice
                                     table.Rows[i]["CurrentBalance"] = 0;
                                     table.Rows[i]["Quantity"] = Convert.ToDouble(table.Rows[i]["Balance"].ToString());
                                     double? rowTotal = 0;
-                                    rowTotal = getTotalPrice(Convert.ToDouble(table.Rows[i]["UnitPrice"].ToString()), Convert.ToDouble(table.Rows[i]["Quantity"].ToString()), Convert.ToDouble(table.Rows[i]["DiscountPercent"].ToString()), Convert.ToDouble(table.Rows[i]["DiscountPrice"].ToString()), Convert.ToDouble(table.Rows[i]["GST"].ToString()));
+                                    rowTotal = getTotalPrice(Convert.ToDouble(table.Rows[i]["UnitPrice"].ToString()), Convert.ToDouble(table.Rows[i]["Quantity"].ToString()), table.Rows[i]["DiscountType"].ToString() == "Pri" ? (double?)null : Convert.ToDouble(table.Rows[i]["DiscountPercent"].ToString()), Convert.ToDouble(table.Rows[i]["DiscountPrice"].ToString()), Convert.ToDouble(table.Rows[i]["GST"].ToString()));
                                     table.Rows[i]["Totalprice"] = rowTotal;
                                 }
                             }

@@ -90,7 +90,7 @@ namespace Web.Loyalty
             loy1.POINTS_TO_AWARD = rntxtPointToAward.Value;
             loy1.EXCHANGE_RATE = rntxtExchangeRate.Value;
 
-            if (user.IS_ADMIN.Value)
+            if (user.IS_ADMIN.Value || RoleService.GetRoleByID(user.ROLE_ID.Value).IS_MANAGER)
             {
                 if (ddlAssignedTo.SelectedValue != "-1")
                 {

@@ -67,7 +67,7 @@ namespace Web.Loyalty
             lo.DATE_MODIFIED = now;
             lo.NAME = txtName.Text;
             lo.DESCRIPTION = txtDescription.Text;
-            if (user.IS_ADMIN.Value)
+            if (user.IS_ADMIN.Value || r.IS_MANAGER)
             {
                 if (ddlAssignedTo.SelectedValue != "-1")
                 {
@@ -94,7 +94,7 @@ namespace Web.Loyalty
             }
             else
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("showMessage('" + "Can not add new loyalty !" + "');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('" + "Can not add new loyalty !" + "');");
             }
         }
     }

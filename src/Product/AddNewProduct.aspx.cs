@@ -13,7 +13,7 @@ namespace Web.Product
     public partial class AddNewProduct : System.Web.UI.Page
     {
         static string prevPage = string.Empty;
-        static PRODUCT product = new PRODUCT();
+        PRODUCT product = new PRODUCT();
         [ThreadStatic]
         static USER user;
         [ThreadStatic]
@@ -24,6 +24,7 @@ namespace Web.Product
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            RadAjaxManager.GetCurrent(this).AjaxRequest += RadAjaxManager1_AjaxRequest;
             user = (USER)Session["User"];
             r = null;
             assignedToID = null;

@@ -19,7 +19,9 @@ namespace Web.Product
         private int addNewSupplier()
         {
             PRODUCT_MANUFACTURER manu = new PRODUCT_MANUFACTURER();
-            
+            manu.NAME = txtName.Text.Trim();
+            manu.WEBSITE = txtWebsite.Text.Trim();
+            manu.PRIMARY_EMAIL = txtPrimaryEmail.Text.Trim();
             return ProductService.AddNewSupplier(manu);
         }
 

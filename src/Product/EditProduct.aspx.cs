@@ -19,6 +19,7 @@ namespace Web.Product
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            RadAjaxManager.GetCurrent(this).AjaxRequest += RadAjaxManager1_AjaxRequest;
             if (IsPostBack)
             {
                 return;
@@ -101,16 +102,19 @@ namespace Web.Product
                 {
                     panelGST.Style.Add("display", "block");
                     chbGST.Checked = true;
+                    rntxtGST.Value = proDe.GST_PERCENT;
                 }
                 if (proDe.SALES_PERCENT != null)
                 {
                     panelSales.Style.Add("display", "block");
                     chbSales.Checked = true;
+                    rntxtSales.Value = proDe.SALES_PERCENT;
                 }
                 if (proDe.SERVICE_PERCENT != null)
                 {
                     panelService.Style.Add("display", "block");
                     chbService.Checked = true;
+                    rntxtService.Value = proDe.SERVICE_PERCENT;
                 }
                 if (proDe.ASSIGN_TO != null)
                 {
@@ -167,12 +171,14 @@ namespace Web.Product
         {
             ddlUsageUnit.DataSource = ProductService.GetProductUsageUnit();
             ddlUsageUnit.DataBind();
+            ddlUsageUnit.Items.Insert(0, new RadComboBoxItem("Select an option", "-1"));
         }
 
         private void LoadSupplier()
         {
             ddlSupplier.DataSource = ProductService.GetProductManufacturer();
             ddlSupplier.DataBind();
+            ddlSupplier.Items.Insert(0, new RadComboBoxItem("Select an option", "-1"));
         }
 
         private int updateProduct()
@@ -322,7 +328,8 @@ namespace Web.Product
         protected void RadAjaxManager1_AjaxRequest(object sender, AjaxRequestEventArgs e)
         {
             LoadSupplier();
-            ddlSupplier.FindItemByValue(proDe.MANUFACTURER_ID.ToString()).Selected = true;
+            if (proDe.MANUFACTURER_ID != null)
+                ddlSupplier.FindItemByValue(proDe.MANUFACTURER_ID.ToString()).Selected = true;
         }
 
         protected void DeleteImage_Click(object sender, EventArgs e)

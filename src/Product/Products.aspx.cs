@@ -19,6 +19,7 @@ namespace Web.Product
             if (IsPostBack)
                 return;
             user = (USER)Session["User"];
+            assignedtoID = null;
             if (user != null)
             {
                 DateTime time = DateTime.Now;
@@ -119,7 +120,8 @@ namespace Web.Product
                   if(result == 1)
                   {
                       products.Remove(products.Where(x => x.ID == productID).FirstOrDefault());
-                      System.IO.File.Delete(Server.MapPath(imgSrc));
+                      if (!imgSrc.EndsWith("no_image_for_this_product.gif"))
+                          System.IO.File.Delete(Server.MapPath(imgSrc));
                       RadAjaxManager.GetCurrent(this)
                           .ResponseScripts.Add("ShowMessage('Delete product successful !');");
                   }

@@ -83,7 +83,7 @@ namespace Web.Quote
                 dr["ProductName"] = p.PRODUCT_NAME;
                 dr["Quantity"] = 0;
                 dr["Image"] = p.IMAGE;
-                dr["UnitPrice"] = p.UNIT_PRICE;
+                dr["UnitPrice"] = p.UNIT_PRICE == null ? 0 : p.UNIT_PRICE;
                 dr["DiscountPrice"] = 0;
                 dr["DiscountPercent"] = 0;
                 dr["DiscountType"] = "Per";
@@ -279,7 +279,7 @@ namespace Web.Quote
                     img.ImageUrl = p.IMAGE;
                     txtProductDescription.Text = p.DESCRIPTION;
                     rntxtGST.Value = p.GST_PERCENT == null ? 0 : p.GST_PERCENT;
-                    rntxtUnitPrice.Value = p.UNIT_PRICE;
+                    rntxtUnitPrice.Value = p.UNIT_PRICE == null ? 0 : p.UNIT_PRICE;
                 }
 
                 DataTable dt = (DataTable)ViewState["Products"];
@@ -317,6 +317,7 @@ namespace Web.Quote
                 Telerik.Web.UI.GridFooterItem footerItem = (Telerik.Web.UI.GridFooterItem)e.Item;
 
                 ((Telerik.Web.UI.RadNumericTextBox)footerItem["TotalPrice"].FindControl("rntxtTotalPriceFooter")).Value = sum;
+                sum = 0;
             }
         }
 
@@ -361,7 +362,8 @@ namespace Web.Quote
 
                     txtProductDescription.Text = p.DESCRIPTION;
                     imgt.ImageUrl = p.IMAGE;
-                    rntxtunitprice.Text = p.UNIT_PRICE.ToString();
+                    rntxtunitprice.Text = (p.UNIT_PRICE == null ? 0 : p.UNIT_PRICE).ToString();
+                    rntxtGST.Value = p.GST_PERCENT == null ? 0 : p.GST_PERCENT;
 
                     dr["ProductID"] = ddl.SelectedValue;
                     dr["ProductName"] = ddl.SelectedItem.Text;

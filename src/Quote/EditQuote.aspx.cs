@@ -31,6 +31,7 @@ namespace Web.Quote
             if (IsPostBack) { return; }
 
             user = (USER)Session["User"];
+            assignedToID = null;
             if (user != null)
             {
                 if (Request.UrlReferrer != null)
@@ -133,7 +134,7 @@ namespace Web.Quote
                     ImageURL.ImageUrl = product.IMAGE;
                     txtProductDescription.Text = product.DESCRIPTION;
                     rntxtGST.Value = product.GST_PERCENT == null ? 0 : product.GST_PERCENT;
-                    rntxtUnitPrice.Value = product.UNIT_PRICE;
+                    rntxtUnitPrice.Value = product.UNIT_PRICE == null ? 0 : product.UNIT_PRICE;
                 }
 
                 foreach (DataRow r in tblProducts.Rows)
@@ -165,7 +166,7 @@ namespace Web.Quote
                 double? totalPrice = 0;
                 GridFooterItem footerItem = (GridFooterItem)e.Item;
                 RadNumericTextBox rntxtTotalPriceFooter = footerItem["TotalPrice"].FindControl("rntxtTotalPriceFooter") as RadNumericTextBox;
-                if (rntxtTotalPriceFooter != null)
+                if (rntxtTotalPriceFooter != null && tblProducts != null)
                 {
                     foreach (DataRow r in tblProducts.Rows)
                     {
@@ -197,7 +198,8 @@ namespace Web.Quote
                     PRODUCT product = ProductService.GetProductByID(Convert.ToInt64(ddlProduct.SelectedValue));
                     txtProductDescription.Text = product.DESCRIPTION;
                     ImageURL.ImageUrl = product.IMAGE;
-                    rntxtUnitPrice.Text = product.UNIT_PRICE.ToString();
+                    rntxtUnitPrice.Text = (product.UNIT_PRICE == null ? 0 : product.UNIT_PRICE).ToString();
+                    rntxtGST.Value = product.GST_PERCENT == null ? 0 : product.GST_PERCENT;
 
                     r["ProductID"] = ddlProduct.SelectedValue;
                     r["ProductName"] = ddlProduct.SelectedItem.Text;
@@ -432,11 +434,11 @@ namespace Web.Quote
                     dr["ITEM_DETAIL_ID"] = _item.ITEM_DETAIL_ID;
                     dr["ProductID"] = _item.PRODUCT_ID.ToString();
                     dr["ProductDescription"] = _item.DESCRIPTION;
-                    dr["GST"] = _item.GST_PERCENT;
+                    dr["GST"] = _item.GST_PERCENT == null ? 0 : _item.GST_PERCENT;
                     dr["ProductName"] = _item.PRODUCT_NAME;
                     dr["Quantity"] = _item.QUANTITY;
                     dr["Image"] = _item.IMAGE;
-                    dr["UnitPrice"] = _item.UNIT_PRICE;
+                    dr["UnitPrice"] = _item.UNIT_PRICE == null ? 0 : _item.UNIT_PRICE;
                     dr["DiscountPrice"] = _item.DISCOUNT_PRICE;
                     dr["DiscountPercent"] = _item.DISCOUNT_PERCENT;
                     if (_item.DISCOUNT_PERCENT != 0 || _item.DISCOUNT_PERCENT == null)
@@ -489,7 +491,7 @@ namespace Web.Quote
                 dr["ProductName"] = p.PRODUCT_NAME;
                 dr["Quantity"] = 0;
                 dr["Image"] = p.IMAGE;
-                dr["UnitPrice"] = p.UNIT_PRICE;
+                dr["UnitPrice"] = p.UNIT_PRICE == null ? 0 : p.UNIT_PRICE;
                 dr["DiscountPrice"] = 0;
                 dr["DiscountPercent"] = 0;
                 dr["DiscountType"] = "Per";

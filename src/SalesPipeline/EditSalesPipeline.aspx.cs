@@ -10,11 +10,11 @@ namespace Web.SalesPipeline
     
     public partial class EditSalesPipeline : System.Web.UI.Page
     {
-        static string requestEdit = string.Empty;
-        static List<HtmlAnchor> aStepControls;
-        static List<HtmlGenericControl> divStepControls;
-        static USER user;
-        static CONTACT_DETAIL conDe;
+        string requestEdit = string.Empty;
+        List<HtmlAnchor> aStepControls;
+        List<HtmlGenericControl> divStepControls;
+        USER user;
+        CONTACT_DETAIL conDe;
         protected void Page_Load(object sender, EventArgs e)
         {
 
@@ -47,6 +47,11 @@ namespace Web.SalesPipeline
 
                     }
                 }
+            }
+            else
+            {
+                requestEdit = Request.QueryString["ContactID"];
+                conDe = ContactService.GetContactDetailByID(Convert.ToInt64(requestEdit));
             }
             
         }

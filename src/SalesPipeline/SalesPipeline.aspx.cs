@@ -41,6 +41,7 @@ namespace Web.SalesPipeline
             if (user != null)
             {
                 r = RoleService.GetRoleByID(user.ROLE_ID.Value);
+                assignedtoID = null;
 
                 if (user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
                 {
@@ -53,6 +54,7 @@ namespace Web.SalesPipeline
                 LoadEmailTemplate();
 
                 contactDetails = getDatasource(assignedtoID,null,null);
+                RadGrid1.DataSource = contactDetails;
                 RadGrid1.DataBind();
             }
         }
@@ -142,7 +144,7 @@ namespace Web.SalesPipeline
                 tempValue = rbtnYes.Checked;
             }
 
-            long tempID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+            long tempID = divAssignTo.Visible ? Convert.ToInt64(ddlAssignedTo.SelectedValue) : ((USER)Session["User"]).ID;
             assignedtoID = tempID == -1 ? null : (long?)tempID;
 
             contactDetails = getDatasource(assignedtoID, stepNote, tempValue);

@@ -49,6 +49,7 @@ namespace Web.SearchPopUp
                 dpDateCreatedTo.SelectedDate = DateTime.Now;
 
                 r = RoleService.GetRoleByID(user.ROLE_ID.Value);
+                assignedtoID = null;
                 if (user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
                 {
                     assignedtoID = user.ID;

@@ -56,6 +56,7 @@ namespace Web.SearchPopUp
                 dpDateCreatedTo.SelectedDate = DateTime.Now;
 
                 r = RoleService.GetRoleByID(user.ROLE_ID.Value);
+                assignedToID = null;
                 if (user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
                 {
                     assignedToID = user.ID;

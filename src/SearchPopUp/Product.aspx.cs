@@ -42,6 +42,7 @@ namespace Web.SearchPopUp
             }
 
             user = (USER)Session["User"];
+            assignedtoID = null;
 
             if (user != null)
             {

@@ -57,7 +57,7 @@ namespace Telerik.Web.UI
     /// with DataSource/DataTextField/DataValueField (which replaces the items unless
     /// AppendDataBoundItems); they are kept in ViewState. With no item selected the first one shows.
     /// </summary>
-    [ParseChildren(true), PersistChildren(false)]
+    [ParseChildren(true), PersistChildren(false), ValidationProperty("SelectedValue")]
     public class RadComboBox : WebControl, IPostBackDataHandler
     {
         readonly RadComboBoxItemCollection items = new RadComboBoxItemCollection();

@@ -751,6 +751,7 @@ namespace Telerik.Web.UI
             if (exportSettings.IgnorePaging) AllowPaging = false;
             Rebind();
             AllowPaging = paging;
+            base.OnPreRender(EventArgs.Empty); // PreRender handlers (e.g. ones that change cell texts) run before the export, as before a render
             List<GridColumn> shown = masterTableView.Columns.Where(c => c.Visible && c.Display && c.Exportable).ToList();
             var csv = new StringBuilder();
             csv.Append(string.Join(",", shown.Select(c => GridExport.Quote(c.HeaderText.Length > 0 ? c.HeaderText : c.UniqueName)))).Append("\r\n");

@@ -75,7 +75,8 @@ namespace Web.Edit
                 txtContactNumber.Text = org.CONTACT_NUMBER;
                 txtTickerSymbol.Text = org.TICKER_SYMBOL;
                 txtFax.Text = org.FAX;
-                txtSubsidary.Text = org.ORGANIZATION_NAME;
+                hdntxtOrgID.Value = org.MEMBER_OF_ORG_ID.ToString();
+                txtSubsidary.Text = org.MEMBER_OF_ORG_ID == null ? "" : OrganizationService.GetOrganizationByID(org.MEMBER_OF_ORG_ID.Value).ORGANIZATION_NAME;
                 txtSecondaryPhone.Text = org.PHONE_SECONDARY;
                 txtEmployees.Text = org.EMPLOYEE;
                 txtPrimaryEmail.Text = org.PRIMARY_EMAIL;

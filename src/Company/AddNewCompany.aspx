@@ -1,0 +1,72 @@
+<%@ Page Title="New company" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="AddNewCompany.aspx.cs" Inherits="Web.Company.AddNewCompany" %>
+
+<asp:Content ID="Content1" ContentPlaceHolderID="Con1" runat="server">
+    <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
+        <script type="text/javascript">
+            var reEmail = /^[^\s@]+@[^\s@]+\.[^\s@]+$/, reUrl = /^(https?:\/\/)?([\w-]+\.)+[\w-]{2,}(\/\S*)?$/i;
+            function shadow(field, box, re) {
+                var v = document.getElementById(field).value.trim();
+                document.getElementById(box).value = v == '' || re.test(v) ? '1' : '';
+            }
+            function CheckNull() {
+                shadow('<%= txtCompanyWebsite.ClientID %>', '<%= txtComWebsiteURL.ClientID %>', reUrl);
+                shadow('<%= txtPrimaryEmail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
+                shadow('<%= txtSecondaryEmail.ClientID %>', '<%= txtSecondaryEmailValidate.ClientID %>', reEmail);
+            }
+            function clearMemberOf() {
+                document.getElementById('<%= hdntxtOrgID.ClientID %>').value = '';
+                document.getElementById('<%= hdntxtOrgName.ClientID %>').value = '';
+                document.getElementById('<%= txtMemberOf.ClientID %>').value = '';
+            }
+            function copyAddress(from, to) {
+                var p = '<%= txtOfficeAddress.ClientID %>'.replace('txtOfficeAddress', ''), f = ['Address', 'POBox', 'City', 'State', 'PostalCode', 'Country'];
+                for (var i = 0; i < f.length; i++)
+                    document.getElementById(p + 'txt' + to + f[i]).value = document.getElementById(p + 'txt' + from + f[i]).value;
+            }
+        </script>
+    </telerik:RadCodeBlock>
+    <asp:HiddenField ID="hdntxtOrgName" runat="server" />
+    <asp:HiddenField ID="hdntxtOrgID" runat="server" />
+    <asp:HiddenField ID="hdntxtPrevPage" runat="server" />
+    <h2>New company</h2>
+    <p><asp:LinkButton ID="btnTop_Save" runat="server" Text="Save" OnClick="btn_Save_Click" />
+        <asp:LinkButton ID="btnTop_Cancel" runat="server" Text="Cancel" OnClick="btn_Cancel_Click" CausesValidation="false" /></p>
+    <asp:ValidationSummary ID="ValidationSummary1" runat="server" ForeColor="Red" />
+    <p>Company name <asp:TextBox ID="txtOrganizationName" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtOrganizationName" ErrorMessage="Company name is required" Text="*" ForeColor="Red" /></p>
+    <p>Website <asp:TextBox ID="txtCompanyWebsite" runat="server" />
+        <asp:TextBox ID="txtComWebsiteURL" runat="server" Text="1" style="display: none" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtComWebsiteURL" ErrorMessage="Website is not valid" Text="*" ForeColor="Red" /></p>
+    <p>Contact number <asp:TextBox ID="txtContactNumber" runat="server" />
+        Ticker symbol <asp:TextBox ID="txtTickerSymbol" runat="server" />
+        Fax <asp:TextBox ID="txtFax" runat="server" /></p>
+    <p>Member of <asp:TextBox ID="txtMemberOf" runat="server" ReadOnly="true" />
+        <asp:LinkButton ID="LinkButton1" runat="server" Text="Select" OnClientClick="radopen('../SearchPopUp/Organization.aspx', 'rwOrganization'); return false;" />
+        <asp:LinkButton ID="LinkButton2" runat="server" Text="Clear" OnClientClick="clearMemberOf(); return false;" /></p>
+    <p>Secondary phone <asp:TextBox ID="txtSecondaryPhone" runat="server" />
+        Employees <asp:TextBox ID="txtEmployees" runat="server" /></p>
+    <p>Primary e-mail <asp:TextBox ID="txtPrimaryEmail" runat="server" />
+        <asp:TextBox ID="txtPrimaryEmailValidate" runat="server" Text="1" style="display: none" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="txtPrimaryEmailValidate" ErrorMessage="Primary e-mail is not valid" Text="*" ForeColor="Red" />
+        Secondary e-mail <asp:TextBox ID="txtSecondaryEmail" runat="server" />
+        <asp:TextBox ID="txtSecondaryEmailValidate" runat="server" Text="1" style="display: none" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtSecondaryEmailValidate" ErrorMessage="Secondary e-mail is not valid" Text="*" ForeColor="Red" /></p>
+    <p>Ownership <asp:TextBox ID="txtOwnership" runat="server" />
+        Industry <telerik:RadComboBox ID="DdlIndustry" runat="server" DataTextField="NAME" DataValueField="ID" />
+        Rating <telerik:RadComboBox ID="ddlRating" runat="server" DataTextField="NAME" DataValueField="ID" />
+        Type <telerik:RadComboBox ID="ddlType" runat="server" DataTextField="NAME" DataValueField="ID" /></p>
+    <p>Registration number <asp:TextBox ID="txtCompanyRegistrationNumber" runat="server" /></p>
+    <div id="divAssignedTo" runat="server">Assigned to <telerik:RadComboBox ID="ddlAssignedTo" runat="server" /></div>
+    <table>
+        <tr><th>Office address <span id="txtCopyHomeAddress" runat="server" onclick="copyAddress('Home', 'Office')" style="cursor: pointer; font-weight: normal">(copy home)</span></th>
+            <th>Home address <span id="txtCopyOfficeAddress" runat="server" onclick="copyAddress('Office', 'Home')" style="cursor: pointer; font-weight: normal">(copy office)</span></th></tr>
+        <tr><td>Address <asp:TextBox ID="txtOfficeAddress" runat="server" /></td><td>Address <asp:TextBox ID="txtHomeAddress" runat="server" /></td></tr>
+        <tr><td>PO box <asp:TextBox ID="txtOfficePOBox" runat="server" /></td><td>PO box <asp:TextBox ID="txtHomePOBox" runat="server" /></td></tr>
+        <tr><td>City <asp:TextBox ID="txtOfficeCity" runat="server" /></td><td>City <asp:TextBox ID="txtHomeCity" runat="server" /></td></tr>
+        <tr><td>State <asp:TextBox ID="txtOfficeState" runat="server" /></td><td>State <asp:TextBox ID="txtHomeState" runat="server" /></td></tr>
+        <tr><td>Postal code <asp:TextBox ID="txtOfficePostalCode" runat="server" /></td><td>Postal code <asp:TextBox ID="txtHomePostalCode" runat="server" /></td></tr>
+        <tr><td>Country <asp:TextBox ID="txtOfficeCountry" runat="server" /></td><td>Country <asp:TextBox ID="txtHomeCountry" runat="server" /></td></tr>
+    </table>
+    <p><button id="btnBottom_Save" runat="server" type="button" onserverclick="btn_Save_Click">Save</button>
+        <button id="btnBottom_Cancel" runat="server" type="button" onserverclick="btn_Cancel_Click" causesvalidation="false">Cancel</button></p>
+</asp:Content>

@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Contact1.aspx.cs" Inherits="Web.SearchPopUp.Contact1" %>
+
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>Contacts</title>
+</head>
+<body style="font-family: Arial, sans-serif; font-size: 13px">
+    <form id="form1" runat="server">
+        <telerik:RadScriptManager ID="RadScriptManager1" runat="server" />
+        <telerik:RadAjaxLoadingPanel ID="RadAjaxLoadingPanel2" runat="server" />
+        <telerik:RadAjaxManager ID="RadAjaxManager1" runat="server" OnAjaxRequest="RadAjaxManager1_AjaxRequest" />
+        <telerik:RadCodeBlock ID="RadCodeBlock" runat="server">
+            <script type="text/javascript">
+                function closeWin() { var w = GetRadWindow(); if (w) w.close(); }
+                // Fills the opener's hidden contact fields and its visible contact box, then closes.
+                function Select(link) {
+                    var w = GetRadWindow();
+                    if (!w) return false;
+                    var d = w.BrowserWindow.document, values = { hdntxtConID: link.getAttribute('data-id'), hdntxtConName: link.getAttribute('data-name') };
+                    values.txtContactName = values.hdntxtConName;
+                    for (var id in values) {
+                        var l = d.querySelectorAll('[id="' + id + '"], [id$="_' + id + '"]');
+                        for (var i = 0; i < l.length; i++) l[i].value = values[id];
+                    }
+                    closeWin();
+                    return false;
+                }
+            </script>
+        </telerik:RadCodeBlock>
+        <asp:Panel ID="mainPanel" runat="server">
+            <asp:Panel ID="Panel1" runat="server">
+                <p>First name <asp:TextBox ID="txtFirstName" runat="server" />
+                    Last name <asp:TextBox ID="txtLastName" runat="server" />
+                    Primary e-mail <asp:TextBox ID="txtPrimaryEmail" runat="server" /></p>
+                <p>Created from <telerik:RadDatePicker ID="dpDateCreatedFrom" runat="server" />
+                    to <telerik:RadDatePicker ID="dpDateCreatedTo" runat="server" />
+                    <asp:LinkButton ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_ServerClick" /></p>
+                <telerik:RadGrid ID="RadGrid1" runat="server" AllowPaging="true" PageSize="10" OnNeedDataSource="RadGrid1_NeedDataSource">
+                    <MasterTableView DataKeyNames="CONTACT_ID">
+                        <Columns>
+                            <telerik:GridTemplateColumn UniqueName="SELECT" HeaderText="">
+                                <ItemTemplate><a href="#" data-id='<%# Eval("CONTACT_ID") %>' data-name='<%# Server.HtmlEncode(Convert.ToString(Eval("CONTACT_NAME"))) %>' onclick="return Select(this);">Select</a></ItemTemplate>
+                            </telerik:GridTemplateColumn>
+                            <telerik:GridBoundColumn UniqueName="CONTACT_NAME" DataField="CONTACT_NAME" HeaderText="Contact" />
+                            <telerik:GridBoundColumn UniqueName="ORGANIZATION_NAME" DataField="ORGANIZATION_NAME" HeaderText="Company" />
+                            <telerik:GridBoundColumn UniqueName="PRIMARY_EMAIL" DataField="PRIMARY_EMAIL" HeaderText="Primary e-mail" />
+                            <telerik:GridBoundColumn UniqueName="PHONE_OFFICE" DataField="PHONE_OFFICE" HeaderText="Office phone" />
+                        </Columns>
+                    </MasterTableView>
+                </telerik:RadGrid>
+            </asp:Panel>
+        </asp:Panel>
+    </form>
+</body>
+</html>

@@ -1,0 +1,148 @@
+using System;
+using System.Text.RegularExpressions;
+using Web.Tests.Http;
+using Xunit;
+
+namespace Web.Tests.Pages
+{
+    public class CompanyContactTests
+    {
+        internal static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+        }
+
+        internal static long NewCompany(string name, long? memberOf = null)
+        {
+            return Db.Scalar<long>("INSERT INTO organization (organization_name, member_of_org_id, assign_to, date_entered, date_modified) "
+                + "VALUES (@name, @memberOf, (SELECT id FROM users WHERE user_name = 'admin'), @now, @now) RETURNING id", new { name, memberOf, now = DateTime.Now });
+        }
+
+        // A contact with status 1 (contacted), its last step and the appointment / quotation answers given.
+        internal static long NewContact(string surName, long? orgID = null, string email = null, long? owner = null, string step = null, bool? appointment = null, bool? quotation = null)
+        {
+            long id = Db.Scalar<long>("INSERT INTO contact (salutation_id, sur_name, name, organization_id, lead_source_id, status_id, status_final_step, status_note, primary_email, phone_mobile, assigned_user_id, date_entered, date_modified) "
+                + "VALUES (1, @surName, 'Test', @orgID, 1, 1, @step, 'first note', @email, '0900', COALESCE(@owner, (SELECT id FROM users WHERE user_name = 'admin')), @now, @now) RETURNING id",
+                new { surName, orgID, step, email, owner, now = DateTime.Now });
+            if (appointment != null)
+                Db.Execute("INSERT INTO appointment (contact_id, appointment1) VALUES (@id, @appointment)", new { id, appointment });
+            if (quotation != null)
+                Db.Execute("INSERT INTO quotation_issues (contact_id, quotation_issue) VALUES (@id, @quotation)", new { id, quotation });
+            return id;
+        }
+
+        // The contact's last step and its answers, as "step|appointment|quotation|deposit|amount|note".
+        internal static string Steps(long id)
+        {
+            return Db.Scalar<string>("SELECT concat(status_final_step, '|', appointment, '|', quotation_issue, '|', deposit_collected, '|', deposit_collected_amount, '|', status_note) FROM contact_detail WHERE contact_id = @id", new { id });
+        }
+
+        [Fact]
+        public void CompaniesSearchByNameShowsTheOwnerDeletesAndExports()
+        {
+            string name = Unique("co"), other = Unique("co");
+            long id = NewCompany(name);
+            NewCompany(other);
+            WebSession s = WebSession.SignIn().Get("Company/Companies.aspx");
+            s.Set("txtCompanyName", name).Click("btnSearch");
+            Assert.Matches("<td>" + name + "</td>.*?<td>CRM Admin</td>", s.Html);
+            Assert.DoesNotContain(other, s.Html);
+
+            s.Click("lbtnDelete");
+            Assert.Contains("ShowMessage('Delete company successful !')", s.Html);
+            Assert.Equal(0, Db.Scalar<long>("SELECT count(*) FROM organization WHERE id = @id", new { id }));
+
+            s.Set("txtCompanyName", other).Click("lbtnExportToCSV");
+            Assert.Contains("\"" + other + "\",\"\",\"\",\"\",\"CRM Admin\"", s.Html);
+        }
+
+        [Fact]
+        public void AddNewCompanyIsSavedAsMemberOfThePickedCompany()
+        {
+            string parent = Unique("co"), name = Unique("co");
+            long parentID = NewCompany(parent);
+            WebSession s = WebSession.SignIn().Get("Company/AddNewCompany.aspx");
+            s.Set("txtOrganizationName", name).Set("hdntxtOrgID", parentID.ToString()).Set("hdntxtOrgName", parent).Set("txtMemberOf", parent)
+                .Set("txtPrimaryEmail", "info@" + name + ".example").Click("btnTop_Save");
+            Assert.Contains("ShowMessageAndRedirect('Add new company successful !','Companies.aspx')", s.Html);
+            Assert.Equal(parentID, Db.Scalar<long>("SELECT member_of_org_id FROM organization WHERE organization_name = @name AND primary_email = @email", new { name, email = "info@" + name + ".example" }));
+        }
+
+        [Fact]
+        public void EditCompanyFromTheGridKeepsItsParentThenDeleteRemovesIt()
+        {
+            string parent = Unique("co"), name = Unique("co");
+            long parentID = NewCompany(parent), id = NewCompany(name, parentID);
+            WebSession s = WebSession.SignIn().Get("Company/Companies.aspx");
+            s.Set("txtCompanyName", name).Click("btnSearch").Click("lbtnEdit");
+            Assert.EndsWith("/Company/EditCompany.aspx", s.Url.AbsolutePath);
+            Assert.Equal(parent, s.Value("txtSubsidary"));
+
+            s.Set("txtContactNumber", "555-0101").Click("btnBottom_Save");
+            Assert.Contains("ShowMessageAndRedirect('Update Company successful !','Companies.aspx')", s.Html);
+            Assert.Equal(parentID, Db.Scalar<long>("SELECT member_of_org_id FROM organization WHERE id = @id AND contact_number = '555-0101'", new { id }));
+
+            s.Get("Company/EditCompany.aspx?id=" + id).Click("btnTop_Delete");
+            Assert.Contains("ShowMessageAndRedirect('Delete Company successful !','Companies.aspx')", s.Html);
+            Assert.Equal(0, Db.Scalar<long>("SELECT count(*) FROM organization WHERE id = @id", new { id }));
+        }
+
+        [Fact]
+        public void ContactsSearchByEmailShowsTheContactUnderItsCompanyAndDeletesIt()
+        {
+            string org = Unique("co"), email = Unique("c") + "@mail.example";
+            long id = NewContact(Unique("sur"), NewCompany(org), email);
+            WebSession s = WebSession.SignIn().Get("Contact/Contacts.aspx");
+            s.Set("txtEmail", email).Click("btnSearch");
+            Assert.Matches(new Regex("class=\"rg-group\">\\s*<td[^>]*><span[^>]*>" + org + "</span>.*?>" + email + "</a>", RegexOptions.Singleline), s.Html);
+
+            s.Click("lbtnDelete");
+            Assert.Contains("ShowMessage('Delete contact successful !')", s.Html);
+            Assert.Equal(0, Db.Scalar<long>("SELECT count(*) FROM contact WHERE id = @id", new { id }));
+        }
+
+        // A step is saved when its answer is given and the previous step's Next was clicked.
+        [Fact]
+        public void AddNewContactWithStatusContactedSavesTheStepsReached()
+        {
+            string sur = Unique("sur");
+            long orgID = NewCompany(Unique("co"));
+            WebSession s = WebSession.SignIn().Get("Contact/AddNewContact.aspx");
+            s.Set("txtSurname", sur).Set("txtLastName", "Test").Set("txtMobilePhone", "0900").Set("hdntxtOrgID", orgID.ToString()).Set("ddlStatus", "1")
+                .Set("Appointment", "rbtnAppointmentYes").Set("hdntxtNextStep1Clicked", "1").Set("QuotationIssue", "rbtnQuotationIssueYes")
+                .Set("DepositCollected", "rbtnDCYes").Click("btnTop_Save");
+            Assert.Contains("ShowMessageAndRedirect('Add new contact successful !','Contacts.aspx')", s.Html);
+            long id = Db.Scalar<long>("SELECT id FROM contact WHERE sur_name = @sur AND organization_id = @orgID", new { sur, orgID });
+            Assert.Equal("2|t|t|||", Steps(id));
+        }
+
+        [Fact]
+        public void EditContactAddsTheDepositStepKeepsTheNoteThenDeleteRemovesIt()
+        {
+            long id = NewContact(Unique("sur"), step: "2", appointment: true, quotation: true);
+            WebSession s = WebSession.SignIn().Get("Contact/EditContact.aspx?id=" + id);
+            Assert.Equal("1", s.Value("hdntxtNextStep1Clicked"));
+            s.Set("hdntxtNextStep2Clicked", "1").Set("DepositCollected", "rbtnDCYes").Set("rntxtAmount", "100").Set("DepositInvoice", "rbtnDCDIIYes").Click("btnBottom_Save");
+            Assert.Contains("ShowMessageAndRedirect('Update contact successful !','Contacts.aspx')", s.Html);
+            Assert.Equal("32|t|t|t|100|first note", Steps(id));
+
+            s.Get("Contact/EditContact.aspx?id=" + id).Click("btnTop_Delete");
+            Assert.Contains("ShowMessageAndRedirect('Delete contact successful !','Contacts.aspx')", s.Html);
+            Assert.Equal(0, Db.Scalar<long>("SELECT count(*) FROM contact WHERE id = @id", new { id }));
+        }
+
+        [Fact]
+        public void SearchPopUpsListTheCompanyAndOnlyThatCompanysContacts()
+        {
+            string org = Unique("co"), sur = Unique("sur");
+            long orgID = NewCompany(org), id = NewContact(sur, orgID), other = NewContact(sur, NewCompany(Unique("co")));
+            WebSession s = WebSession.SignIn().Get("SearchPopUp/Organization.aspx");
+            s.Set("txtCompanyName", org).Click("btnSearch");
+            Assert.Contains("data-id='" + orgID + "' data-name='" + org + "'", s.Html);
+
+            s.Get("SearchPopUp/Contact1.aspx?OrgID=" + orgID + "&OrgName=" + org).Set("txtFirstName", sur).Click("btnSearch");
+            Assert.Contains("data-id='" + id + "' data-name='" + sur + " Test'", s.Html);
+            Assert.DoesNotContain("data-id='" + other + "'", s.Html);
+        }
+    }
+}

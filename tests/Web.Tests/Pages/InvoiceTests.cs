@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using CRM.Business.Services;
+using CRM.DataAccess.Entities;
+using iTextSharp.text.pdf;
+using Web.Tests.Http;
+using Xunit;
+
+namespace Web.Tests.Pages
+{
+    public class InvoiceTests
+    {
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+        }
+
+        // A product of 10 in stock at 100 with 10 % GST.
+        private static long Product()
+        {
+            return Db.Scalar<long>("INSERT INTO product (product_name, unit_price, gst_percent, balance, qty_out_stock) VALUES (@n, 100, 10, 10, 0) RETURNING id", new { n = Unique("Prod") });
+        }
+
+        // An invoice of admin's with one line of the product, through the service (which takes the stock).
+        private static INVOICE Invoice(long product, double quantity, double price, long? contact = null, long? org = null, string number = null)
+        {
+            INVOICE invoice = new INVOICE { INVOICE_NUMBER = number ?? Unique("INV"), CONTACT_ID = contact, ORGANIZATION_ID = org, OFFICE_ADDRESS = "12 Le Loi", ASSIGNED_TO = 1, DATE_ENTERED = DateTime.Now };
+            ITEM_DETAIL line = new ITEM_DETAIL { PRODUCT_ID = product, QUANTITY = quantity, UNIT_PRICE = 100, GST = 10, DISCOUNT_PERCENT = 0, DISCOUNT_PRICE = 0, PRICE = price };
+            Assert.Equal(1, InvoiceService.AddNewInvoice(invoice, new ITEM { DATE_CREATED = DateTime.Now, TOTAL_PRICE = price }, new List<ITEM_DETAIL> { line }));
+            return invoice;
+        }
+
+        // What the product pop-up hands back: the product into the hidden fields, then a click on btnCloseRadWin.
+        private static void Pick(WebSession s, long product, int row)
+        {
+            s.Set("hdntxtProductID", product.ToString()).Set("hdntxtProductName", "Widget").Set("hdntxtProductDes", "").Set("hdntxtProductGST", "10")
+                .Set("hdntxtProductImage", "").Set("hdntxtProductUnitPrice", "100").Set("hdntxtProductBalance", "10").Set("hdntxtCurrentRow", row.ToString()).Click("btnCloseRadWin");
+        }
+
+        [Fact]
+        public void InvoicesSearchByNumberShowsTheirCompanyGroups()
+        {
+            string token = Unique("N"), orgA = Unique("OrgA"), orgB = Unique("OrgB");
+            long product = Product();
+            Invoice(product, 1, 110, org: Db.Scalar<long>("INSERT INTO organization (organization_name) VALUES (@orgA) RETURNING id", new { orgA }), number: "INV-" + token + "-1");
+            Invoice(product, 1, 110, org: Db.Scalar<long>("INSERT INTO organization (organization_name) VALUES (@orgB) RETURNING id", new { orgB }), number: "INV-" + token + "-2");
+
+            WebSession s = WebSession.SignIn().Get("Invoice/Invoices.aspx").Set("txtInvoiceNumber", token).Click("btnSearch");
+            Assert.Contains("INV-" + token + "-1", s.Html);
+            Assert.Contains("INV-" + token + "-2", s.Html);
+            Assert.Equal(new[] { orgA, orgB }, Regex.Matches(s.Html, "lblGroupHeader[^>]*>([^<]*)<").Cast<Match>().Select(m => m.Groups[1].Value).ToArray());
+        }
+
+        [Fact]
+        public void AddNewInvoiceSavesLinesTotalsAndTakesStockCuttingAQuantityToTheBalance()
+        {
+            long product = Product();
+            WebSession s = WebSession.SignIn().Get("Invoice/AddNewInvoice.aspx");
+            s.Set("ctl01$rntxtQuantity", "3").Set("ctl01$rntxtDiscountPercent", "10");
+            Pick(s, product, 0);
+            s.Click("btnAddProduct").Set("ctl02$rntxtQuantity", "12").Set("ctl02$Discount", "rbtnPrice").Set("ctl02$rntxtDiscountPrice", "5");
+            Pick(s, product, 1);
+            s.Click("btnAddProduct").Click("btnTop_Save");                                          // a spare empty line is left out
+            Assert.Contains("Add new Invoice successful", s.Html);
+            Assert.Equal("1", s.Value("hdntxtPrint"));
+
+            long item = Db.Scalar<long>("SELECT item_id FROM invoice WHERE id = @id", new { id = long.Parse(s.Value("hdntxtInvoiceID")) });
+            var lines = Db.Query<ITEM_DETAIL>("SELECT * FROM item_detail WHERE item_id = @item ORDER BY id", new { item });
+            Assert.Equal(new double?[] { 3, 7 }, lines.Select(l => l.QUANTITY));                    // 12 is cut to the 7 left
+            Assert.Equal(new double?[] { 297, 765 }, lines.Select(l => l.PRICE));                   // 300 + 10 % - 10 %; 700 + 10 % - 5
+            Assert.Equal(new double?[] { 10, 0 }, lines.Select(l => l.DISCOUNT_PERCENT));
+            Assert.Equal(new double?[] { 0, 5 }, lines.Select(l => l.DISCOUNT_PRICE));
+            Assert.Equal(1062, Db.Scalar<double>("SELECT total_price FROM item WHERE id = @item", new { item }));
+            Assert.Equal(0, Db.Scalar<double>("SELECT balance FROM product WHERE id = @product", new { product }));
+        }
+
+        [Fact]
+        public void EditInvoiceGivesTheBalanceBackAndTakesTheNewLines()
+        {
+            long product = Product();
+            INVOICE invoice = Invoice(product, 3, 330);
+            WebSession s = WebSession.SignIn().Get("Invoice/EditInvoice.aspx?id=" + invoice.ID);
+            Assert.Equal("10.00", s.Value("ctl01$rntxtBalance"));                                   // 7 in stock + this invoice's 3
+
+            // a new quantity with the total and balance the page's script shows for it (5 x 100 + 10 %), and a line of 2 less 5
+            s.Set("ctl01$rntxtQuantity", "5").Set("ctl01$rntxtTotalPrice", "550.00").Set("ctl01$rntxtCurrentBalance", "5.00");
+            s.Click("btnAddProduct").Set("ctl02$rntxtQuantity", "2").Set("ctl02$Discount", "rbtnPrice").Set("ctl02$rntxtDiscountPrice", "5");
+            Pick(s, product, 1);
+            s.Click("btnTop_Save");
+            Assert.Contains("Update invoice successful", s.Html);
+            Assert.Equal(3, Db.Scalar<double>("SELECT balance FROM product WHERE id = @product", new { product }));
+            Assert.Equal(new double?[] { 550, 215 }, Db.Query<double?>("SELECT price FROM item_detail WHERE item_id = @ITEM_ID ORDER BY id", invoice));
+            Assert.Equal(765, Db.Scalar<double>("SELECT total_price FROM item WHERE id = @ITEM_ID", invoice));
+        }
+
+        [Fact]
+        public async Task InvoiceReportShowsTheCustomerAndTheAmountInWordsAndPrintsThemToPdf()
+        {
+            string name = Unique("Khach");
+            long contact = Db.Scalar<long>("INSERT INTO contact (sur_name, name) VALUES ('Nguyen', @name) RETURNING id", new { name });
+            INVOICE invoice = Invoice(Product(), 1, 1250000, contact);
+            const string words = "Một triệu hai trăm năm mươi nghìn đồng";
+
+            WebSession s = WebSession.SignIn().Get("Invoice/InvoiceReport.aspx?InvoiceID=" + invoice.ID);
+            Assert.Contains("Nguyen " + name, WebUtility.HtmlDecode(s.Html));
+            Assert.Contains(words, WebUtility.HtmlDecode(s.Html));
+
+            Assert.Matches("<iframe[^>]*src=\"Print.pdf\"", s.Click("print").Html);
+            string text = PdfText(await s.Get("Invoice/Print.pdf").Response.Content.ReadAsByteArrayAsync());
+            Assert.Contains("Nguyen " + name, text);
+            Assert.Contains(words, text);
+        }
+
+        [Fact]
+        public void DeliveryNoteAddsAndRemovesLinesKeepingWhatIsTyped()
+        {
+            WebSession s = WebSession.SignIn().Get("Delivery_Note/AddNewDeliveryNote.aspx");
+            s.Set("ctl02$txtProduct", "Bolt").Click("lbtnAddLine").Set("ctl03$txtProduct", "Nut").Click("ctl02$lbtnDelete");
+            Assert.Equal(new[] { "Nut" }, Regex.Matches(s.Html, "<input[^>]*txtProduct\"[^>]*>").Cast<Match>().Select(m => Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value).ToArray());
+        }
+
+        // The text shown by the PDF's Tj operators, read through the fonts' ToUnicode maps (the PDF's fonts are Identity-H).
+        private static string PdfText(byte[] pdf)
+        {
+            PdfReader reader = new PdfReader(pdf);
+            List<byte[]> streams = Enumerable.Range(1, reader.XrefSize - 1).Select(reader.GetPdfObject).OfType<PrStream>()
+                .Where(st => st.Get(PdfName.Length1) == null).Select(PdfReader.GetStreamBytes).ToList();
+            Dictionary<int, char> map = new Dictionary<int, char>();
+            foreach (byte[] bytes in streams)
+                foreach (Match m in Regex.Matches(Encoding.ASCII.GetString(bytes), "<(\\w{4})><(\\w{4})><(\\w{4})>"))
+                {
+                    int[] v = Enumerable.Range(1, 3).Select(i => Convert.ToInt32(m.Groups[i].Value, 16)).ToArray();
+                    for (int code = v[0]; code <= v[1]; code++)
+                        map[code] = (char)(v[2] + code - v[0]);
+                }
+            StringBuilder text = new StringBuilder();
+            foreach (byte[] bytes in streams)
+            {
+                PdfContentParser parser = new PdfContentParser(new PrTokeniser(bytes));
+                List<PdfObject> operands = new List<PdfObject>();
+                while (parser.Parse(operands).Count > 0)
+                    if (operands[operands.Count - 1].ToString() == "Tj")
+                    {
+                        byte[] s = ((PdfString)operands[0]).GetBytes();
+                        for (int i = 0; i + 1 < s.Length; i += 2)
+                            text.Append(map.TryGetValue(s[i] << 8 | s[i + 1], out char c) ? c : '?');
+                    }
+            }
+            return text.ToString();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using Web.Tests.Http;
+using Xunit;
+using static Web.Tests.Pages.CompanyContactTests;
+
+namespace Web.Tests.Pages
+{
+    public class SalesPipelineTests
+    {
+        [Fact]
+        public void PipelineFilteredByAppointmentAndYesListsOnlyThoseContacts()
+        {
+            long owner = Db.Scalar<long>("SELECT id FROM users WHERE user_name = @name", new { name = SiteTests.NewUser("pw") });
+            string yes = Unique("yes"), no = Unique("no"), quoted = Unique("quo");
+            NewContact(yes, owner: owner, step: "1", appointment: true);
+            NewContact(no, owner: owner, step: "1", appointment: false);
+            NewContact(quoted, owner: owner, step: "2", appointment: true, quotation: true);
+            WebSession s = WebSession.SignIn().Get("SalesPipeline/SalesPipeline.aspx");
+            Assert.DoesNotContain("No records to display.", s.Html);
+            s.Set("ddlStatus", "1").Set("Answer", "rbtnYes").Set("ddlAssignedTo", owner.ToString()).Click("btnSearch");
+            Assert.Contains(yes + " Test", s.Html);
+            Assert.Contains(">Appointment</span>", s.Html);
+            Assert.DoesNotContain(no, s.Html);
+            Assert.DoesNotContain(quoted, s.Html);
+        }
+
+        [Fact]
+        public void EditSalesPipelineSavesTheNotesAndStepsThenClosesItsWindow()
+        {
+            long id = NewContact(Unique("sur"), step: "1", appointment: true);
+            WebSession s = WebSession.SignIn().Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=" + id);
+            s.Set("txtNotes", "call back in May").Set("hdntxtNextStep1Clicked", "1").Set("QuotationIssue", "rbtnQuotationIssueno")
+                .Set("ddlQINoReason", "1").Set("txtQIRejectedReason", "too dear").Click("btnSave");
+            Assert.Contains("closeWin();", s.Html);
+            Assert.Equal("2|t|f|||call back in May", Steps(id));
+            Assert.Equal("too dear", Db.Scalar<string>("SELECT rejected_reason FROM quotation_issues WHERE contact_id = @id AND is_rejected", new { id }));
+        }
+    }
+}
