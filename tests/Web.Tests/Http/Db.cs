@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using CRM.Business.DBConnection;
@@ -9,6 +10,12 @@ namespace Web.Tests.Http
     // Reads and prepares rows in the crm database for the page tests.
     public static class Db
     {
+        // A name no other test uses.
+        public static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+        }
+
         public static T Scalar<T>(string sql, object param = null)
         {
             using (NpgsqlConnection c = Connection.Open())

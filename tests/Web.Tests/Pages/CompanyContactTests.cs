@@ -7,11 +7,6 @@ namespace Web.Tests.Pages
 {
     public class CompanyContactTests
     {
-        internal static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
         internal static long NewCompany(string name, long? memberOf = null)
         {
             return Db.Scalar<long>("INSERT INTO organization (organization_name, member_of_org_id, assign_to, date_entered, date_modified) "
@@ -40,7 +35,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void CompaniesSearchByNameShowsTheOwnerDeletesAndExports()
         {
-            string name = Unique("co"), other = Unique("co");
+            string name = Db.Unique("co"), other = Db.Unique("co");
             long id = NewCompany(name);
             NewCompany(other);
             WebSession s = WebSession.SignIn().Get("Company/Companies.aspx");
@@ -59,7 +54,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void AddNewCompanyIsSavedAsMemberOfThePickedCompany()
         {
-            string parent = Unique("co"), name = Unique("co");
+            string parent = Db.Unique("co"), name = Db.Unique("co");
             long parentID = NewCompany(parent);
             WebSession s = WebSession.SignIn().Get("Company/AddNewCompany.aspx");
             s.Set("txtOrganizationName", name).Set("hdntxtOrgID", parentID.ToString()).Set("hdntxtOrgName", parent).Set("txtMemberOf", parent)
@@ -71,7 +66,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditCompanyFromTheGridKeepsItsParentThenDeleteRemovesIt()
         {
-            string parent = Unique("co"), name = Unique("co");
+            string parent = Db.Unique("co"), name = Db.Unique("co");
             long parentID = NewCompany(parent), id = NewCompany(name, parentID);
             WebSession s = WebSession.SignIn().Get("Company/Companies.aspx");
             s.Set("txtCompanyName", name).Click("btnSearch").Click("lbtnEdit");
@@ -90,8 +85,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void ContactsSearchByEmailShowsTheContactUnderItsCompanyAndDeletesIt()
         {
-            string org = Unique("co"), email = Unique("c") + "@mail.example";
-            long id = NewContact(Unique("sur"), NewCompany(org), email);
+            string org = Db.Unique("co"), email = Db.Unique("c") + "@mail.example";
+            long id = NewContact(Db.Unique("sur"), NewCompany(org), email);
             WebSession s = WebSession.SignIn().Get("Contact/Contacts.aspx");
             s.Set("txtEmail", email).Click("btnSearch");
             Assert.Matches(new Regex("class=\"rg-group\">\\s*<td[^>]*><span[^>]*>" + org + "</span>.*?>" + email + "</a>", RegexOptions.Singleline), s.Html);
@@ -105,8 +100,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void AddNewContactWithStatusContactedSavesTheStepsReached()
         {
-            string sur = Unique("sur");
-            long orgID = NewCompany(Unique("co"));
+            string sur = Db.Unique("sur");
+            long orgID = NewCompany(Db.Unique("co"));
             WebSession s = WebSession.SignIn().Get("Contact/AddNewContact.aspx");
             s.Set("txtSurname", sur).Set("txtLastName", "Test").Set("txtMobilePhone", "0900").Set("hdntxtOrgID", orgID.ToString()).Set("ddlStatus", "1")
                 .Set("Appointment", "rbtnAppointmentYes").Set("hdntxtNextStep1Clicked", "1").Set("QuotationIssue", "rbtnQuotationIssueYes")
@@ -119,7 +114,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditContactAddsTheDepositStepKeepsTheNoteThenDeleteRemovesIt()
         {
-            long id = NewContact(Unique("sur"), step: "2", appointment: true, quotation: true);
+            long id = NewContact(Db.Unique("sur"), step: "2", appointment: true, quotation: true);
             WebSession s = WebSession.SignIn().Get("Contact/EditContact.aspx?id=" + id);
             Assert.Equal("1", s.Value("hdntxtNextStep1Clicked"));
             s.Set("hdntxtNextStep2Clicked", "1").Set("DepositCollected", "rbtnDCYes").Set("rntxtAmount", "100").Set("DepositInvoice", "rbtnDCDIIYes").Click("btnBottom_Save");
@@ -134,8 +129,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void SearchPopUpsListTheCompanyAndOnlyThatCompanysContacts()
         {
-            string org = Unique("co"), sur = Unique("sur");
-            long orgID = NewCompany(org), id = NewContact(sur, orgID), other = NewContact(sur, NewCompany(Unique("co")));
+            string org = Db.Unique("co"), sur = Db.Unique("sur");
+            long orgID = NewCompany(org), id = NewContact(sur, orgID), other = NewContact(sur, NewCompany(Db.Unique("co")));
             WebSession s = WebSession.SignIn().Get("SearchPopUp/Organization.aspx");
             s.Set("txtCompanyName", org).Click("btnSearch");
             Assert.Contains("data-id='" + orgID + "' data-name='" + org + "'", s.Html);

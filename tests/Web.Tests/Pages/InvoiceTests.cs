@@ -15,21 +15,16 @@ namespace Web.Tests.Pages
 {
     public class InvoiceTests
     {
-        private static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
         // A product of 10 in stock at 100 with 10 % GST.
         private static long Product()
         {
-            return Db.Scalar<long>("INSERT INTO product (product_name, unit_price, gst_percent, balance, qty_out_stock) VALUES (@n, 100, 10, 10, 0) RETURNING id", new { n = Unique("Prod") });
+            return Db.Scalar<long>("INSERT INTO product (product_name, unit_price, gst_percent, balance, qty_out_stock) VALUES (@n, 100, 10, 10, 0) RETURNING id", new { n = Db.Unique("Prod") });
         }
 
         // An invoice of admin's with one line of the product, through the service (which takes the stock).
         private static INVOICE Invoice(long product, double quantity, double price, long? contact = null, long? org = null, string number = null)
         {
-            INVOICE invoice = new INVOICE { INVOICE_NUMBER = number ?? Unique("INV"), CONTACT_ID = contact, ORGANIZATION_ID = org, OFFICE_ADDRESS = "12 Le Loi", ASSIGNED_TO = 1, DATE_ENTERED = DateTime.Now };
+            INVOICE invoice = new INVOICE { INVOICE_NUMBER = number ?? Db.Unique("INV"), CONTACT_ID = contact, ORGANIZATION_ID = org, OFFICE_ADDRESS = "12 Le Loi", ASSIGNED_TO = 1, DATE_ENTERED = DateTime.Now };
             ITEM_DETAIL line = new ITEM_DETAIL { PRODUCT_ID = product, QUANTITY = quantity, UNIT_PRICE = 100, GST = 10, DISCOUNT_PERCENT = 0, DISCOUNT_PRICE = 0, PRICE = price };
             Assert.Equal(1, InvoiceService.AddNewInvoice(invoice, new ITEM { DATE_CREATED = DateTime.Now, TOTAL_PRICE = price }, new List<ITEM_DETAIL> { line }));
             return invoice;
@@ -45,7 +40,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void InvoicesSearchByNumberShowsTheirCompanyGroups()
         {
-            string token = Unique("N"), orgA = Unique("OrgA"), orgB = Unique("OrgB");
+            string token = Db.Unique("N"), orgA = Db.Unique("OrgA"), orgB = Db.Unique("OrgB");
             long product = Product();
             Invoice(product, 1, 110, org: Db.Scalar<long>("INSERT INTO organization (organization_name) VALUES (@orgA) RETURNING id", new { orgA }), number: "INV-" + token + "-1");
             Invoice(product, 1, 110, org: Db.Scalar<long>("INSERT INTO organization (organization_name) VALUES (@orgB) RETURNING id", new { orgB }), number: "INV-" + token + "-2");
@@ -101,7 +96,7 @@ namespace Web.Tests.Pages
         [Fact]
         public async Task InvoiceReportShowsTheCustomerAndTheAmountInWordsAndPrintsThemToPdf()
         {
-            string name = Unique("Khach");
+            string name = Db.Unique("Khach");
             long contact = Db.Scalar<long>("INSERT INTO contact (sur_name, name) VALUES ('Nguyen', @name) RETURNING id", new { name });
             INVOICE invoice = Invoice(Product(), 1, 1250000, contact);
             const string words = "Một triệu hai trăm năm mươi nghìn đồng";

@@ -6,11 +6,6 @@ namespace Web.Tests.Pages
 {
     public class LoyaltyEmailTemplateTests
     {
-        private static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
         private static long NewLoyalty(string name)
         {
             return Db.Scalar<long>("INSERT INTO loyalty (name, description, points_to_award, exchange_rate, assign_to_id, date_created, date_modified) "
@@ -25,7 +20,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void LoyaltySearchByNameListsOnlyThatProgramme()
         {
-            string name = Unique("loy"), other = Unique("loy");
+            string name = Db.Unique("loy"), other = Db.Unique("loy");
             NewLoyalty(name);
             NewLoyalty(other);
             WebSession s = WebSession.SignIn().Get("Loyalty/Loyalty.aspx");
@@ -38,7 +33,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void NewLoyaltyIsSavedWithTheChosenOwner()
         {
-            string name = Unique("loy");
+            string name = Db.Unique("loy");
             long admin = Db.Scalar<long>("SELECT id FROM users WHERE user_name = 'admin'");
             WebSession s = WebSession.SignIn(SiteTests.NewUser("pw"), "pw").Get("Loyalty/NewLoyalty.aspx");
             s.Set("txtName", name).Set("rntxtPointToAward", "100").Set("rntxtExchangeRate", "0.5").Set("ddlAssignedTo", admin.ToString()).Click("btnTop_Save");
@@ -49,7 +44,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditLoyaltyFromTheGridSavesThenDeleteRemovesIt()
         {
-            string name = Unique("loy");
+            string name = Db.Unique("loy");
             long id = NewLoyalty(name);
             WebSession s = WebSession.SignIn().Get("Loyalty/Loyalty.aspx");
             s.Set("txtLoyaltyName", name).Click("btnSearch").Click("lbtnEdit");
@@ -67,9 +62,9 @@ namespace Web.Tests.Pages
         [Fact]
         public void TemplateSearchBySubjectThenDelete()
         {
-            string subject = Unique("subj"), other = Unique("subj");
-            long id = NewTemplate(Unique("tpl"), subject);
-            NewTemplate(Unique("tpl"), other);
+            string subject = Db.Unique("subj"), other = Db.Unique("subj");
+            long id = NewTemplate(Db.Unique("tpl"), subject);
+            NewTemplate(Db.Unique("tpl"), other);
             WebSession s = WebSession.SignIn().Get("EmailTemplate/EmailTemplates.aspx");
             s.Set("txtSubject", subject).Click("btnSearch");
             Assert.Contains(subject, s.Html);
@@ -84,7 +79,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void AddTemplateSavesItsFields()
         {
-            string name = Unique("tpl");
+            string name = Db.Unique("tpl");
             WebSession s = WebSession.SignIn().Get("EmailTemplate/AddNewEmailTemplate.aspx");
             s.Set("txtTemplateName", name).Set("txtSubject", "Offer").Set("txtDescription", "d").Set("txtMessage", "Dear customer,\nan offer.").Click("btnTop_Save");
             Assert.Contains("ShowMessageAndRedirect('Create new email template successful !','EmailTemplates.aspx')", s.Html);
@@ -94,7 +89,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditTemplateSavesAndAnUnknownIdShowsTheErrorBlock()
         {
-            string name = Unique("tpl");
+            string name = Db.Unique("tpl");
             long id = NewTemplate(name, "old");
             WebSession s = WebSession.SignIn().Get("EmailTemplate/EditEmailTemplate.aspx?id=" + id);
             Assert.Equal(name, s.Value("txtTemplateName"));

@@ -11,11 +11,6 @@ namespace Web.Tests.Pages
     {
         private const string NoImage = "~/ProductImages/no_image_for_this_product.gif";
 
-        private static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
         private static long NewProduct(string name, double? price = 10, double? gst = 0, double? sales = null)
         {
             return Db.Scalar<long>("INSERT INTO product (product_name, unit_price, gst_percent, sales_percent, balance, description, image, assign_to, date_entered) "
@@ -38,11 +33,11 @@ namespace Web.Tests.Pages
         [Fact]
         public void ProductsSearchByNameAndDeleteKeepsThePlaceholderPicture()
         {
-            string name = Unique("Search"), other = Unique("Other");
+            string name = Db.Unique("Search"), other = Db.Unique("Other");
             NewProduct(name);
             NewProduct(other);
             // a salesman's visit (his own products only) leaves the administrator's list whole
-            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Unique("Sales") });
+            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
             WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Product/Products.aspx");
             WebSession s = WebSession.SignIn().Get("Product/Products.aspx");
             Assert.Contains(name, s.Html);
@@ -59,8 +54,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void AddProductWithPictureSupplierAndUsageUnit()
         {
-            string name = Unique("New"), plain = Unique("Plain");
-            long supplier = Db.Scalar<long>("INSERT INTO product_manufacturer (name) VALUES (@n) RETURNING id", new { n = Unique("Sup") });
+            string name = Db.Unique("New"), plain = Db.Unique("Plain");
+            long supplier = Db.Scalar<long>("INSERT INTO product_manufacturer (name) VALUES (@n) RETURNING id", new { n = Db.Unique("Sup") });
             byte[] picture = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
             WebSession s = WebSession.SignIn().Get("Product/AddNewProduct.aspx");
             s.Set("txtProductName", name).Set("ddlSupplier", supplier.ToString()).Set("ddlUsageUnit", "2").Set("rntxtUnitprice", "12.5")
@@ -89,7 +84,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditProductPriceKeepsItsTaxesAndDeleteRemovesIt()
         {
-            long id = NewProduct(Unique("Edit"), price: 20, gst: 10, sales: 5);
+            long id = NewProduct(Db.Unique("Edit"), price: 20, gst: 10, sales: 5);
             WebSession s = WebSession.SignIn().Get("Product/EditProduct.aspx?id=" + id);
             s.Set("rntxtUnitprice", "25").Click("btnTop_Save");
             Assert.Contains("Update product successful", s.Html);
@@ -107,7 +102,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void AddedSupplierAppearsInTheProductPageSupplierList()
         {
-            string name = Unique("Supplier");
+            string name = Db.Unique("Supplier");
             WebSession product = WebSession.SignIn().Get("Product/AddNewProduct.aspx");
             WebSession window = WebSession.SignIn().Get("Product/AddNewSupplier.aspx");
             window.Set("txtName", name).Set("txtWebsite", "www.supplier.example").Set("txtPrimaryEmail", "sales@supplier.example").Click("btnSave");
@@ -122,7 +117,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void ProductPopUpSearchesByNameAndCarriesTheProduct()
         {
-            string name = Unique("Pop"), other = Unique("Other");
+            string name = Db.Unique("Pop"), other = Db.Unique("Other");
             long id = NewProduct(name, price: 12.5, gst: 10);
             NewProduct(other);
             WebSession s = WebSession.SignIn().Get("SearchPopUp/Product.aspx");
@@ -135,8 +130,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void QuotesSearchBySubjectAndDelete()
         {
-            long product = NewProduct(Unique("QP"));
-            string subject = Unique("Subject"), other = Unique("Other");
+            long product = NewProduct(Db.Unique("QP"));
+            string subject = Db.Unique("Subject"), other = Db.Unique("Other");
             long id = NewQuote(subject, product);
             NewQuote(other, product);
             WebSession s = WebSession.SignIn().Get("Quote/Quotes.aspx");
@@ -152,8 +147,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void AddQuoteWithTwoLinesAndAPercentAndAPriceDiscount()
         {
-            long a = NewProduct(Unique("QA"), price: 100, gst: 10), b = NewProduct(Unique("QB"), price: 50, gst: 0);
-            string subject = Unique("Quote");
+            long a = NewProduct(Db.Unique("QA"), price: 100, gst: 10), b = NewProduct(Db.Unique("QB"), price: 50, gst: 0);
+            string subject = Db.Unique("Quote");
             WebSession s = WebSession.SignIn().Get("Quote/AddNewQuote.aspx");
             s.Set("ctl01$ddlProduct", a.ToString()).Click("ctl01$ddlProduct");
             s.Click("btnAddProduct").Set("ctl02$ddlProduct", b.ToString()).Click("ctl02$ddlProduct");
@@ -176,7 +171,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void LineTotalIsPriceTimesQuantityPlusGstLessTheDiscountNotBelowZero()
         {
-            long a = NewProduct(Unique("RA"), price: 100, gst: 10), b = NewProduct(Unique("RB"), price: 40, gst: 25);
+            long a = NewProduct(Db.Unique("RA"), price: 100, gst: 10), b = NewProduct(Db.Unique("RB"), price: 40, gst: 25);
             WebSession s = WebSession.SignIn().Get("Quote/AddNewQuote.aspx");
             s.Set("ctl01$ddlProduct", a.ToString()).Click("ctl01$ddlProduct");
             // quantity first, then another product: its own price and GST count
@@ -191,8 +186,8 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditQuoteLinesAndDeleteTheQuote()
         {
-            long product = NewProduct(Unique("EQ"));
-            long id = NewQuote(Unique("Edit"), product);
+            long product = NewProduct(Db.Unique("EQ"));
+            long id = NewQuote(Db.Unique("Edit"), product);
             WebSession s = WebSession.SignIn().Get("Quote/EditQuote.aspx?id=" + id);
             s.Set("ctl01$rntxtQuantity", "5").Set("ctl01$rntxtTotalPrice", "50.00").Click("btnTop_Save");
             Assert.Contains("Update quote successful", s.Html);

@@ -10,7 +10,7 @@ namespace Web.Tests.Pages
         public void PipelineFilteredByAppointmentAndYesListsOnlyThoseContacts()
         {
             long owner = Db.Scalar<long>("SELECT id FROM users WHERE user_name = @name", new { name = SiteTests.NewUser("pw") });
-            string yes = Unique("yes"), no = Unique("no"), quoted = Unique("quo");
+            string yes = Db.Unique("yes"), no = Db.Unique("no"), quoted = Db.Unique("quo");
             NewContact(yes, owner: owner, step: "1", appointment: true);
             NewContact(no, owner: owner, step: "1", appointment: false);
             NewContact(quoted, owner: owner, step: "2", appointment: true, quotation: true);
@@ -26,7 +26,7 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditSalesPipelineSavesTheNotesAndStepsThenClosesItsWindow()
         {
-            long id = NewContact(Unique("sur"), step: "1", appointment: true);
+            long id = NewContact(Db.Unique("sur"), step: "1", appointment: true);
             WebSession s = WebSession.SignIn().Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=" + id);
             s.Set("txtNotes", "call back in May").Set("hdntxtNextStep1Clicked", "1").Set("QuotationIssue", "rbtnQuotationIssueno")
                 .Set("ddlQINoReason", "1").Set("txtQIRejectedReason", "too dear").Click("btnSave");

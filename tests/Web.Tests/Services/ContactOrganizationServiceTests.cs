@@ -13,14 +13,14 @@ namespace Web.Tests.Services
 
         private static ORGANIZATION NewCompany(long? owner, DateTime? entered = null)
         {
-            ORGANIZATION o = new ORGANIZATION { ORGANIZATION_NAME = UserRoleServiceTests.Unique("Co"), CONTACT_NUMBER = "777-0202", PRIMARY_EMAIL = "info@co.example", ASSIGN_TO = owner, DATE_ENTERED = entered ?? DateTime.Now };
+            ORGANIZATION o = new ORGANIZATION { ORGANIZATION_NAME = Db.Unique("Co"), CONTACT_NUMBER = "777-0202", PRIMARY_EMAIL = "info@co.example", ASSIGN_TO = owner, DATE_ENTERED = entered ?? DateTime.Now };
             Assert.Equal(1, OrganizationService.AddNewOrganization(o));
             return o;
         }
 
         private static CONTACT NewContact(long owner, long? orgID, string finalStep = null, APPOINTMENT a = null, QUOTATION_ISSUES q = null)
         {
-            CONTACT c = new CONTACT { SUR_NAME = UserRoleServiceTests.Unique("First"), NAME = "Last", ORGANIZATION_ID = orgID, ASSIGNED_USER_ID = owner, STATUS_ID = 1, STATUS_FINAL_STEP = finalStep, DATE_ENTERED = Day };
+            CONTACT c = new CONTACT { SUR_NAME = Db.Unique("First"), NAME = "Last", ORGANIZATION_ID = orgID, ASSIGNED_USER_ID = owner, STATUS_ID = 1, STATUS_FINAL_STEP = finalStep, DATE_ENTERED = Day };
             Assert.Equal(1, ContactService.AddNewContact(c, a, q, null, null, null));
             return c;
         }

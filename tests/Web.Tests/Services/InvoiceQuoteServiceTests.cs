@@ -7,6 +7,8 @@ using CRM.DataAccess.Entities;
 using Dapper;
 using Xunit;
 
+using Web.Tests.Http;
+
 namespace Web.Tests.Services
 {
     public class InvoiceQuoteServiceTests
@@ -15,7 +17,7 @@ namespace Web.Tests.Services
         public void AddNewInvoice_SetsIdsAndTakesStock()
         {
             var p = TestData.Product(10);
-            var invoice = new INVOICE { INVOICE_NUMBER = TestData.Name("INV"), ASSIGNED_TO = 1, DATE_ENTERED = DateTime.Now };
+            var invoice = new INVOICE { INVOICE_NUMBER = Db.Unique("INV"), ASSIGNED_TO = 1, DATE_ENTERED = DateTime.Now };
             var item = new ITEM { DATE_CREATED = DateTime.Now };
             Assert.Equal(1, InvoiceService.AddNewInvoice(invoice, item, TestData.Lines(p.ID, 3, 1)));
             Assert.True(invoice.ID > 0);
@@ -30,7 +32,7 @@ namespace Web.Tests.Services
         public void UpdateInvoice_GivesBackOldLinesThenTakesNewOnes()
         {
             var p = TestData.Product(10);
-            var invoice = new INVOICE { INVOICE_NUMBER = TestData.Name("INV"), DATE_ENTERED = DateTime.Now };
+            var invoice = new INVOICE { INVOICE_NUMBER = Db.Unique("INV"), DATE_ENTERED = DateTime.Now };
             var item = new ITEM();
             InvoiceService.AddNewInvoice(invoice, item, TestData.Lines(p.ID, 3));
             var edited = new INVOICE { ID = invoice.ID, INVOICE_NUMBER = invoice.INVOICE_NUMBER };
@@ -43,7 +45,7 @@ namespace Web.Tests.Services
         public void Quote_AddAndUpdateReplaceLinesAndMoveNoStock()
         {
             var p = TestData.Product(10);
-            var quote = new QUOTE { SUBJECT = TestData.Name("Q"), QUOTE_STAGE_ID = 1, DATE_ENTERED = DateTime.Now };
+            var quote = new QUOTE { SUBJECT = Db.Unique("Q"), QUOTE_STAGE_ID = 1, DATE_ENTERED = DateTime.Now };
             var item = new ITEM();
             Assert.Equal(1, QuoteService.AddNewQuote(quote, item, TestData.Lines(p.ID, 2, 4)));
             Assert.Equal(item.ID, quote.ITEM_ID);
@@ -57,7 +59,7 @@ namespace Web.Tests.Services
         public void GetInvoiceDetailByID_HidesAnotherOwnersInvoice()
         {
             long owner = TestData.User();
-            var invoice = new INVOICE { INVOICE_NUMBER = TestData.Name("INV"), ASSIGNED_TO = owner, DATE_ENTERED = DateTime.Now };
+            var invoice = new INVOICE { INVOICE_NUMBER = Db.Unique("INV"), ASSIGNED_TO = owner, DATE_ENTERED = DateTime.Now };
             InvoiceService.AddNewInvoice(invoice, new ITEM(), new List<ITEM_DETAIL>());
             Assert.Null(InvoiceService.GetInvoiceDetailByID(invoice.ID, 1));
             Assert.Equal(invoice.ID, InvoiceService.GetInvoiceDetailByID(invoice.ID, owner).InvoiceID);
@@ -67,7 +69,7 @@ namespace Web.Tests.Services
         [Fact]
         public void GetQuoteByCondition_TextFilterIsCaseInsensitiveContains()
         {
-            var quote = new QUOTE { SUBJECT = TestData.Name("Offer"), DATE_ENTERED = DateTime.Now };
+            var quote = new QUOTE { SUBJECT = Db.Unique("Offer"), DATE_ENTERED = DateTime.Now };
             QuoteService.AddNewQuote(quote, new ITEM(), new List<ITEM_DETAIL>());
             var part = quote.SUBJECT.Substring(2, 12).ToUpperInvariant();
             Assert.Contains(QuoteService.GetQuoteByCondition(null, null, part, null, "", "", null), q => q.QuoteID == quote.ID);
@@ -77,14 +79,9 @@ namespace Web.Tests.Services
 
     internal static class TestData
     {
-        public static string Name(string prefix)
-        {
-            return prefix + "-" + Guid.NewGuid().ToString("N");
-        }
-
         public static PRODUCT Product(double balance, DateTime? entered = null)
         {
-            var p = new PRODUCT { PRODUCT_NAME = Name("Prod"), BALANCE = balance, QTY_IN_STOCK = balance, QTY_OUT_STOCK = 0, DATE_ENTERED = entered ?? DateTime.Now };
+            var p = new PRODUCT { PRODUCT_NAME = Db.Unique("Prod"), BALANCE = balance, QTY_IN_STOCK = balance, QTY_OUT_STOCK = 0, DATE_ENTERED = entered ?? DateTime.Now };
             Assert.Equal(1, ProductService.AddNewProduct(p));
             return p;
         }
@@ -99,7 +96,7 @@ namespace Web.Tests.Services
         {
             using (var c = Connection.Open())
             {
-                return c.ExecuteScalar<long>("INSERT INTO users (user_name, name, sur_name) VALUES (@n, 'Test', 'User') RETURNING id", new { n = Name("user") });
+                return c.ExecuteScalar<long>("INSERT INTO users (user_name, name, sur_name) VALUES (@n, 'Test', 'User') RETURNING id", new { n = Db.Unique("user") });
             }
         }
     }

@@ -3,6 +3,8 @@ using CRM.Business.Services;
 using CRM.DataAccess.Entities;
 using Xunit;
 
+using Web.Tests.Http;
+
 namespace Web.Tests.Services
 {
     public class ProductLoyaltyEmailServiceTests
@@ -20,7 +22,7 @@ namespace Web.Tests.Services
         public void DeleteProduct_UsedByAnInvoiceLine_ReturnsZero()
         {
             var p = TestData.Product(5);
-            InvoiceService.AddNewInvoice(new INVOICE { INVOICE_NUMBER = TestData.Name("INV") }, new ITEM(), TestData.Lines(p.ID, 1));
+            InvoiceService.AddNewInvoice(new INVOICE { INVOICE_NUMBER = Db.Unique("INV") }, new ITEM(), TestData.Lines(p.ID, 1));
             Assert.Equal(0, ProductService.DeleteProduct(p.ID));
             Assert.Equal(1, ProductService.DeleteProduct(TestData.Product(5).ID));
         }
@@ -29,7 +31,7 @@ namespace Web.Tests.Services
         public void GetLoyaltyByCondition_AssigneeFilterMatchesOwner()
         {
             long owner = TestData.User();
-            var loyalty = new LOYALTY { NAME = TestData.Name("Loyal"), ASSIGN_TO_ID = owner, DATE_CREATED = DateTime.Now };
+            var loyalty = new LOYALTY { NAME = Db.Unique("Loyal"), ASSIGN_TO_ID = owner, DATE_CREATED = DateTime.Now };
             Assert.Equal(1, LoyaltyService.AddNewLoyalty(loyalty));
             Assert.Contains(LoyaltyService.GetLoyaltyByCondition(null, null, loyalty.NAME, null, null, owner), x => x.ID == loyalty.ID && x.ASSIGN_TO_NAME == "User Test");
             Assert.Empty(LoyaltyService.GetLoyaltyByCondition(null, null, loyalty.NAME, null, null, 1));
@@ -38,7 +40,7 @@ namespace Web.Tests.Services
         [Fact]
         public void EmailTemplate_AddSetsIdAndNullFiltersMatchAll()
         {
-            var template = new EMAIL_TEMPLATE { TEMPLATE_NAME = TestData.Name("Tpl"), SUBJECT = "Hello", MESSAGE = "Body" };
+            var template = new EMAIL_TEMPLATE { TEMPLATE_NAME = Db.Unique("Tpl"), SUBJECT = "Hello", MESSAGE = "Body" };
             Assert.Equal(1, EmailTemplateService.addNewEmailTemplate(template));
             Assert.Equal(template.TEMPLATE_NAME, EmailTemplateService.GetEmailTemplateByID(template.ID).TEMPLATE_NAME);
             Assert.Null(EmailTemplateService.GetEmailTemplateByID(-1));

@@ -4,18 +4,15 @@ using CRM.Business.Services;
 using CRM.DataAccess.Entities;
 using Xunit;
 
+using Web.Tests.Http;
+
 namespace Web.Tests.Services
 {
     public class UserRoleServiceTests
     {
-        internal static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 12);
-        }
-
         internal static USER NewUser(long? roleID = 1, string hash = "hash")
         {
-            USER u = new USER { USER_NAME = Unique("u"), USER_HASH = hash, NAME = "Name", SUR_NAME = "Sur", ROLE_ID = roleID, ACTIVE = true, IS_ADMIN = false, PHONE_OFFICE = "555-0101", DATE_ENTERED = DateTime.Now };
+            USER u = new USER { USER_NAME = Db.Unique("u"), USER_HASH = hash, NAME = "Name", SUR_NAME = "Sur", ROLE_ID = roleID, ACTIVE = true, IS_ADMIN = false, PHONE_OFFICE = "555-0101", DATE_ENTERED = DateTime.Now };
             Assert.Equal(1, UserService.AddNewUser(u));
             return u;
         }
@@ -46,7 +43,7 @@ namespace Web.Tests.Services
         [Fact]
         public void UserSearchFilters()
         {
-            ROLE role = new ROLE { ROLE_NAME = Unique("r"), ACTIVE = true };
+            ROLE role = new ROLE { ROLE_NAME = Db.Unique("r"), ACTIVE = true };
             Assert.Equal(1, RoleService.AddNewRole(role));
             USER u = NewUser(role.ID);
             string middle = u.USER_NAME.Substring(3, 6).ToUpper();
@@ -59,7 +56,7 @@ namespace Web.Tests.Services
         [Fact]
         public void RoleSearchCheckExistAndDeleteBlockedWhileHeld()
         {
-            ROLE role = new ROLE { ROLE_NAME = Unique("Role"), ACTIVE = true, IS_MANAGER = true };
+            ROLE role = new ROLE { ROLE_NAME = Db.Unique("Role"), ACTIVE = true, IS_MANAGER = true };
             Assert.Equal(0, RoleService.CheckExist(role.ROLE_NAME));
             Assert.Equal(1, RoleService.AddNewRole(role));
             Assert.Equal(1, RoleService.CheckExist(role.ROLE_NAME));
