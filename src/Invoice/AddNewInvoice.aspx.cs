@@ -384,6 +384,7 @@ namespace Web.Invoice
                     GridFooterItem footerItem = (GridFooterItem)e.Item;
                     RadNumericTextBox totalPrice = (RadNumericTextBox)footerItem["TotalPrice"].FindControl("rntxtTotalPriceFooter");
                     totalPrice.Value = this.sum;
+                    this.sum = 0;
                 }
 
         }

@@ -72,6 +72,7 @@ namespace Web.Tests.Pages
             Assert.Equal(new double?[] { 0, 5 }, lines.Select(l => l.DISCOUNT_PRICE));
             Assert.Equal(1062, Db.Scalar<double>("SELECT total_price FROM item WHERE id = @item", new { item }));
             Assert.Equal(0, Db.Scalar<double>("SELECT balance FROM product WHERE id = @product", new { product }));
+            Assert.Equal(1062, double.Parse(s.Value("rntxtTotalPriceFooter")));                    // the footer shows the total once
         }
 
         [Fact]
