@@ -18,7 +18,11 @@
                     var w = GetRadWindow();
                     if (!w) return false;
                     var d = w.BrowserWindow.document, values = { hdntxtOrgID: link.getAttribute('data-id'), hdntxtOrgName: link.getAttribute('data-name') };
-                    values.txtOrganizationName = values.txtMemberOf = values.txtSubsidary = values.hdntxtOrgName;
+                    // On the company forms the company's own name box is txtOrganizationName: the pick goes to "member of".
+                    if (d.querySelector('[id$="txtMemberOf"], [id$="txtSubsidary"]'))
+                        values.txtMemberOf = values.txtSubsidary = values.hdntxtOrgName;
+                    else
+                        values.txtOrganizationName = values.hdntxtOrgName;
                     for (var id in values) {
                         var l = d.querySelectorAll('[id="' + id + '"], [id$="_' + id + '"]');
                         for (var i = 0; i < l.length; i++) l[i].value = values[id];
