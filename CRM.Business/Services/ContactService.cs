@@ -19,8 +19,8 @@ namespace CRM.Business.Services
             "OFFICE_PO_BOX", "OFFICE_CITY", "OFFICE_STATE", "OFFICE_ZIP", "OFFICE_COUNTRY", "HOME_STREET", "HOME_PO_BOX", "HOME_CITY",
             "HOME_STATE", "HOME_ZIP", "HOME_COUNTRY", "ASSIGNED_USER_ID", "DATE_ENTERED", "DATE_MODIFIED"
         };
-        private static readonly string Insert = "INSERT INTO contact (LOYALTY_ID, POINTS, " + string.Join(", ", Columns) + ") VALUES (@LOYALTY_ID, @POINTS, @" + string.Join(", @", Columns) + ") RETURNING id";
-        private static readonly string Update = "UPDATE contact SET " + string.Join(", ", Columns.Select(x => x + " = @" + x)) + " WHERE id = @ID";
+        private static readonly string Insert = Connection.InsertSql("contact", new[] { "LOYALTY_ID", "POINTS" }.Concat(Columns).ToArray());
+        private static readonly string Update = Connection.UpdateSql("contact", Columns);
 
         // Contacts created in [dateFrom, dateTo), owned by assignedTo; empty filters match all.
         public static List<CONTACT_DETAIL> GetContactByCondition(DateTime? dateFrom, DateTime? dateTo, string firstName, string lastName, long? orgID, string orgName, string primaryEmail, string officePhone, long? assignedTo)

@@ -10,15 +10,15 @@ namespace CRM.Business.Services
     // Invoices move stock: their lines' quantities are taken off the products' BALANCE (and added to QTY_OUT_STOCK).
     public static class InvoiceService
     {
-        private const string Fields = "invoice_number, customer_no, purchase_order, invoice_date, due_date, sales_commission, status_id, contact_id, "
-            + "organization_id, item_id, office_address, office_po_box, office_city, office_state, office_postal_code, "
-            + "office_country, home_address, home_po_box, home_city, home_state, home_postal_code, home_country, assigned_to, "
-            + "date_entered, date_modified";
-
-        private const string Values = "@INVOICE_NUMBER, @CUSTOMER_NO, @PURCHASE_ORDER, @INVOICE_DATE, @DUE_DATE, @SALES_COMMISSION, @STATUS_ID, "
-            + "@CONTACT_ID, @ORGANIZATION_ID, @ITEM_ID, @OFFICE_ADDRESS, @OFFICE_PO_BOX, @OFFICE_CITY, @OFFICE_STATE, "
-            + "@OFFICE_POSTAL_CODE, @OFFICE_COUNTRY, @HOME_ADDRESS, @HOME_PO_BOX, @HOME_CITY, @HOME_STATE, @HOME_POSTAL_CODE, "
-            + "@HOME_COUNTRY, @ASSIGNED_TO, @DATE_ENTERED, @DATE_MODIFIED";
+        private static readonly string[] Columns =
+        {
+            "INVOICE_NUMBER", "CUSTOMER_NO", "PURCHASE_ORDER", "INVOICE_DATE", "DUE_DATE", "SALES_COMMISSION", "STATUS_ID",
+            "CONTACT_ID", "ORGANIZATION_ID", "ITEM_ID", "OFFICE_ADDRESS", "OFFICE_PO_BOX", "OFFICE_CITY", "OFFICE_STATE",
+            "OFFICE_POSTAL_CODE", "OFFICE_COUNTRY", "HOME_ADDRESS", "HOME_PO_BOX", "HOME_CITY", "HOME_STATE", "HOME_POSTAL_CODE",
+            "HOME_COUNTRY", "ASSIGNED_TO", "DATE_ENTERED", "DATE_MODIFIED"
+        };
+        private static readonly string Insert = Connection.InsertSql("invoice", Columns);
+        private static readonly string Update = Connection.UpdateSql("invoice", Columns);
 
         public static List<INVOICE_DETAIL> GetInvoiceByCondition(DateTime? dateFrom, DateTime? dateTo, long? statusID, string invoiceNumber, string orgName, long? assignedTo)
         {
@@ -67,7 +67,7 @@ namespace CRM.Business.Services
                     ItemService.SaveItem(c, t, item, itemDetails);
                     ItemService.MoveStock(c, t, item.ID, 1);
                     invoice.ITEM_ID = item.ID;
-                    invoice.ID = c.ExecuteScalar<long>("INSERT INTO invoice (" + Fields + ") VALUES (" + Values + ") RETURNING id", invoice, t);
+                    invoice.ID = c.ExecuteScalar<long>(Insert, invoice, t);
                     t.Commit();
                     return 1;
                 }
@@ -93,7 +93,7 @@ namespace CRM.Business.Services
                     ItemService.SaveItem(c, t, item, itemDetails);
                     ItemService.MoveStock(c, t, item.ID, 1);
                     invoice.ITEM_ID = item.ID;
-                    c.Execute("UPDATE invoice SET (" + Fields + ") = (" + Values + ") WHERE id = @ID", invoice, t);
+                    c.Execute(Update, invoice, t);
                     t.Commit();
                     return 1;
                 }

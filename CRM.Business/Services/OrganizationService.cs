@@ -18,8 +18,8 @@ namespace CRM.Business.Services
             "HOME_ADDRESS", "HOME_PO_BOX", "HOME_CITY", "HOME_STATE", "HOME_POSTAL_CODE", "HOME_COUNTRY", "ASSIGN_TO", "CREATED_BY",
             "DATE_ENTERED", "DATE_MODIFIED"
         };
-        private static readonly string Insert = "INSERT INTO organization (" + string.Join(", ", Columns) + ") VALUES (@" + string.Join(", @", Columns) + ") RETURNING id";
-        private static readonly string Update = "UPDATE organization SET " + string.Join(", ", Columns.Select(x => x + " = @" + x)) + " WHERE id = @ID";
+        private static readonly string Insert = Connection.InsertSql("organization", Columns);
+        private static readonly string Update = Connection.UpdateSql("organization", Columns);
 
         // Companies created in [dateFrom, dateTo), owned by assignedTo; empty filters match all.
         public static List<ORGANIZATION> GetCompanyByCondition(DateTime? dateFrom, DateTime? dateTo, long? assignedTo, string name, string contactNumber, string primaryEmail)

@@ -9,13 +9,15 @@ namespace CRM.Business.Services
 {
     public static class ProductService
     {
-        private const string Fields = "product_name, product_active, product_category, serial_no, description, website, image, manufacturer_id, "
-            + "usage_unit_id, unit_price, gst_percent, sales_percent, service_percent, commission_rate, balance, qty_in_stock, qty_out_stock, "
-            + "qty_in_demand, reorder_level, sales_start_date, sales_end_date, support_start_date, support_expiry_date, assign_to, date_entered, date_modified";
-
-        private const string Values = "@PRODUCT_NAME, @PRODUCT_ACTIVE, @PRODUCT_CATEGORY, @SERIAL_NO, @DESCRIPTION, @WEBSITE, @IMAGE, @MANUFACTURER_ID, "
-            + "@USAGE_UNIT_ID, @UNIT_PRICE, @GST_PERCENT, @SALES_PERCENT, @SERVICE_PERCENT, @COMMISSION_RATE, @BALANCE, @QTY_IN_STOCK, @QTY_OUT_STOCK, "
-            + "@QTY_IN_DEMAND, @REORDER_LEVEL, @SALES_START_DATE, @SALES_END_DATE, @SUPPORT_START_DATE, @SUPPORT_EXPIRY_DATE, @ASSIGN_TO, @DATE_ENTERED, @DATE_MODIFIED";
+        private static readonly string[] Columns =
+        {
+            "PRODUCT_NAME", "PRODUCT_ACTIVE", "PRODUCT_CATEGORY", "SERIAL_NO", "DESCRIPTION", "WEBSITE", "IMAGE",
+            "MANUFACTURER_ID", "USAGE_UNIT_ID", "UNIT_PRICE", "GST_PERCENT", "SALES_PERCENT", "SERVICE_PERCENT",
+            "COMMISSION_RATE", "BALANCE", "QTY_IN_STOCK", "QTY_OUT_STOCK", "QTY_IN_DEMAND", "REORDER_LEVEL", "SALES_START_DATE",
+            "SALES_END_DATE", "SUPPORT_START_DATE", "SUPPORT_EXPIRY_DATE", "ASSIGN_TO", "DATE_ENTERED", "DATE_MODIFIED"
+        };
+        private static readonly string Insert = Connection.InsertSql("product", Columns);
+        private static readonly string Update = Connection.UpdateSql("product", Columns);
 
         public static List<PRODUCT_DETAIL> GetProductByCondition(DateTime? dateFrom, DateTime? dateTo, string name, string partNumber, double? unitPrice, long? assignedTo)
         {
@@ -70,7 +72,7 @@ namespace CRM.Business.Services
         {
             return Connection.Run(c =>
             {
-                product.ID = c.ExecuteScalar<long>("INSERT INTO product (" + Fields + ") VALUES (" + Values + ") RETURNING id", product);
+                product.ID = c.ExecuteScalar<long>(Insert, product);
                 return 1;
             });
         }
@@ -79,7 +81,7 @@ namespace CRM.Business.Services
         {
             return Connection.Run(c =>
             {
-                return c.Execute("UPDATE product SET (" + Fields + ") = (" + Values + ") WHERE id = @ID", product) == 1 ? 1 : 0;
+                return c.Execute(Update, product) == 1 ? 1 : 0;
             });
         }
 

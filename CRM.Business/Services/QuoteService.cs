@@ -10,13 +10,14 @@ namespace CRM.Business.Services
     // Quotes move no stock: their lines only record the offer.
     public static class QuoteService
     {
-        private const string Fields = "subject, quote_stage_id, valid_until, contact_id, organization_id, item_id, office_address, office_po_box, "
-            + "office_city, office_state, office_postal_code, office_country, home_address, home_po_box, home_city, home_state, "
-            + "home_postal_code, home_country, assigned_to, date_entered, date_modified";
-
-        private const string Values = "@SUBJECT, @QUOTE_STAGE_ID, @VALID_UNTIL, @CONTACT_ID, @ORGANIZATION_ID, @ITEM_ID, @OFFICE_ADDRESS, @OFFICE_PO_BOX, "
-            + "@OFFICE_CITY, @OFFICE_STATE, @OFFICE_POSTAL_CODE, @OFFICE_COUNTRY, @HOME_ADDRESS, @HOME_PO_BOX, @HOME_CITY, "
-            + "@HOME_STATE, @HOME_POSTAL_CODE, @HOME_COUNTRY, @ASSIGNED_TO, @DATE_ENTERED, @DATE_MODIFIED";
+        private static readonly string[] Columns =
+        {
+            "SUBJECT", "QUOTE_STAGE_ID", "VALID_UNTIL", "CONTACT_ID", "ORGANIZATION_ID", "ITEM_ID", "OFFICE_ADDRESS",
+            "OFFICE_PO_BOX", "OFFICE_CITY", "OFFICE_STATE", "OFFICE_POSTAL_CODE", "OFFICE_COUNTRY", "HOME_ADDRESS", "HOME_PO_BOX",
+            "HOME_CITY", "HOME_STATE", "HOME_POSTAL_CODE", "HOME_COUNTRY", "ASSIGNED_TO", "DATE_ENTERED", "DATE_MODIFIED"
+        };
+        private static readonly string Insert = Connection.InsertSql("quote", Columns);
+        private static readonly string Update = Connection.UpdateSql("quote", Columns);
 
         public static List<QUOTE_DETAIL> GetQuoteByCondition(DateTime? dateFrom, DateTime? dateTo, string subject, long? stageID, string contactName, string orgName, long? assignedTo)
         {
@@ -64,7 +65,7 @@ namespace CRM.Business.Services
                 {
                     ItemService.SaveItem(c, t, item, itemDetails);
                     quote.ITEM_ID = item.ID;
-                    quote.ID = c.ExecuteScalar<long>("INSERT INTO quote (" + Fields + ") VALUES (" + Values + ") RETURNING id", quote, t);
+                    quote.ID = c.ExecuteScalar<long>(Insert, quote, t);
                     t.Commit();
                     return 1;
                 }
@@ -80,7 +81,7 @@ namespace CRM.Business.Services
                 {
                     ItemService.SaveItem(c, t, item, itemDetails);
                     quote.ITEM_ID = item.ID;
-                    if (c.Execute("UPDATE quote SET (" + Fields + ") = (" + Values + ") WHERE id = @ID", quote, t) != 1)
+                    if (c.Execute(Update, quote, t) != 1)
                     {
                         return 0;
                     }

@@ -17,8 +17,8 @@ namespace CRM.Business.Services
             "ADDRESS_COUNTRY", "ADDRESS_POSTALCODE", "CRM_EXTENSION", "IMAGE", "IS_ADMIN", "IS_SUPER_USER", "ACTIVE", "DELETED",
             "ROLE_ID", "CREATED_BY", "MODIFIED_USER_ID", "DATE_ENTERED", "DATE_MODIFIED", "PWD_LAST_CHANGED"
         };
-        private static readonly string Insert = "INSERT INTO users (" + string.Join(", ", Columns) + ") VALUES (@" + string.Join(", @", Columns) + ") RETURNING id";
-        private static readonly string Update = "UPDATE users SET " + string.Join(", ", Columns.Select(x => x + " = @" + x)) + " WHERE id = @ID";
+        private static readonly string Insert = Connection.InsertSql("users", Columns);
+        private static readonly string Update = Connection.UpdateSql("users", Columns);
 
         // The user with this name and password hash, or null.
         public static USER UserLogin(string userName, string hash)
