@@ -72,7 +72,7 @@ namespace Web.Tests.Http
             string name = Name(id, false);
             if (name != null && Regex.IsMatch(Html, "<input[^>]*type=\"(submit|image)\"[^>]*name=\"" + Regex.Escape(name) + "\"|<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*type=\"(submit|image)\"|<button[^>]*name=\"" + Regex.Escape(name) + "\""))
                 return Post(name, null, new KeyValuePair<string, string>(name, ButtonValue(name)));
-            Match m = Regex.Matches(Html, "__doPostBack\\((?:'|&#39;|\\\\')([^'&\\\\]*" + Regex.Escape(id) + ")(?:'|&#39;|\\\\')").Cast<Match>().FirstOrDefault(x => x.Groups[1].Value.EndsWith("$" + id) || x.Groups[1].Value == id);
+            Match m = Regex.Matches(Html, "__doPostBack\\((?:\\\\?'|\\\\?&#39;)([^'&\\\\]*" + Regex.Escape(id) + ")(?:\\\\?'|\\\\?&#39;)").Cast<Match>().FirstOrDefault(x => x.Groups[1].Value.EndsWith("$" + id) || x.Groups[1].Value == id);
             Assert(m != null, "no control " + id + " to click");
             return PostBack(m.Groups[1].Value, argument);
         }

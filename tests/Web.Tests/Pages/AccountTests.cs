@@ -43,7 +43,7 @@ namespace Web.Tests.Pages
             Assert.Contains(">" + UserID(name) + "</td>", s.Html);
             Assert.Contains("1 items in 1 pages", s.Html);
 
-            s.Set(Row + "chbActive", "on").PostBack(Row + "chbActive");
+            s.Set(Row + "chbActive", "on").Click(Row + "chbActive");
             Assert.True(Db.Scalar<bool>("SELECT active FROM users WHERE user_name = @name", new { name }));
 
             s.Click("ctl01$lbtnDelete");
@@ -134,7 +134,7 @@ namespace Web.Tests.Pages
             Assert.Contains(">" + inactive + "</td>", s.Html);
             Assert.DoesNotContain(">" + active + "</td>", s.Html);
 
-            s.Set(Row + "chbIsManager", "on").PostBack(Row + "chbIsManager");
+            s.Set(Row + "chbIsManager", "on").Click(Row + "chbIsManager");
             Assert.True(Db.Scalar<bool>("SELECT is_manager FROM role WHERE id = @inactive", new { inactive }));
 
             s.Click("ctl01$lbtnDelete");

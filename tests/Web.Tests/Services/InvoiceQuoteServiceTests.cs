@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CRM.Business.DBConnection;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
-using Dapper;
-using Xunit;
-
 using Web.Tests.Http;
+using Xunit;
 
 namespace Web.Tests.Services
 {
@@ -94,10 +91,7 @@ namespace Web.Tests.Services
         // A second user, to own rows that user 1 (admin) does not.
         public static long User()
         {
-            using (var c = Connection.Open())
-            {
-                return c.ExecuteScalar<long>("INSERT INTO users (user_name, name, sur_name) VALUES (@n, 'Test', 'User') RETURNING id", new { n = Db.Unique("user") });
-            }
+            return Db.Scalar<long>("INSERT INTO users (user_name, name, sur_name) VALUES (@n, 'Test', 'User') RETURNING id", new { n = Db.Unique("user") });
         }
     }
 }

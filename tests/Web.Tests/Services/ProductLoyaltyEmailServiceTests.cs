@@ -1,9 +1,8 @@
 using System;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
-using Xunit;
-
 using Web.Tests.Http;
+using Xunit;
 
 namespace Web.Tests.Services
 {

@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using CRM.Business.Services;
 using CRM.DataAccess.Entities;
-using Xunit;
-
 using Web.Tests.Http;
+using Xunit;
 
 namespace Web.Tests.Services
 {
