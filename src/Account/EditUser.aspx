@@ -3,13 +3,9 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="Con1" runat="server">
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
-            function checkMail(field, shadow) {
-                var v = document.getElementById(field).value.trim();
-                document.getElementById(shadow).value = (v == '' || /^[^@\s]+@[^@\s]+\.[^@\s]+$/.test(v)) ? 'ok' : '';
-            }
             function CheckNull() {
-                checkMail('<%= txtPrimaryMail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>');
-                checkMail('<%= txtOtherEmail.ClientID %>', '<%= txtSecondaryEmailValidate.ClientID %>');
+                CheckShadow('<%= txtPrimaryMail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
+                CheckShadow('<%= txtOtherEmail.ClientID %>', '<%= txtSecondaryEmailValidate.ClientID %>', reEmail);
             }
             function previewImage(input) {
                 if (!input.files || !input.files[0]) return;

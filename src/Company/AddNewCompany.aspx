@@ -3,15 +3,11 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="Con1" runat="server">
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
-            var reEmail = /^[^\s@]+@[^\s@]+\.[^\s@]+$/, reUrl = /^(https?:\/\/)?([\w-]+\.)+[\w-]{2,}(\/\S*)?$/i;
-            function shadow(field, box, re) {
-                var v = document.getElementById(field).value.trim();
-                document.getElementById(box).value = v == '' || re.test(v) ? '1' : '';
-            }
+            var reUrl = /^(https?:\/\/)?([\w-]+\.)+[\w-]{2,}(\/\S*)?$/i;
             function CheckNull() {
-                shadow('<%= txtCompanyWebsite.ClientID %>', '<%= txtComWebsiteURL.ClientID %>', reUrl);
-                shadow('<%= txtPrimaryEmail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
-                shadow('<%= txtSecondaryEmail.ClientID %>', '<%= txtSecondaryEmailValidate.ClientID %>', reEmail);
+                CheckShadow('<%= txtCompanyWebsite.ClientID %>', '<%= txtComWebsiteURL.ClientID %>', reUrl);
+                CheckShadow('<%= txtPrimaryEmail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
+                CheckShadow('<%= txtSecondaryEmail.ClientID %>', '<%= txtSecondaryEmailValidate.ClientID %>', reEmail);
             }
             function clearMemberOf() {
                 document.getElementById('<%= hdntxtOrgID.ClientID %>').value = '';

@@ -3,17 +3,13 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="Con1" runat="server">
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
-            var reEmail = /^[^\s@]+@[^\s@]+\.[^\s@]+$/, reUrl = /^(https?:\/\/)?([\w-]+\.)+[\w-]{2,}(\/\S*)?$/i;
-            function shadow(field, box, re) {
-                var v = field.value.trim();
-                document.getElementById(box).value = v == '' || re.test(v) ? '1' : '';
-            }
+            var reUrl = /^(https?:\/\/)?([\w-]+\.)+[\w-]{2,}(\/\S*)?$/i;
             function CheckNull() {
-                shadow(document.getElementById('<%= txtPrimaryEmail.ClientID %>'), '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
-                shadow(document.getElementById('<%= txtSecondaryEmail.ClientID %>'), '<%= txtSecondaryEmailValidate.ClientID %>', reEmail);
+                CheckShadow('<%= txtPrimaryEmail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
+                CheckShadow('<%= txtSecondaryEmail.ClientID %>', '<%= txtSecondaryEmailValidate.ClientID %>', reEmail);
             }
             function txtWebsite_Textchanged(box) {
-                shadow(box, '<%= txtComWebsiteURL.ClientID %>', reUrl);
+                CheckShadow(box.id, '<%= txtComWebsiteURL.ClientID %>', reUrl);
                 return true;
             }
             function clearMemberOf() {

@@ -6,8 +6,7 @@
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
             function CheckNull() {
-                var v = document.getElementById('<%= txtPrimaryEmail.ClientID %>').value.trim();
-                document.getElementById('<%= txtPrimaryEmailValidate.ClientID %>').value = v == '' || /^[^\s@]+@[^\s@]+\.[^\s@]+$/.test(v) ? '1' : '';
+                CheckShadow('<%= txtPrimaryEmail.ClientID %>', '<%= txtPrimaryEmailValidate.ClientID %>', reEmail);
             }
             function clearOrganization() {
                 document.getElementById('<%= hdntxtOrgID.ClientID %>').value = '';

@@ -4,9 +4,7 @@
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
             function CheckNull() {
-                var web = document.getElementById('<%= txtWebsite.ClientID %>').value.trim();
-                document.getElementById('<%= txtComWebsiteURL.ClientID %>').value =
-                    web == '' || /^(https?:\/\/)?([\w-]+\.)+[\w-]+(:\d+)?(\/\S*)?$/i.test(web) ? 'ok' : '';
+                CheckShadow('<%= txtWebsite.ClientID %>', '<%= txtComWebsiteURL.ClientID %>', /^(https?:\/\/)?([\w-]+\.)+[\w-]+(:\d+)?(\/\S*)?$/i);
             }
             function showPanels() {
                 var pairs = [['<%= chbGST.ClientID %>', '<%= panelGST.ClientID %>'], ['<%= chbSales.ClientID %>', '<%= panelSales.ClientID %>'],
