@@ -197,7 +197,7 @@ namespace Web.Account
             {
                 EmpTemp = resultTemp;
             }
-            string strCallScript = "parent.location='mailto:" + lk.Text + "?Subject=" + EmpTemp.SUBJECT + "&Body=" + EmpTemp.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A") + "'";
+            string strCallScript = "parent.location='mailto:" + lk.Text + "?Subject=" + EmpTemp.SUBJECT + "&Body=" + EmpTemp.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A") + "';";
             ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", strCallScript, true);
         }
 

@@ -121,7 +121,7 @@ namespace Web.Company
 
             string email = CurrentLink.Text;
             string strscript = "" + "parent.location='mailto:" + email + "?" + "Subject=" + et.SUBJECT +
-                "&Body=" + et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A") + "'";
+                "&Body=" + et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A") + "';";
 
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", strscript, true);
         }

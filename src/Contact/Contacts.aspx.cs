@@ -187,7 +187,7 @@ namespace Web.Contact
             // because the whole URL sits inside a single-quoted script string.
             String script = "parent.location='mailto:" + HttpUtility.JavaScriptStringEncode(mail)
                 + "?Subject=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(emailTemplate.SUBJECT ?? ""))
-                + "&Body=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(emailTemplate.MESSAGE ?? "")) + "'";
+                + "&Body=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(emailTemplate.MESSAGE ?? "")) + "';";
             ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", script, true);
         }
         /// <summary>

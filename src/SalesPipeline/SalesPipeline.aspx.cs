@@ -83,7 +83,7 @@ namespace Web.SalesPipeline
 
             string leadEmail = lbtn.Text;
 
-            string strScript = "parent.location='" + HttpUtility.JavaScriptStringEncode("mailto:" + leadEmail + "?Subject=" + et.SUBJECT + "&Body=" + et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A")) + "'";
+            string strScript = "parent.location='" + HttpUtility.JavaScriptStringEncode("mailto:" + leadEmail + "?Subject=" + et.SUBJECT + "&Body=" + et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A")) + "';";
 
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", strScript, true);
 

@@ -36,12 +36,16 @@ namespace Web.Tests.Pages
         [Fact]
         public void UsersSearchesByNameTogglesActiveAndDeletesARowWithoutRole()
         {
-            string name = SiteTests.NewUser("pw", active: false);
+            string name = SiteTests.NewUser("pw", active: false, email: "u@crm.example");
             Db.Execute("UPDATE users SET role_id = NULL WHERE user_name = @name", new { name });
+            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
             WebSession s = WebSession.SignIn().Get("Account/Users.aspx");
             s.Set("txtUserName", name).Click("btnSearch");
             Assert.Contains(">" + UserID(name) + "</td>", s.Html);
             Assert.Contains("1 items in 1 pages", s.Html);
+
+            s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
+            Assert.Contains("parent.location='mailto:u@crm.example?Subject=Offer&Body=Hello';", s.Html);
 
             s.Set(Row + "chbActive", "on").Click(Row + "chbActive");
             Assert.True(Db.Scalar<bool>("SELECT active FROM users WHERE user_name = @name", new { name }));

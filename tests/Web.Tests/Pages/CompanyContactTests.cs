@@ -38,10 +38,15 @@ namespace Web.Tests.Pages
             string name = Db.Unique("co"), other = Db.Unique("co");
             long id = NewCompany(name);
             NewCompany(other);
+            Db.Execute("UPDATE organization SET primary_email = 'info@co.example' WHERE id = @id", new { id });
+            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
             WebSession s = WebSession.SignIn().Get("Company/Companies.aspx");
             s.Set("txtCompanyName", name).Click("btnSearch");
             Assert.Matches("<td>" + name + "</td>.*?<td>CRM Admin</td>", s.Html);
             Assert.DoesNotContain(other, s.Html);
+
+            s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
+            Assert.Contains("parent.location='mailto:info@co.example?Subject=Offer&Body=Hello';", s.Html);
 
             s.Click("lbtnDelete");
             Assert.Contains("ShowMessage('Delete company successful !')", s.Html);
@@ -87,9 +92,13 @@ namespace Web.Tests.Pages
         {
             string org = Db.Unique("co"), email = Db.Unique("c") + "@mail.example";
             long id = NewContact(Db.Unique("sur"), NewCompany(org), email);
+            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
             WebSession s = WebSession.SignIn().Get("Contact/Contacts.aspx");
             s.Set("txtEmail", email).Click("btnSearch");
             Assert.Matches(new Regex("class=\"rg-group\">\\s*<td[^>]*><span[^>]*>" + org + "</span>.*?>" + email + "</a>", RegexOptions.Singleline), s.Html);
+
+            s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
+            Assert.Contains("parent.location='mailto:" + email + "?Subject=Offer&Body=Hello';", s.Html);
 
             s.Click("lbtnDelete");
             Assert.Contains("ShowMessage('Delete contact successful !')", s.Html);

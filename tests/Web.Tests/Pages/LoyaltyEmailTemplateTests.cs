@@ -12,7 +12,7 @@ namespace Web.Tests.Pages
                 + "VALUES (@name, 'test', 10, 2, (SELECT id FROM users WHERE user_name = 'admin'), @now, @now) RETURNING id", new { name, now = DateTime.Now });
         }
 
-        private static long NewTemplate(string name, string subject)
+        internal static long NewTemplate(string name, string subject)
         {
             return Db.Scalar<long>("INSERT INTO email_template (template_name, subject, description, message) VALUES (@name, @subject, 'test', 'Hello') RETURNING id", new { name, subject });
         }
