@@ -11,9 +11,10 @@ namespace Web.Tests.Pages
         {
             long owner = Db.Scalar<long>("SELECT id FROM users WHERE user_name = @name", new { name = SiteTests.NewUser("pw") });
             string yes = Db.Unique("yes"), no = Db.Unique("no"), quoted = Db.Unique("quo");
-            NewContact(yes, owner: owner, step: "1", appointment: true);
+            NewContact(yes, owner: owner, step: "1", appointment: true, email: yes + "@mail.example");
             NewContact(no, owner: owner, step: "1", appointment: false);
             NewContact(quoted, owner: owner, step: "2", appointment: true, quotation: true);
+            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
             WebSession s = WebSession.SignIn().Get("SalesPipeline/SalesPipeline.aspx");
             Assert.DoesNotContain("No records to display.", s.Html);
             s.Set("ddlStatus", "1").Set("Answer", "rbtnYes").Set("ddlAssignedTo", owner.ToString()).Click("btnSearch");
@@ -21,6 +22,9 @@ namespace Web.Tests.Pages
             Assert.Contains(">Appointment</span>", s.Html);
             Assert.DoesNotContain(no, s.Html);
             Assert.DoesNotContain(quoted, s.Html);
+
+            s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
+            Assert.Matches("parent\\.location='mailto:" + yes + "@mail\\.example\\?Subject=Offer(&|\\\\u0026)Body=Hello';", s.Html);
         }
 
         [Fact]
@@ -33,6 +37,12 @@ namespace Web.Tests.Pages
             Assert.Contains("closeWin();", s.Html);
             Assert.Equal("2|t|f|||call back in May", Steps(id));
             Assert.Equal("too dear", Db.Scalar<string>("SELECT rejected_reason FROM quotation_issues WHERE contact_id = @id AND is_rejected", new { id }));
+
+            // a contact with only "Appointment: Yes" keeps its steps when just a note is saved
+            long onlyAppointment = NewContact(Db.Unique("sur"), step: "1", appointment: true);
+            s.Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=" + onlyAppointment).Set("txtNotes", "a note").Click("btnSave");
+            Assert.Equal("1|t||||a note", Steps(onlyAppointment));
+            Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quotation_issues WHERE contact_id = @onlyAppointment", new { onlyAppointment }));
         }
     }
 }
