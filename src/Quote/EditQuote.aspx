@@ -138,7 +138,7 @@
         </tr>
     </table>
     <h3>Products</h3>
-    <button id="btnAddProduct" runat="server" type="button" onserverclick="btnAddProduct_ServerClick">Add product</button>
+    <button id="btnAddProduct" runat="server" type="button" onserverclick="btnAddProduct_ServerClick" causesvalidation="false">Add product</button>
     <telerik:RadGrid ID="RadGrid1" runat="server" AllowPaging="true" PageSize="10" ShowFooter="true"
         OnNeedDataSource="RadGrid1_NeedDataSource" OnItemCommand="RadGrid1_ItemCommand" OnItemDataBound="RadGrid1_ItemDataBound">
         <MasterTableView DataKeyNames="ID,ProductID">

@@ -369,7 +369,8 @@ namespace Telerik.Web.UI
     /// <summary>
     /// A text &lt;input&gt; holding a number: Value (double?, null when empty), Text, TextChanged (raised
     /// when the posted value differs), AutoPostBack, MinValue/MaxValue, ReadOnly, EmptyMessage,
-    /// NumberFormat-DecimalDigits. Posted text is read leniently (separators and symbols ignored).
+    /// NumberFormat-DecimalDigits. Posted text is read leniently (separators and symbols ignored); a
+    /// ReadOnly box still takes the value that the page's script posts (a footer total).
     /// </summary>
     public class RadNumericTextBox : InputControl, IPostBackDataHandler
     {
@@ -424,7 +425,7 @@ namespace Telerik.Web.UI
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             string posted = postCollection[postDataKey];
-            if (posted == null || ReadOnly) return false;
+            if (posted == null) return false;
             double? now = Parse(posted);
             if (now == Value) return false;
             Value = now;

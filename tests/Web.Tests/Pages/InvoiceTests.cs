@@ -56,8 +56,11 @@ namespace Web.Tests.Pages
         {
             long product = Product();
             WebSession s = WebSession.SignIn().Get("Invoice/AddNewInvoice.aspx");
-            s.Set("ctl01$rntxtQuantity", "3").Set("ctl01$rntxtDiscountPercent", "10");
+            s.Set("ctl01$rntxtDiscountPercent", "10");
             Pick(s, product, 0);
+            // a quantity change posts back with the line's total and the footer that the page's script shows (3 x 100 + 10 % - 10 %)
+            s.Set("ctl01$rntxtQuantity", "3").Set("ctl01$rntxtTotalPrice", "297.00").Set("ctl01$rntxtCurrentBalance", "7.00").Set("rntxtTotalPriceFooter", "297.00").Click("ctl01$rntxtQuantity");
+            Assert.Equal(Regex.Matches(s.Html, "\\$rntxtTotalPrice\" value=\"([^\"]*)\"").Cast<Match>().Sum(m => double.Parse(m.Groups[1].Value)), double.Parse(s.Value("rntxtTotalPriceFooter")));
             s.Click("btnAddProduct").Set("ctl02$rntxtQuantity", "12").Set("ctl02$Discount", "rbtnPrice").Set("ctl02$rntxtDiscountPrice", "5");
             Pick(s, product, 1);
             s.Click("btnAddProduct").Click("btnTop_Save");                                          // a spare empty line is left out
@@ -83,8 +86,9 @@ namespace Web.Tests.Pages
             WebSession s = WebSession.SignIn().Get("Invoice/EditInvoice.aspx?id=" + invoice.ID);
             Assert.Equal("10.00", s.Value("ctl01$rntxtBalance"));                                   // 7 in stock + this invoice's 3
 
-            // a new quantity with the total and balance the page's script shows for it (5 x 100 + 10 %), and a line of 2 less 5
-            s.Set("ctl01$rntxtQuantity", "5").Set("ctl01$rntxtTotalPrice", "550.00").Set("ctl01$rntxtCurrentBalance", "5.00");
+            // a new quantity posts back with the total, balance and footer the page's script shows for it (5 x 100 + 10 %); then a line of 2 less 5
+            s.Set("ctl01$rntxtQuantity", "5").Set("ctl01$rntxtTotalPrice", "550.00").Set("ctl01$rntxtCurrentBalance", "5.00").Set("rntxtTotalPriceFooter", "550.00").Click("ctl01$rntxtQuantity");
+            Assert.Equal(Regex.Matches(s.Html, "\\$rntxtTotalPrice\" value=\"([^\"]*)\"").Cast<Match>().Sum(m => double.Parse(m.Groups[1].Value)), double.Parse(s.Value("rntxtTotalPriceFooter")));
             s.Click("btnAddProduct").Set("ctl02$rntxtQuantity", "2").Set("ctl02$Discount", "rbtnPrice").Set("ctl02$rntxtDiscountPrice", "5");
             Pick(s, product, 1);
             s.Click("btnTop_Save");

@@ -151,7 +151,9 @@ namespace Web.Tests.Pages
             string subject = Db.Unique("Quote");
             WebSession s = WebSession.SignIn().Get("Quote/AddNewQuote.aspx");
             s.Set("ctl01$ddlProduct", a.ToString()).Click("ctl01$ddlProduct");
-            s.Click("btnAddProduct").Set("ctl02$ddlProduct", b.ToString()).Click("ctl02$ddlProduct");
+            s.Click("btnAddProduct");
+            Assert.DoesNotContain("Subject is required.", s.Html);                                  // a line is added before the subject is typed
+            s.Set("ctl02$ddlProduct", b.ToString()).Click("ctl02$ddlProduct");
             // as the page script does on each change, the line totals are posted with their inputs
             s.Set("txtSubject", subject).Set("ctl01$rntxtQuantity", "2").Set("ctl01$rntxtDiscountPercent", "10").Set("ctl01$rntxtTotalPrice", "198.00")
                 .Set("ctl02$rntxtQuantity", "3").Set("ctl02$Discount", "rbtnPrice").Set("ctl02$rntxtDiscountPrice", "20").Set("ctl02$rntxtTotalPrice", "130.00")
