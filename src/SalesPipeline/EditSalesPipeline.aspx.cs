@@ -107,9 +107,7 @@ namespace Web.SalesPipeline
                 showStep("1");
 
                 //QuotationIssue
-                if (conDe.APPOINTMENT != null && conDe.APPOINTMENT.Value == true)
-                {
-                if (conDe.QUOTATION_ISSUE != null)
+                if (conDe.APPOINTMENT != null && conDe.APPOINTMENT.Value == true && conDe.QUOTATION_ISSUE != null)
                 {
                     aStep2.Style["display"] = conDe.APPOINTMENT.HasValue ? (conDe.APPOINTMENT.Value ? "block" : "none") : "none";
                 rbtnQuotationIssueYes.Checked = conDe.QUOTATION_ISSUE.HasValue ? (conDe.QUOTATION_ISSUE.Value ? true : false) : false;
@@ -132,7 +130,6 @@ namespace Web.SalesPipeline
                 divQIPendingReason.Style["display"] = conDe.QUOTATION_ISSUE_IS_PENDING.HasValue ? (conDe.QUOTATION_ISSUE_IS_PENDING.Value ? "block" : "none") : "none";
                 divQIRejectedReason.Style["display"] = conDe.QUOTATION_ISSUE_IS_REJECTED.HasValue ? (conDe.QUOTATION_ISSUE_IS_REJECTED.Value ? "block" : "none") : "none";
                 showStep("2");
-                }
                 }
 
                     // Deposit Collection
