@@ -13,6 +13,7 @@ namespace Web.Tests.Http
     {
         public const string BaseUrl = "http://127.0.0.1:8080/";
         private readonly HttpClient client;
+        private readonly CookieContainer cookies = new CookieContainer();
         private List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         private readonly Dictionary<string, Tuple<string, byte[]>> files = new Dictionary<string, Tuple<string, byte[]>>();
         private string action;
@@ -23,7 +24,7 @@ namespace Web.Tests.Http
 
         public WebSession()
         {
-            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true }) { Timeout = TimeSpan.FromMinutes(3) };
+            client = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = true }) { Timeout = TimeSpan.FromMinutes(3) };
         }
 
         // A session signed in as the given user (the seed's administrator by default), on Home.
@@ -33,6 +34,15 @@ namespace Web.Tests.Http
             s.Get("Account/Login.aspx");
             s.Set("txtUsername", user).Set("txtPassword", password).Click("btnLogin");
             return s;
+        }
+
+        // Drops the server session's cookie and keeps the sign-in cookie, as when the session has expired.
+        public WebSession ExpireSession()
+        {
+            foreach (Cookie c in cookies.GetCookies(new Uri(BaseUrl)))
+                if (c.Name == "ASP.NET_SessionId")
+                    c.Expired = true;
+            return this;
         }
 
         public WebSession Get(string path)
