@@ -141,7 +141,7 @@ namespace Web.Account
                 smtpClient.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
                 smtpClient.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                 smtpClient.EnableSsl = Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["SmtpEnableSsl"]);
-                smtpClient.Credentials = new NetworkCredential("noreply@mailer.example", "<SMTP_PASSWORD>");
+                smtpClient.Credentials = new NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["SmtpUser"], System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
 
                 smtpClient.Send(message);
                 msg = "Successful ! Please check your email !";
