@@ -71,10 +71,10 @@ namespace Web
             {
                 if (user != null)
                 {
-                    lblUsername.Text = user.USER_NAME + "&nbsp";
+                    lblUsername.Text = System.Web.HttpUtility.HtmlEncode(user.USER_NAME) + "&nbsp";
                     imgAvatar.Attributes["src"] = user.IMAGE;
 
-                    liManagerUser.Visible = user.IS_ADMIN.Value;
+                    liManagerUser.Visible = user.IS_ADMIN == true;
                     hrBelowManagerUsers.Visible = liManagerUser.Visible;
 
                     liManagerRole.Visible = user.IS_ADMIN == true ? true : false;

@@ -8,7 +8,7 @@ namespace Web.Account
     
     public partial class AddNewRole : System.Web.UI.Page
     {
-        static string prevPage = string.Empty;
+        string prevPage { get { return (string)(ViewState["prevPage"] ?? string.Empty); } set { ViewState["prevPage"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack)

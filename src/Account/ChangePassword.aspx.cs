@@ -12,9 +12,9 @@ namespace Web.Account
 {
     public partial class ChangePassword : System.Web.UI.Page
     {
-        static USER user = null;
-        static ROLE r = null;
-        static string requestEdit = string.Empty;
+        USER user { get { return (USER)Session["ChangePassword.user"]; } set { Session["ChangePassword.user"] = value; } }
+        ROLE r { get { return (ROLE)Session["ChangePassword.r"]; } set { Session["ChangePassword.r"] = value; } }
+        string requestEdit { get { return (string)(ViewState["requestEdit"] ?? string.Empty); } set { ViewState["requestEdit"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack)
@@ -23,7 +23,7 @@ namespace Web.Account
             if (user != null)
             {
                 r = RoleService.GetRoleByID(user.ROLE_ID.Value);
-                if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
+                if (user.IS_ADMIN != true && !r.IS_MANAGER)
                     return;
                 requestEdit = Request.QueryString["UserID"];
             }
@@ -31,6 +31,9 @@ namespace Web.Account
 
         protected void btn_Save_ServerClick(object sender, EventArgs e)
         {
+            user = (USER)Session["User"];
+            if (user == null || (user.IS_ADMIN != true && !RoleService.GetRoleByID(user.ROLE_ID.Value).IS_MANAGER))
+                return;
             if (requestEdit != null)
             {
                 if (requestEdit.Trim() != "")

@@ -7,9 +7,9 @@ namespace Web.Account
 {
     public partial class EditRole : System.Web.UI.Page
     {
-        static ROLE role = null;
-        static string prevPage = string.Empty;
-        static long roleID;
+        ROLE role { get { return (ROLE)Session["EditRole.role"]; } set { Session["EditRole.role"] = value; } }
+        string prevPage { get { return (string)(ViewState["prevPage"] ?? string.Empty); } set { ViewState["prevPage"] = value; } }
+        long roleID { get { return (long)(ViewState["roleID"] ?? 0L); } set { ViewState["roleID"] = value; } }
 
 
 

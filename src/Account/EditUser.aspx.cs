@@ -9,12 +9,12 @@ namespace Web.Account
 {
     public partial class EditUser : System.Web.UI.Page
     {
-        static long UserID;
-        static string prevPage = string.Empty;
-        static USER user;
+        long UserID { get { return (long)(ViewState["UserID"] ?? 0L); } set { ViewState["UserID"] = value; } }
+        string prevPage { get { return (string)(ViewState["prevPage"] ?? string.Empty); } set { ViewState["prevPage"] = value; } }
+        USER user { get { return (USER)Session["EditUser.user"]; } set { Session["EditUser.user"] = value; } }
         static string defaultImage = "~/UserImages/noavatar.png";
-        static bool clickdelete = false;
-        static USER usersession;
+        bool clickdelete { get { return (bool)(ViewState["clickdelete"] ?? false); } set { ViewState["clickdelete"] = value; } }
+        USER usersession { get { return (USER)Session["EditUser.usersession"]; } set { Session["EditUser.usersession"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -103,11 +103,8 @@ namespace Web.Account
         {
             USER u = UserService.GetUserByID(UserID);
 
-            u.CREATED_BY = 1;
-            u.DATE_ENTERED = DateTime.Now;
             u.MODIFIED_USER_ID = 1;
-            u.DATE_MODIFIED = u.DATE_ENTERED;
-            u.PWD_LAST_CHANGED = u.DATE_ENTERED;
+            u.DATE_MODIFIED = DateTime.Now;
             u.USER_NAME = txtUsername.Text;
             u.PRIMARY_EMAIL = txtPrimaryMail.Text;
             u.SUR_NAME = txtFirstName.Text;

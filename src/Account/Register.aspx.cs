@@ -9,10 +9,10 @@ namespace Web.Account
 {
     public partial class Register : System.Web.UI.Page
     {
-        private static string prevPage = string.Empty;
-        private static USER user;
+        private string prevPage { get { return (string)(ViewState["prevPage"] ?? string.Empty); } set { ViewState["prevPage"] = value; } }
+        private USER user { get { return (USER)Session["Register.user"]; } set { Session["Register.user"] = value; } }
         private static string defaultImage = "~/UserImages/noavatar.png";
-        private static long UserID;
+        private long UserID { get { return (long)(ViewState["UserID"] ?? 0L); } set { ViewState["UserID"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack == true)

@@ -10,16 +10,17 @@ namespace Web.Account
 {
     public partial class Roles : System.Web.UI.Page
     {
-        private static List<ROLE> lRole;
+        private List<ROLE> lRole { get { return (List<ROLE>)Session["Roles.lRole"]; } set { Session["Roles.lRole"] = value; } }
         private static USER user;
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (IsPostBack && (Session["User"] == null || ((USER)Session["User"]).IS_ADMIN != true)) Response.Redirect("~/Account/Login.aspx");
             if (IsPostBack) return;
 
             var user = (USER)Session["User"];
             if (user != null)
             {
-                if ((bool)user.IS_ADMIN == true)
+                if (user.IS_ADMIN == true)
                 {
                     lRole = bindGrid("", null, null);
                     RadGrid1.DataSource = lRole;

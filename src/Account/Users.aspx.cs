@@ -13,7 +13,7 @@ namespace Web.Account
 {
     public partial class Users : System.Web.UI.Page
     {
-        static List<USER_DETAIL> UserDetails = new List<USER_DETAIL>();
+        List<USER_DETAIL> UserDetails { get { return (List<USER_DETAIL>)Session["Users.UserDetails"] ?? new List<USER_DETAIL>(); } set { Session["Users.UserDetails"] = value; } }
         static USER user = new USER();
 
         private USER CurrentUser
@@ -23,6 +23,7 @@ namespace Web.Account
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (IsPostBack && CurrentUser == null) Response.Redirect("~/Account/Login.aspx");
             if (IsPostBack) return;
 
             USER current = CurrentUser;
@@ -197,7 +198,7 @@ namespace Web.Account
             {
                 EmpTemp = resultTemp;
             }
-            string strCallScript = "parent.location='mailto:" + lk.Text + "?Subject=" + EmpTemp.SUBJECT + "&Body=" + EmpTemp.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A") + "';";
+            string strCallScript = "parent.location='mailto:" + HttpUtility.JavaScriptStringEncode(lk.Text) + "?Subject=" + HttpUtility.JavaScriptStringEncode(EmpTemp.SUBJECT) + "&Body=" + HttpUtility.JavaScriptStringEncode(EmpTemp.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A")) + "';";
             ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", strCallScript, true);
         }
 

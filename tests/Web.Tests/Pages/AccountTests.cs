@@ -38,7 +38,7 @@ namespace Web.Tests.Pages
         {
             string name = SiteTests.NewUser("pw", active: false, email: "u@crm.example");
             Db.Execute("UPDATE users SET role_id = NULL WHERE user_name = @name", new { name });
-            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
+            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer"), quoted = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Today's offer");
             WebSession s = WebSession.SignIn().Get("Account/Users.aspx");
             s.Set("txtUserName", name).Click("btnSearch");
             Assert.Contains(">" + UserID(name) + "</td>", s.Html);
@@ -46,6 +46,8 @@ namespace Web.Tests.Pages
 
             s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
             Assert.Contains("parent.location='mailto:u@crm.example?Subject=Offer&Body=Hello';", s.Html);
+            s.Set("ddlEmailTemplate", quoted.ToString()).Click("lbtnEmail");
+            Assert.Contains("parent.location='mailto:u@crm.example?Subject=Today\\u0027s offer&Body=Hello';", s.Html);
 
             s.Set(Row + "chbActive", "on").Click(Row + "chbActive");
             Assert.True(Db.Scalar<bool>("SELECT active FROM users WHERE user_name = @name", new { name }));
@@ -63,7 +65,9 @@ namespace Web.Tests.Pages
             foreach (string n in new[] { prefix + "a", prefix + "b" })
                 Db.Execute("INSERT INTO users (user_name, name, primary_email, active, is_admin, role_id) VALUES (@n, 'Csv', @mail, true, false, 1)", new { n, mail = n + "@crm.example" });
             WebSession s = WebSession.SignIn().Get("Account/Users.aspx");
-            s.Set("txtUserName", prefix).Click("btnSearch").Click("lbtnExportToCSV");
+            s.Set("txtUserName", prefix).Click("btnSearch");
+            WebSession.SignIn().Get("Account/Users.aspx").Set("txtUserName", "admin").Click("btnSearch");
+            s.Click("lbtnExportToCSV");
 
             string[] lines = s.Html.Trim().Split(new[] { "\r\n" }, StringSplitOptions.None);
             Assert.Equal(3, lines.Length);
@@ -74,6 +78,16 @@ namespace Web.Tests.Pages
 
             // the next list still offers the roles in its rows
             Assert.Matches("ddlRoleName[^>]*>\\s*<option value=\"-1\">", s.Get("Account/Users.aspx").Html);
+        }
+
+        [Fact]
+        public void UsersSendsAnExpiredSessionToTheLoginWithoutAChange()
+        {
+            string name = SiteTests.NewUser("pw");
+            WebSession s = WebSession.SignIn().Get("Account/Users.aspx").Set("txtUserName", name).Click("btnSearch");
+            s.ExpireSession().Set(Row + "chbActive", null).Click(Row + "chbActive");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
+            Assert.True(Db.Scalar<bool>("SELECT active FROM users WHERE user_name = @name", new { name }));
         }
 
         [Fact]
@@ -104,6 +118,7 @@ namespace Web.Tests.Pages
             s.Click("lbtnDeleteImage").Click("btnTop_Save");
             Assert.Equal("Update user successful !", Message(s));
             Assert.Equal("~/UserImages/noavatar.png", Db.Scalar<string>("SELECT image FROM users WHERE user_name = @name", new { name }));
+            Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM users WHERE user_name = @name AND created_by IS NULL AND date_entered IS NULL AND pwd_last_changed IS NULL AND date_modified IS NOT NULL", new { name }));
 
             s.Get(page).Set("txtPrimaryMail", name + "@crm.example").SetFile("AsyncUpload1", "me.png", Png).Click("btnTop_Save");
             s.Get(page).Set("txtTitle", "Boss").Click("btnBottom_Save");
@@ -116,6 +131,38 @@ namespace Web.Tests.Pages
             s.Get(page).Click("btnTop_Delete");
             Assert.Equal("Delete user successful !", Message(s));
             Assert.Equal(0, Db.Scalar<int>("SELECT COUNT(*) FROM users WHERE user_name = @name", new { name }));
+        }
+
+        [Fact]
+        public void EditUserSavesTheUserOfItsOwnPage()
+        {
+            string x = SiteTests.NewUser("pw"), y = SiteTests.NewUser("pw");
+            Db.Execute("UPDATE users SET image = '~/UserImages/y.png' WHERE user_name = @y", new { y });
+            WebSession a = WebSession.SignIn().Get("Account/EditUser.aspx?id=" + UserID(x));
+            WebSession b = WebSession.SignIn().Get("Account/EditUser.aspx?id=" + UserID(y));
+            a.Click("lbtnDeleteImage");
+            b.Click("btnTop_Save");
+            a.Set("txtTitle", "Boss").Click("btnTop_Save");
+            Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM users WHERE user_name = @y AND COALESCE(title, '') = '' AND image = '~/UserImages/y.png'", new { y }));
+            Assert.Equal("Boss", Db.Scalar<string>("SELECT title FROM users WHERE user_name = @x", new { x }));
+        }
+
+        private static WebSession NewPassword(WebSession s, string password)
+        {
+            return s.Set("txtPassword", password).Set("txtConfirmPassword", password).Click("btnSave");
+        }
+
+        [Fact]
+        public void ChangePasswordChangesOnlyItsPageUserForAnAdministratorOrManager()
+        {
+            string a = SiteTests.NewUser("old"), b = SiteTests.NewUser("old");
+            WebSession s = WebSession.SignIn().Get("Account/ChangePassword.aspx?UserID=" + UserID(a));
+            WebSession other = WebSession.SignIn().Get("Account/ChangePassword.aspx?UserID=" + UserID(b));
+            NewPassword(s, "New@123");
+            NewPassword(WebSession.SignIn(SiteTests.NewUser("pw", roleID: NewRole(Db.Unique("role"), true)), "pw").Get("Account/ChangePassword.aspx?UserID=" + UserID(a)), "Plain@1");
+            NewPassword(other.ExpireSession(), "Late@1");
+            Assert.EndsWith("/Home.aspx", WebSession.SignIn(a, "New@123").Url.AbsolutePath);
+            Assert.EndsWith("/Home.aspx", WebSession.SignIn(b, "old").Url.AbsolutePath);
         }
 
         [Fact]
@@ -137,6 +184,7 @@ namespace Web.Tests.Pages
             s.Set("txtRoleName", prefix).Set("Active", "RadButton2").Click("btnSearch");
             Assert.Contains(">" + inactive + "</td>", s.Html);
             Assert.DoesNotContain(">" + active + "</td>", s.Html);
+            WebSession.SignIn().Get("Account/Roles.aspx").Set("txtRoleName", prefix).Click("btnSearch");
 
             s.Set(Row + "chbIsManager", "on").Click(Row + "chbIsManager");
             Assert.True(Db.Scalar<bool>("SELECT is_manager FROM role WHERE id = @inactive", new { inactive }));
@@ -144,6 +192,16 @@ namespace Web.Tests.Pages
             s.Click("ctl01$lbtnDelete");
             Assert.Equal("Delete role successful !", Message(s));
             Assert.Equal(0, Db.Scalar<int>("SELECT COUNT(*) FROM role WHERE id = @inactive", new { inactive }));
+            Assert.DoesNotContain(">" + active + "</td>", s.Html);
+        }
+
+        [Fact]
+        public void RolesSendsAUserWhoIsNotAdministratorToTheLogin()
+        {
+            string prefix = Db.Unique("role");
+            WebSession s = WebSession.SignIn(SiteTests.NewUser("pw", roleID: NewRole(prefix, true)), "pw").Get("Account/Roles.aspx");
+            s.Set("txtRoleName", prefix).Click("btnSearch");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -173,6 +231,13 @@ namespace Web.Tests.Pages
             Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM role WHERE id = @id AND description = 'Edited' AND NOT active", new { id }));
             string next = Regex.Match(s.Html, @"ShowMessageAndRedirect\('[^']*','([^']*)'").Groups[1].Value;
             Assert.Contains("<h2>Roles</h2>", s.Get(new Uri(s.Url, next).AbsoluteUri).Html);
+
+            long other = NewRole(name + "b", true);
+            s.Get("Account/EditRole.aspx?id=" + id);
+            WebSession.SignIn().Get("Account/EditRole.aspx?id=" + other);
+            s.Set("txtDescription", "Mine").Click("btnTop_Save");
+            Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM role WHERE id = @id AND description = 'Mine'", new { id }));
+            Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM role WHERE id = @other AND role_name = @n AND description IS NULL", new { other, n = name + "b" }));
 
             s.Get("Account/EditRole.aspx?id=" + id).Click("btnBottom_Delete");
             Assert.Equal("Delete role successful !", Message(s));

@@ -69,6 +69,18 @@ namespace Web.Tests.Pages
         }
 
         [Fact]
+        public void MasterShowsTheUserNameAsTextForAUserWithoutAdministratorFlag()
+        {
+            string name = NewUser("pw");
+            Db.Execute("UPDATE users SET user_name = @n, is_admin = NULL WHERE user_name = @name", new { n = name + "&co", name });
+            WebSession s = WebSession.SignIn(name + "&co", "pw");
+            Assert.EndsWith("/Home.aspx", s.Url.AbsolutePath);
+            Assert.Contains(name + "&amp;co&nbsp", s.Html);
+            Assert.DoesNotContain("Manage Users", s.Html);
+            Assert.Contains("Please login before continue", s.Get("Account/Roles.aspx").Html);
+        }
+
+        [Fact]
         public void AnonymousRequestIsSentToTheLogin()
         {
             WebSession s = new WebSession().Get("Contact/Contacts.aspx");
