@@ -34,6 +34,8 @@ namespace Web.Company
                 if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
                     assignedtoID = user.ID;
             }
+            else if (IsPostBack)
+                Response.Redirect("~/Account/Login.aspx");
 
             if (IsPostBack)
                 return;
@@ -101,7 +103,7 @@ namespace Web.Company
             if (divAssignTo.Visible)
                 assignedtoID = (ddlAssignedTo.SelectedValue == "-1") ? null : (long?)Convert.ToInt64(ddlAssignedTo.SelectedValue);
 
-            return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtCompanyName.Text.Trim(), txtContactNumber.Text.Trim(), txtPrimaryEmail.Text.Trim(), assignedtoID);
+            return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtCompanyName.Text.Trim(), txtContactNumber.Text.Trim(), txtPrimaryEmail.Text.Trim(), assignedtoID);
         }
 
 
@@ -120,8 +122,8 @@ namespace Web.Company
             }
 
             string email = CurrentLink.Text;
-            string strscript = "" + "parent.location='mailto:" + email + "?" + "Subject=" + et.SUBJECT +
-                "&Body=" + et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A") + "';";
+            string strscript = "" + "parent.location='mailto:" + HttpUtility.JavaScriptStringEncode(email) + "?" + "Subject=" + HttpUtility.JavaScriptStringEncode(et.SUBJECT) +
+                "&Body=" + HttpUtility.JavaScriptStringEncode(et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A")) + "';";
 
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", strscript, true);
         }
@@ -199,7 +201,7 @@ namespace Web.Company
         protected void RadGrid1_PreRender(object sender, EventArgs e)
         {
             RadGrid1.MasterTableView.GetColumn("ASSIGN_TO").Visible = true;
-            if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
+            if (user != null && !user.IS_ADMIN.Value && !r.IS_MANAGER)
             {
                 RadGrid1.MasterTableView.GetColumn("ASSIGN_TO").Visible = false;
 

@@ -39,7 +39,7 @@ namespace Web.Tests.Pages
             long id = NewCompany(name);
             NewCompany(other);
             Db.Execute("UPDATE organization SET primary_email = 'info@co.example' WHERE id = @id", new { id });
-            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
+            long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer"), quoted = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Don't miss");
             WebSession s = WebSession.SignIn().Get("Company/Companies.aspx");
             s.Set("txtCompanyName", name).Click("btnSearch");
             Assert.Matches("<td>" + name + "</td>.*?<td>CRM Admin</td>", s.Html);
@@ -47,6 +47,11 @@ namespace Web.Tests.Pages
 
             s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
             Assert.Contains("parent.location='mailto:info@co.example?Subject=Offer&Body=Hello';", s.Html);
+            s.Set("ddlEmailTemplate", quoted.ToString()).Click("lbtnEmail");
+            Assert.Contains("parent.location='mailto:info@co.example?Subject=Don\\u0027t miss&Body=Hello';", s.Html);
+
+            s.Set("dpDateCreatedTo", "").Click("btnSearch");
+            Assert.Contains("<td>" + name + "</td>", s.Html);
 
             s.Click("lbtnDelete");
             Assert.Contains("ShowMessage('Delete company successful !')", s.Html);
