@@ -32,6 +32,8 @@ namespace Web.Company
 
             if (user != null)
                 r = RoleService.GetRoleByID((Int64)user.ROLE_ID);
+            else if (IsPostBack)
+                Response.Redirect("~/Account/Login.aspx");
 
             if (IsPostBack)
                 return;
@@ -101,7 +103,7 @@ namespace Web.Company
         {
             ORGANIZATION org = new ORGANIZATION();
             DateTime currentDate = DateTime.Now;
-            org.CREATED_BY =1;
+            org.CREATED_BY =user.ID;
             org.DATE_ENTERED = currentDate;
             org.DATE_MODIFIED = currentDate;
             org.ORGANIZATION_NAME = txtOrganizationName.Text;

@@ -17,11 +17,11 @@ namespace Web.Edit
     {
         CRM.DataAccess.Entities.ORGANIZATION org = new CRM.DataAccess.Entities.ORGANIZATION();
 
-        static CRM.DataAccess.Entities.USER user = null;
-        static long OrgID;
-        static long? assignedToID = null;
-        static CRM.DataAccess.Entities.ROLE r = null;
-        static string prevPage = string.Empty;
+        CRM.DataAccess.Entities.USER user { get { return (CRM.DataAccess.Entities.USER)Session["EditCompany.user"]; } set { Session["EditCompany.user"] = value; } }
+        long OrgID { get { return (long)(ViewState["OrgID"] ?? 0L); } set { ViewState["OrgID"] = value; } }
+        long? assignedToID { get { return (long?)ViewState["assignedToID"]; } set { ViewState["assignedToID"] = value; } }
+        CRM.DataAccess.Entities.ROLE r { get { return (CRM.DataAccess.Entities.ROLE)Session["EditCompany.r"]; } set { Session["EditCompany.r"] = value; } }
+        string prevPage { get { return (string)ViewState["prevPage"] ?? string.Empty; } set { ViewState["prevPage"] = value; } }
        
 
         protected void Page_Load(object sender, EventArgs e)
@@ -68,7 +68,7 @@ namespace Web.Edit
         private void LoadDataOrganizationEdit()
         {
             CRM.DataAccess.Entities.ORGANIZATION_DETAIL org = OrganizationService.GetOrganizationDetailByID(OrgID);
-            if (org != null)
+            if (org != null && (assignedToID == null || org.ASSIGN_TO_ID == assignedToID))
             {
                 txtOrganizationName.Text = org.ORGANIZATION_NAME;
                 txtCompanyWebsite.Text = org.COMPANY_WEBSITE;
@@ -120,6 +120,7 @@ namespace Web.Edit
             }
             else
             {
+                OrgID = 0;
                 divContent.Style["display"] = "none";
                 divError.Style["display"] = "block";
             }
@@ -173,8 +174,9 @@ namespace Web.Edit
         {
             org.ID = GetOrgID();
             DateTime currentDate = DateTime.Now;
-            org.CREATED_BY = 1;
-            org.DATE_ENTERED = currentDate;
+            CRM.DataAccess.Entities.ORGANIZATION stored = OrganizationService.GetOrganizationByID(org.ID) ?? org;
+            org.CREATED_BY = stored.CREATED_BY;
+            org.DATE_ENTERED = stored.DATE_ENTERED;
             org.DATE_MODIFIED = currentDate;
             org.ORGANIZATION_NAME = txtOrganizationName.Text;
             org.COMPANY_WEBSITE = txtCompanyWebsite.Text;

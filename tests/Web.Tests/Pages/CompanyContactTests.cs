@@ -32,6 +32,13 @@ namespace Web.Tests.Pages
             return Db.Scalar<string>("SELECT concat(status_final_step, '|', appointment, '|', quotation_issue, '|', deposit_collected, '|', deposit_collected_amount, '|', status_note) FROM contact_detail WHERE contact_id = @id", new { id });
         }
 
+        // A signed-in salesman: neither administrator nor manager, so he sees only his own rows.
+        internal static WebSession Salesman()
+        {
+            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
+            return WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw");
+        }
+
         [Fact]
         public void CompaniesSearchByNameShowsTheOwnerDeletesAndExports()
         {
@@ -71,6 +78,9 @@ namespace Web.Tests.Pages
                 .Set("txtPrimaryEmail", "info@" + name + ".example").Click("btnTop_Save");
             Assert.Contains("ShowMessageAndRedirect('Add new company successful !','Companies.aspx')", s.Html);
             Assert.Equal(parentID, Db.Scalar<long>("SELECT member_of_org_id FROM organization WHERE organization_name = @name AND primary_email = @email", new { name, email = "info@" + name + ".example" }));
+
+            Salesman().Get("Company/AddNewCompany.aspx").Set("txtOrganizationName", name + "s").Click("btnTop_Save");
+            Assert.Equal(1, Db.Scalar<long>("SELECT count(*) FROM organization o JOIN users u ON u.id = o.created_by WHERE organization_name = @n AND u.id = o.assign_to", new { n = name + "s" }));
         }
 
         [Fact]
@@ -85,7 +95,11 @@ namespace Web.Tests.Pages
 
             s.Set("txtContactNumber", "555-0101").Click("btnBottom_Save");
             Assert.Contains("ShowMessageAndRedirect('Update Company successful !','Companies.aspx')", s.Html);
-            Assert.Equal(parentID, Db.Scalar<long>("SELECT member_of_org_id FROM organization WHERE id = @id AND contact_number = '555-0101'", new { id }));
+            Assert.Equal(parentID, Db.Scalar<long>("SELECT member_of_org_id FROM organization WHERE id = @id AND contact_number = '555-0101' AND created_by IS NULL AND date_entered < date_modified", new { id }));
+
+            WebSession salesman = Salesman().Get("Company/EditCompany.aspx?id=" + id);
+            Assert.Matches("id=\"[^\"]*divError\"[^>]*display:\\s*block", salesman.Html);
+            Assert.Contains("ShowMessage('Can not delete Company !')", salesman.Click("btnTop_Delete").Html);
 
             s.Get("Company/EditCompany.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("ShowMessageAndRedirect('Delete Company successful !','Companies.aspx')", s.Html);
