@@ -12,7 +12,7 @@ namespace Web.Contact
 {
     public partial class AddNewContact : Page
     {
-        static string prevPage = string.Empty;
+        string prevPage { get { return (string)ViewState["prevPage"] ?? string.Empty; } set { ViewState["prevPage"] = value; } }
         USER user;
         ROLE r;
         protected void Page_Load(object sender, EventArgs e)
@@ -20,6 +20,8 @@ namespace Web.Contact
             user = (USER)Session["User"];
             if (user != null)
                 r = RoleService.GetRoleByID(user.ROLE_ID.Value);
+            else if (IsPostBack)
+                Response.Redirect("~/Account/Login.aspx");
             if (IsPostBack)
                 return;
             txtPrimaryEmail.Attributes.Add("onblur", "CheckNull();");

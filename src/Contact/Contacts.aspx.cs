@@ -47,6 +47,8 @@ namespace Web.Contact
         {
             if (IsPostBack)
             {
+                if (user == null)
+                    Response.Redirect("~/Account/Login.aspx");
                 return;
             }
             user = (USER)Session["User"];
@@ -158,7 +160,7 @@ namespace Web.Contact
                 // "-1" is the "Select an option" placeholder and means no assignee filter.
                 assignedtoID = (ddlAssign == -1) ? null : (long?)ddlAssign;
             }
-            contactDetails = getDatasource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtFirstName.Text.Trim(), txtLastName.Text.Trim(), null, txtOrganizationName.Text.Trim(), txtEmail.Text.Trim(), txtPhone.Text.Trim(), assignedtoID);
+            contactDetails = getDatasource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtFirstName.Text.Trim(), txtLastName.Text.Trim(), null, txtOrganizationName.Text.Trim(), txtEmail.Text.Trim(), txtPhone.Text.Trim(), assignedtoID);
             RadGrid1.DataSource = contactDetails;
             RadGrid1.DataBind();
             Thread.Sleep(1000);
@@ -223,7 +225,7 @@ namespace Web.Contact
         /// </summary>
         protected void RadGrid1_PreRender(object sender, EventArgs e)
         {
-            if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
+            if (user != null && !user.IS_ADMIN.Value && !r.IS_MANAGER)
             {
                 RadGrid1.MasterTableView.GetColumn("ASSIGN_TO").Visible = false;
                 RadGrid1.MasterTableView.GetColumn("SUR_NAME").ItemStyle.Width = Unit.Percentage(20);

@@ -19,7 +19,7 @@ namespace Web.Contact
         CONTACT_DETAIL conDe;
         ROLE r;
 
-        static string prevPage = string.Empty;
+        string prevPage { get { return (string)ViewState["prevPage"] ?? string.Empty; } set { ViewState["prevPage"] = value; } }
         string requestEdit = string.Empty;
 
         protected void Page_Load(object sender, EventArgs e)
@@ -28,8 +28,12 @@ namespace Web.Contact
             requestEdit = Request.QueryString["id"];
             if (IsPostBack)
             {
+                if (user == null)
+                    Response.Redirect("~/Account/Login.aspx");
                 r = RoleService.GetRoleByID((long)user.ROLE_ID);
                 conDe = ContactService.GetContactDetailByID(Convert.ToInt64(requestEdit));
+                if (conDe != null && !(bool)user.IS_ADMIN && !r.IS_MANAGER && conDe.ASSIGN_TO_ID != user.ID)
+                    conDe = null;
                 return;
             }
 
@@ -115,9 +119,13 @@ namespace Web.Contact
         {
 
             conDe = ContactService.GetContactDetailByID(ConID);
+            if (conDe != null && !(bool)user.IS_ADMIN && !r.IS_MANAGER && conDe.ASSIGN_TO_ID != user.ID)
+                conDe = null;
             if (conDe != null)
             {
-                ddlSalutationType.FindItemByValue(conDe.SALUTATION_ID.ToString()).Selected = true;
+                RadComboBoxItem rcbiSalutation = ddlSalutationType.FindItemByValue(conDe.SALUTATION_ID.ToString());
+                if (rcbiSalutation != null)
+                    rcbiSalutation.Selected = true;
                 txtSurname.Text = conDe.SUR_NAME;
                 txtLastName.Text = conDe.NAME;
 
@@ -153,7 +161,9 @@ namespace Web.Contact
                 hdntxtOrgID.Value = conDe.OrgID.ToString();
 
                 txtMobilePhone.Text = conDe.PHONE_MOBILE;
-                ddlLeadSource.FindItemByValue(conDe.LEAD_SOURCE_ID.ToString()).Selected = true;
+                RadComboBoxItem rcbiLeadSource = ddlLeadSource.FindItemByValue(conDe.LEAD_SOURCE_ID.ToString());
+                if (rcbiLeadSource != null)
+                    rcbiLeadSource.Selected = true;
                 txtHomePhone.Text = conDe.PHONE_HOME;
                 txtDesignation.Text = conDe.DESIGNATION;
                 txtSecondaryPhone.Text = conDe.PHONE_SECONDARY;
@@ -535,7 +545,7 @@ namespace Web.Contact
 
         protected void btn_Save_Click(object sender, EventArgs e)
         {
-            int update = UpdateContact();
+            int update = conDe == null ? 0 : UpdateContact();
             if (update == 1)
             {
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Update contact successful !','Contacts.aspx');");
@@ -551,7 +561,7 @@ namespace Web.Contact
         }
         protected void btn_Delete_ServerClick(object sender, EventArgs e)
         {
-            int delete = ContactService.DeleteContact(Convert.ToInt64(requestEdit));
+            int delete = conDe == null ? 0 : ContactService.DeleteContact(Convert.ToInt64(requestEdit));
             if (delete == 1)
             {
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Delete contact successful !','Contacts.aspx');");

@@ -118,6 +118,8 @@ namespace Web.Tests.Pages
 
             s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
             Assert.Contains("parent.location='mailto:" + email + "?Subject=Offer&Body=Hello';", s.Html);
+            s.Set("dpDateCreatedTo", "").Click("btnSearch");
+            Assert.Contains(">" + email + "</a>", s.Html);
 
             s.Click("lbtnDelete");
             Assert.Contains("ShowMessage('Delete contact successful !')", s.Html);
@@ -148,6 +150,13 @@ namespace Web.Tests.Pages
             s.Set("hdntxtNextStep2Clicked", "1").Set("DepositCollected", "rbtnDCYes").Set("rntxtAmount", "100").Set("DepositInvoice", "rbtnDCDIIYes").Click("btnBottom_Save");
             Assert.Contains("ShowMessageAndRedirect('Update contact successful !','Contacts.aspx')", s.Html);
             Assert.Equal("32|t|t|t|100|first note", Steps(id));
+
+            WebSession salesman = Salesman().Get("Contact/EditContact.aspx?id=" + id);
+            Assert.Matches("id=\"[^\"]*divError\"[^>]*display:\\s*block", salesman.Html);
+            Assert.Contains("ShowMessage('Can not delete contact !')", salesman.Click("btnTop_Delete").Html);
+
+            Db.Execute("UPDATE contact SET salutation_id = NULL, lead_source_id = NULL WHERE id = @id", new { id });
+            Assert.Equal("Test", s.Get("Contact/EditContact.aspx?id=" + id).Value("txtLastName"));
 
             s.Get("Contact/EditContact.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("ShowMessageAndRedirect('Delete contact successful !','Contacts.aspx')", s.Html);
