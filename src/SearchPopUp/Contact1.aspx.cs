@@ -12,12 +12,12 @@ namespace Web.SearchPopUp
 {
     public class Contact1 : System.Web.UI.Page
     {
-        private static USER user;
-        private static List<CONTACT_DETAIL> contactDetails;
-        private static ROLE r;
-        private static string requestFind = string.Empty;
-        private static long? assignedtoID = null;
-        private static long? OrgID = null;
+        private USER user { get { return (USER)Session["Contact1.user"]; } set { Session["Contact1.user"] = value; } }
+        private List<CONTACT_DETAIL> contactDetails { get { return (List<CONTACT_DETAIL>)Session["Contact1.contactDetails"]; } set { Session["Contact1.contactDetails"] = value; } }
+        private ROLE r { get { return (ROLE)Session["Contact1.r"]; } set { Session["Contact1.r"] = value; } }
+        private string requestFind { get { return (string)ViewState["requestFind"] ?? string.Empty; } set { ViewState["requestFind"] = value; } }
+        private long? assignedtoID { get { return (long?)ViewState["assignedtoID"]; } set { ViewState["assignedtoID"] = value; } }
+        private long? OrgID { get { return (long?)ViewState["OrgID"]; } set { ViewState["OrgID"] = value; } }
 
         protected RadCodeBlock RadCodeBlock;
         protected HtmlForm form1;
@@ -91,7 +91,7 @@ namespace Web.SearchPopUp
 
         protected void btnSearch_ServerClick(object sender, EventArgs e)
         {
-            contactDetails = getDatasource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtFirstName.Text, txtLastName.Text, OrgID, "", txtPrimaryEmail.Text, "",assignedtoID);
+            contactDetails = getDatasource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtFirstName.Text, txtLastName.Text, OrgID, "", txtPrimaryEmail.Text, "",assignedtoID);
 
             RadGrid1.DataSource = contactDetails;
             RadGrid1.DataBind();

@@ -12,10 +12,10 @@ namespace Web.SearchPopUp
 {
     public class Organization : System.Web.UI.Page
     {
-        private static USER user;
-        private static List<ORGANIZATION> orgs;
-        private static ROLE r;
-        private static long? assignedToID = null;
+        private USER user { get { return (USER)Session["Organization.user"]; } set { Session["Organization.user"] = value; } }
+        private List<ORGANIZATION> orgs { get { return (List<ORGANIZATION>)Session["Organization.orgs"]; } set { Session["Organization.orgs"] = value; } }
+        private ROLE r { get { return (ROLE)Session["Organization.r"]; } set { Session["Organization.r"] = value; } }
+        private long? assignedToID { get { return (long?)ViewState["assignedToID"]; } set { ViewState["assignedToID"] = value; } }
 
         protected RadCodeBlock RadCodeBlock;
         protected HtmlForm form1;
@@ -75,7 +75,7 @@ namespace Web.SearchPopUp
 
         protected void btnSearch_ServerClick(object sender, EventArgs e)
         {
-            orgs = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), assignedToID, txtCompanyName.Text.Trim(), txtContactNumber.Text.Trim(), txtPrimaryEmail.Text.Trim());
+            orgs = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), assignedToID, txtCompanyName.Text.Trim(), txtContactNumber.Text.Trim(), txtPrimaryEmail.Text.Trim());
             RadGrid1.DataSource = orgs;
             RadGrid1.DataBind();
         }

@@ -12,10 +12,10 @@ namespace Web.SearchPopUp
 {
     public class Product : System.Web.UI.Page
     {
-        private static USER user;
-        private static List<PRODUCT_DETAIL> products;
-        private static ROLE r;
-        private static long? assignedtoID = null;
+        private USER user { get { return (USER)Session["Product.user"]; } set { Session["Product.user"] = value; } }
+        private List<PRODUCT_DETAIL> products { get { return (List<PRODUCT_DETAIL>)Session["Product.products"]; } set { Session["Product.products"] = value; } }
+        private ROLE r { get { return (ROLE)Session["Product.r"]; } set { Session["Product.r"] = value; } }
+        private long? assignedtoID { get { return (long?)ViewState["assignedtoID"]; } set { ViewState["assignedtoID"] = value; } }
 
         protected RadCodeBlock RadCodeBlock;
         protected HtmlForm form1;
@@ -97,9 +97,10 @@ namespace Web.SearchPopUp
         protected void btnSearch_ServerClick(object sender, EventArgs e)
         {
             double? tempUnitPrice = null;
-            if (txtUnitPrice.Text.Trim() != "")
+            double unitPrice;
+            if (txtUnitPrice.Text.Trim() != "" && double.TryParse(txtUnitPrice.Text, out unitPrice))
             {
-                tempUnitPrice = Convert.ToDouble(txtUnitPrice.Text);
+                tempUnitPrice = unitPrice;
             }
 
             if (divAssignTo.Visible)
@@ -108,7 +109,7 @@ namespace Web.SearchPopUp
                 assignedtoID = tempID == -1 ? null : (long?)tempID;
             }
 
-            products = getDataSource(dpDateCreatedFrom.SelectedDate,dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtProductName.Text.Trim(), txtPartNumber.Text.Trim(), tempUnitPrice,assignedtoID);
+            products = getDataSource(dpDateCreatedFrom.SelectedDate,dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtProductName.Text.Trim(), txtPartNumber.Text.Trim(), tempUnitPrice,assignedtoID);
             RadGrid1.DataSource = products;
             RadGrid1.DataBind();
         }

@@ -176,5 +176,33 @@ namespace Web.Tests.Pages
             Assert.Contains("data-id='" + id + "' data-name='" + sur + " Test'", s.Html);
             Assert.DoesNotContain("data-id='" + other + "'", s.Html);
         }
+
+        // A salesman using the pop-ups meanwhile changes neither the administrator's filters nor his results, nor the reverse.
+        [Fact]
+        public void SearchPopUpsKeepEachUsersFiltersAndResults()
+        {
+            string org = Db.Unique("co"), sur = Db.Unique("sur"), product = Db.Unique("pr");
+            long orgID = NewCompany(org), id = NewContact(sur, orgID), other = NewCompany(Db.Unique("co"));
+            long productID = Db.Scalar<long>("INSERT INTO product (product_name, assign_to, date_entered) VALUES (@product, (SELECT id FROM users WHERE user_name = 'admin'), now()) RETURNING id", new { product });
+            WebSession s = WebSession.SignIn().Get("SearchPopUp/Organization.aspx"), salesman = Salesman().Get("SearchPopUp/Organization.aspx");
+            s.Set("txtCompanyName", org).Click("btnSearch");
+            Assert.Contains("data-id='" + orgID + "'", s.Html);
+            salesman.Set("txtCompanyName", "none").Click("btnSearch");
+            Assert.Contains("data-id='" + orgID + "'", s.Set("PageSizeComboBox", "20").Click("PageSizeComboBox").Html);
+
+            s.Get("SearchPopUp/Contact1.aspx?OrgID=" + orgID + "&OrgName=" + org);
+            salesman.Get("SearchPopUp/Contact1.aspx?OrgID=" + other + "&OrgName=x");
+            Assert.Contains("data-id='" + id + "'", s.Set("txtFirstName", sur).Click("btnSearch").Html);
+            salesman.Set("txtFirstName", "none").Click("btnSearch");
+            Assert.Contains("data-id='" + id + "'", s.Set("PageSizeComboBox", "20").Click("PageSizeComboBox").Html);
+
+            salesman.Get("SearchPopUp/Product.aspx");
+            s.Get("SearchPopUp/Product.aspx");
+            Assert.DoesNotContain("data-id=\"" + productID + "\"", salesman.Set("txtProductName", product).Click("btnSearch").Html);
+            Assert.Contains("data-id=\"" + productID + "\"", s.Set("txtProductName", product).Click("btnSearch").Html);
+            salesman.Set("txtProductName", "none").Click("btnSearch");
+            Assert.Contains("data-id=\"" + productID + "\"", s.Set("PageSizeComboBox", "20").Click("PageSizeComboBox").Html);
+            Assert.Contains("data-id=\"" + productID + "\"", s.Set("txtUnitPrice", "abc").Click("btnSearch").Html);
+        }
     }
 }
