@@ -15,14 +15,18 @@ namespace Web.EmailTemplate
     {
         #region "Events"
         /// <summary>
-        /// Static list shared by every user. NeedDataSource rebinds from it, so paging and sorting
-        /// show the last search made by anyone.
+        /// The list of this session's last search. NeedDataSource rebinds from it, so paging and
+        /// sorting show that search.
         /// </summary>
-        private static List<EMAIL_TEMPLATE> emails;
+        private List<EMAIL_TEMPLATE> emails { get { return (List<EMAIL_TEMPLATE>)Session["EmailTemplates.emails"]; } set { Session["EmailTemplates.emails"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack)
             {
+                if (Session["User"] == null)
+                {
+                    Response.Redirect("~/Account/Login.aspx");
+                }
                 return;
             }
             // Empty strings are passed for all three filters on first load.

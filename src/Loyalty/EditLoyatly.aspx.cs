@@ -59,6 +59,10 @@ namespace Web.Loyalty
             try
             {
                 loy = LoyaltyService.GetLoyaltyByID(Convert.ToInt64(requestEdit));
+                if (assignedToID != null && loy.ASSIGN_TO_ID != assignedToID)
+                {
+                    return;
+                }
                 txtName.Text = loy.NAME;
                 txtDescription.Text = loy.DESCRIPTION;
                 rntxtPointToAward.Value = loy.POINTS_TO_AWARD;
@@ -80,6 +84,10 @@ namespace Web.Loyalty
         {
             requestEdit = Request.QueryString["id"].Trim();
             loy = LoyaltyService.GetLoyaltyByID(Convert.ToInt64(requestEdit));
+            if (loy == null || (!user.IS_ADMIN.Value && !RoleService.GetRoleByID(user.ROLE_ID.Value).IS_MANAGER && loy.ASSIGN_TO_ID != user.ID))
+            {
+                return 0;
+            }
             LOYALTY loy1 = new LOYALTY();
             loy1.ID = loy.ID;
             DateTime dtime = DateTime.Now;

@@ -38,6 +38,10 @@ namespace Web.Loyalty
             }
             if (IsPostBack)
             {
+                if (user == null)
+                {
+                    Response.Redirect("~/Account/Login.aspx");
+                }
                 return;
             }
             if (user != null)
@@ -90,14 +94,14 @@ namespace Web.Loyalty
                 {
                     assignedtoID = Convert.ToInt64(ddlAssignedTo.SelectedValue) == -1 ? null : (long?)Convert.ToInt64(ddlAssignedTo.SelectedValue);
                 }
-                loyals = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtLoyaltyName.Text.Trim(), rntxtPointToAward.Value, rntxtExchangeRate.Value, assignedtoID);
+                loyals = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtLoyaltyName.Text.Trim(), rntxtPointToAward.Value, rntxtExchangeRate.Value, assignedtoID);
             }
             RadGrid1.DataSource = loyals;
         }
 
         protected void RadGrid1_PreRender(object sender, EventArgs e)
         {
-            if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
+            if (user != null && !user.IS_ADMIN.Value && !r.IS_MANAGER)
             {
                 RadGrid1.MasterTableView.GetColumn("ASSIGN_TO_NAME").Visible = false;
                 RadGrid1.MasterTableView.GetColumn("NAME").ItemStyle.Width = Unit.Percentage(25);
@@ -156,7 +160,7 @@ namespace Web.Loyalty
             {
                 assignedtoID = Convert.ToInt64(ddlAssignedTo.SelectedValue) == -1 ? null : (long?)Convert.ToInt64(ddlAssignedTo.SelectedValue);
             }
-            loyals = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtLoyaltyName.Text.Trim(), rntxtPointToAward.Value, rntxtExchangeRate.Value, assignedtoID);
+            loyals = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtLoyaltyName.Text.Trim(), rntxtPointToAward.Value, rntxtExchangeRate.Value, assignedtoID);
             RadGrid1.DataSource = loyals;
             RadGrid1.DataBind();
         }

@@ -7,14 +7,14 @@ namespace Web.Product
 {
     public partial class EditProduct : System.Web.UI.Page
     {
-        private static PRODUCT proDe;
-        private static string prevPage = string.Empty;
-        private static long ProID;
-        private static long? assignedToID = null;
-        private static USER user;
-        private static ROLE r;
+        private PRODUCT proDe { get { return (PRODUCT)Session["EditProduct.proDe"]; } set { Session["EditProduct.proDe"] = value; } }
+        private string prevPage { get { return (string)ViewState["prevPage"] ?? string.Empty; } set { ViewState["prevPage"] = value; } }
+        private long ProID { get { return (long)(ViewState["ProID"] ?? 0L); } set { ViewState["ProID"] = value; } }
+        private long? assignedToID { get { return (long?)ViewState["assignedToID"]; } set { ViewState["assignedToID"] = value; } }
+        private USER user { get { return (USER)Session["EditProduct.user"]; } set { Session["EditProduct.user"] = value; } }
+        private ROLE r { get { return (ROLE)Session["EditProduct.r"]; } set { Session["EditProduct.r"] = value; } }
         private static string defaultImage = "~/ProductImages/no_image_for_this_product.gif";
-        private static bool clickdelete = false;
+        private bool clickdelete { get { return (bool)(ViewState["clickdelete"] ?? false); } set { ViewState["clickdelete"] = value; } }
 
 
         protected void Page_Load(object sender, EventArgs e)
@@ -185,7 +185,7 @@ namespace Web.Product
         {
             var time = DateTime.Now;
 
-            proDe.DATE_ENTERED = time;
+            proDe.DATE_ENTERED = proDe.DATE_ENTERED ?? time;
             proDe.DATE_MODIFIED = time;
             proDe.PRODUCT_NAME = txtProductName.Text.Trim();
 
@@ -215,16 +215,19 @@ namespace Web.Product
 
             proDe.COMMISSION_RATE = rntxtCommissionRate.Value;
 
+            proDe.GST_PERCENT = 0;
             if (chbGST.Checked)
             {
                 proDe.GST_PERCENT = rntxtGST.Value;
             }
 
+            proDe.SALES_PERCENT = null;
             if (chbSales.Checked)
             {
                 proDe.SALES_PERCENT = rntxtSales.Value;
             }
 
+            proDe.SERVICE_PERCENT = null;
             if (chbService.Checked)
             {
                 proDe.SERVICE_PERCENT = rntxtService.Value;
@@ -328,7 +331,7 @@ namespace Web.Product
         protected void RadAjaxManager1_AjaxRequest(object sender, AjaxRequestEventArgs e)
         {
             LoadSupplier();
-            if (proDe.MANUFACTURER_ID != null)
+            if (proDe != null && proDe.MANUFACTURER_ID != null)
                 ddlSupplier.FindItemByValue(proDe.MANUFACTURER_ID.ToString()).Selected = true;
         }
 

@@ -10,14 +10,18 @@ namespace Web.Product
 {
     public partial class Products : System.Web.UI.Page
     {
-        private static long? assignedtoID = null;
-        private static USER user;
-        private static List<PRODUCT_DETAIL> products;
-        private static ROLE r;
+        private long? assignedtoID { get { return (long?)ViewState["assignedtoID"]; } set { ViewState["assignedtoID"] = value; } }
+        private USER user { get { return (USER)Session["Products.user"]; } set { Session["Products.user"] = value; } }
+        private List<PRODUCT_DETAIL> products { get { return (List<PRODUCT_DETAIL>)Session["Products.products"]; } set { Session["Products.products"] = value; } }
+        private ROLE r { get { return (ROLE)Session["Products.r"]; } set { Session["Products.r"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack)
+            {
+                if (Session["User"] == null)
+                    Response.Redirect("~/Account/Login.aspx");
                 return;
+            }
             user = (USER)Session["User"];
             assignedtoID = null;
             if (user != null)
@@ -82,7 +86,7 @@ namespace Web.Product
                 var assignID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
                 assignedtoID = ((assignID == -1) ? null : (long?)assignID);
             }
-            products = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtProductName.Text.Trim(), txtPartNumber.Text.Trim(), unitPrice, assignedtoID);
+            products = getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtProductName.Text.Trim(), txtPartNumber.Text.Trim(), unitPrice, assignedtoID);
             RadGrid1.DataSource = products;
             RadGrid1.DataBind();
         }
@@ -150,7 +154,7 @@ namespace Web.Product
         
         protected void RadGrid1_PreRender(object sender, EventArgs e)
         {
-            if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
+            if (user != null && !user.IS_ADMIN.Value && !r.IS_MANAGER)
             {
                 RadGrid1.MasterTableView.GetColumn("ASSIGN_TO").Visible = false;
                 RadGrid1.MasterTableView.GetColumn("PRODUCT_NAME").ItemStyle.Width = Unit.Percentage(20);

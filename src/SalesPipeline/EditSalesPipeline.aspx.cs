@@ -43,7 +43,10 @@ namespace Web.SalesPipeline
                         divStepControls.Add(divStep5);
 
                         LoadContactInfo(Convert.ToInt64(requestEdit));
-                        Title = conDe.CONTACT_NAME + ": Edit SalesPipline";
+                        if (conDe != null)
+                        {
+                            Title = conDe.CONTACT_NAME + ": Edit SalesPipline";
+                        }
 
                     }
                 }

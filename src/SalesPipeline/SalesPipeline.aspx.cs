@@ -13,10 +13,10 @@ namespace Web.SalesPipeline
 {
     public class SalesPipeline : System.Web.UI.Page
     {
-        private static ROLE r;
-        private static USER user;
-        private static List<CONTACT_DETAIL> contactDetails;
-        private static long? assignedtoID = null;
+        private ROLE r { get { return (ROLE)Session["SalesPipeline.r"]; } set { Session["SalesPipeline.r"] = value; } }
+        private USER user { get { return (USER)Session["SalesPipeline.user"]; } set { Session["SalesPipeline.user"] = value; } }
+        private List<CONTACT_DETAIL> contactDetails { get { return (List<CONTACT_DETAIL>)Session["SalesPipeline.contactDetails"]; } set { Session["SalesPipeline.contactDetails"] = value; } }
+        private long? assignedtoID { get { return (long?)ViewState["assignedtoID"]; } set { ViewState["assignedtoID"] = value; } }
 
         protected HtmlGenericControl divAssignTo;
         protected RadComboBox ddlAssignedTo;
@@ -33,6 +33,10 @@ namespace Web.SalesPipeline
         {
             if (IsPostBack)
             {
+                if (Session["User"] == null)
+                {
+                    Response.Redirect("~/Account/Login.aspx");
+                }
                 return;
             }
 
@@ -155,7 +159,7 @@ namespace Web.SalesPipeline
 
         protected void RadGrid1_PreRender(object sender, EventArgs e)
         {
-            if (user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
+            if (user != null && user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
             {
                 RadGrid1.MasterTableView.GetColumn("ASSIGN_TO").Visible = false;
 

@@ -17,6 +17,13 @@ namespace Web.Tests.Pages
             return Db.Scalar<long>("INSERT INTO email_template (template_name, subject, description, message) VALUES (@name, @subject, 'test', 'Hello') RETURNING id", new { name, subject });
         }
 
+        // The page on the site's second port, where an error shows its details instead of ErrorPage (whose
+        // master sends a user without session to the login page too).
+        internal static string Detailed(string path)
+        {
+            return new UriBuilder(WebSession.BaseUrl) { Port = new Uri(WebSession.BaseUrl).Port + 1, Path = path }.Uri.ToString();
+        }
+
         [Fact]
         public void LoyaltySearchByNameListsOnlyThatProgramme()
         {
@@ -24,9 +31,12 @@ namespace Web.Tests.Pages
             NewLoyalty(name);
             NewLoyalty(other);
             WebSession s = WebSession.SignIn().Get("Loyalty/Loyalty.aspx");
-            s.Set("txtLoyaltyName", name).Click("btnSearch");
+            s.Set("txtLoyaltyName", name).Set("dpDateCreatedTo", "").Click("btnSearch");
             Assert.Contains(name, s.Html);
             Assert.DoesNotContain(other, s.Html);
+
+            s.Get(Detailed("Loyalty/Loyalty.aspx")).ExpireSession().Click("btnSearch");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         // A new user's role (the seed's, a manager role) shows the owner combo: the chosen owner is kept.
@@ -46,6 +56,12 @@ namespace Web.Tests.Pages
         {
             string name = Db.Unique("loy");
             long id = NewLoyalty(name);
+            // a salesman may not open or save the administrator's programme
+            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
+            WebSession sales = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Loyalty/EditLoyalty.aspx?id=" + id);
+            Assert.NotEqual(name, sales.Value("txtName"));
+            sales.Set("txtName", name + "x").Click("btnBottom_Save");
+            Assert.Contains("ShowMessage('Can not update loyalty !')", sales.Html);
             WebSession s = WebSession.SignIn().Get("Loyalty/Loyalty.aspx");
             s.Set("txtLoyaltyName", name).Click("btnSearch").Click("lbtnEdit");
             Assert.EndsWith("/Loyalty/EditLoyalty.aspx", s.Url.AbsolutePath);
@@ -69,6 +85,9 @@ namespace Web.Tests.Pages
             s.Set("txtSubject", subject).Click("btnSearch");
             Assert.Contains(subject, s.Html);
             Assert.DoesNotContain(other, s.Html);
+            // another user's visit leaves this search's grid as it is
+            WebSession.SignIn().Get("EmailTemplate/EmailTemplates.aspx");
+            Assert.DoesNotContain(other, s.Set("PageSizeComboBox", "50").Click("PageSizeComboBox").Html);
 
             s.Click("lbtnDelete");
             Assert.Contains("ShowMessage('Delete email template successful !')", s.Html);

@@ -38,10 +38,11 @@ namespace Web.Tests.Pages
             NewProduct(other);
             // a salesman's visit (his own products only) leaves the administrator's list whole
             long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
-            WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Product/Products.aspx");
+            WebSession sales = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Product/Products.aspx");
             WebSession s = WebSession.SignIn().Get("Product/Products.aspx");
             Assert.Contains(name, s.Html);
-            s.Set("txtProductName", name).Click("btnSearch");
+            Assert.Contains("No records to display.", sales.Click("btnSearch").Html);     // and his search his own list
+            s.Set("txtProductName", name).Set("dpDateCreatedTo", "").Click("btnSearch");
             Assert.Contains(name, s.Html);
             Assert.DoesNotContain(other, s.Html);
 
@@ -49,6 +50,9 @@ namespace Web.Tests.Pages
             Assert.Contains("Delete product successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM product WHERE product_name = @name", new { name }));
             Assert.True(File.Exists(Path.Combine(SiteTests.Root(), "src", "ProductImages", "no_image_for_this_product.gif")));
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Product/Products.aspx")).ExpireSession().Click("btnSearch");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -84,8 +88,10 @@ namespace Web.Tests.Pages
         [Fact]
         public void EditProductPriceKeepsItsTaxesAndDeleteRemovesIt()
         {
-            long id = NewProduct(Db.Unique("Edit"), price: 20, gst: 10, sales: 5);
+            long id = NewProduct(Db.Unique("Edit"), price: 20, gst: 10, sales: 5), other = NewProduct(Db.Unique("Other"), price: 20);
+            Db.Execute("UPDATE product SET date_entered = '2020-01-02' WHERE id = @id", new { id });
             WebSession s = WebSession.SignIn().Get("Product/EditProduct.aspx?id=" + id);
+            WebSession.SignIn().Get("Product/EditProduct.aspx?id=" + other);                  // another user opens another product
             s.Set("rntxtUnitprice", "25").Click("btnTop_Save");
             Assert.Contains("Update product successful", s.Html);
             var p = Db.Query<dynamic>("SELECT * FROM product WHERE id = @id", new { id }).Single();
@@ -93,6 +99,11 @@ namespace Web.Tests.Pages
             Assert.Equal(10.0, (double)p.gst_percent);
             Assert.Equal(5.0, (double)p.sales_percent);
             Assert.Null(p.manufacturer_id);
+            Assert.Equal(new DateTime(2020, 1, 2), (DateTime)p.date_entered);
+            Assert.Equal(20.0, Db.Scalar<double>("SELECT unit_price FROM product WHERE id = @other", new { other }));
+
+            s.Get("Product/EditProduct.aspx?id=" + id).Set("chbSales", null).Click("btnTop_Save");     // an unchecked tax is cleared
+            Assert.Null(Db.Scalar<double?>("SELECT sales_percent FROM product WHERE id = @id", new { id }));
 
             s.Get("Product/EditProduct.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("Delete product successful", s.Html);

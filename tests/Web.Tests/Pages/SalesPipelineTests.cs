@@ -15,6 +15,8 @@ namespace Web.Tests.Pages
             NewContact(no, owner: owner, step: "1", appointment: false);
             NewContact(quoted, owner: owner, step: "2", appointment: true, quotation: true);
             long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
+            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
+            WebSession sales = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("SalesPipeline/SalesPipeline.aspx");
             WebSession s = WebSession.SignIn().Get("SalesPipeline/SalesPipeline.aspx");
             Assert.DoesNotContain("No records to display.", s.Html);
             s.Set("ddlStatus", "1").Set("Answer", "rbtnYes").Set("ddlAssignedTo", owner.ToString()).Click("btnSearch");
@@ -22,9 +24,14 @@ namespace Web.Tests.Pages
             Assert.Contains(">Appointment</span>", s.Html);
             Assert.DoesNotContain(no, s.Html);
             Assert.DoesNotContain(quoted, s.Html);
+            // a salesman's grid, rebound meanwhile, keeps his own list
+            Assert.DoesNotContain(yes, sales.Set("PageSizeComboBox", "20").Click("PageSizeComboBox").Html);
 
             s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
             Assert.Matches("parent\\.location='mailto:" + yes + "@mail\\.example\\?Subject=Offer(&|\\\\u0026)Body=Hello';", s.Html);
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("SalesPipeline/SalesPipeline.aspx")).ExpireSession().Click("btnSearch");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -43,6 +50,9 @@ namespace Web.Tests.Pages
             s.Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=" + onlyAppointment).Set("txtNotes", "a note").Click("btnSave");
             Assert.Equal("1|t||||a note", Steps(onlyAppointment));
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quotation_issues WHERE contact_id = @onlyAppointment", new { onlyAppointment }));
+
+            s.Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=-1");
+            Assert.Matches("id=\"[^\"]*divError\"[^>]*display:\\s*block", s.Html);
         }
     }
 }
