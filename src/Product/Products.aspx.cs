@@ -77,9 +77,10 @@ namespace Web.Product
         {
          
             double? unitPrice = null;
-            if (txtUnitPrice.Text.Trim() != "")
+            double price;
+            if (txtUnitPrice.Text.Trim() != "" && double.TryParse(txtUnitPrice.Text, out price))
             {
-                unitPrice = Convert.ToDouble(txtUnitPrice.Text);
+                unitPrice = price;
             }
             if (divAssignTo.Visible)
             {

@@ -53,8 +53,13 @@ namespace Web.SalesPipeline
             }
             else
             {
+                user = (USER)Session["User"];
+                if (user == null)
+                    Response.Redirect("~/Account/Login.aspx");
                 requestEdit = Request.QueryString["ContactID"];
                 conDe = ContactService.GetContactDetailByID(Convert.ToInt64(requestEdit));
+                if (conDe != null && !(bool)user.IS_ADMIN && !RoleService.GetRoleByID(user.ROLE_ID.Value).IS_MANAGER && conDe.ASSIGN_TO_ID != user.ID)
+                    conDe = null;
             }
             
         }
@@ -89,6 +94,8 @@ namespace Web.SalesPipeline
         private void LoadContactInfo(Int64 ConID)
         {
             conDe = ContactService.GetContactDetailByID(ConID);
+            if (conDe != null && !(bool)user.IS_ADMIN && !RoleService.GetRoleByID(user.ROLE_ID.Value).IS_MANAGER && conDe.ASSIGN_TO_ID != user.ID)
+                conDe = null;
             if (conDe != null)
             {
                 txtNotes.Text = conDe.STATUS_NOTE;
@@ -368,7 +375,7 @@ namespace Web.SalesPipeline
 
         protected void btnSave_ServerClick(object sender, EventArgs e)
         {
-            int result = UpdateSalesPipeline();
+            int result = conDe == null ? 0 : UpdateSalesPipeline();
             if (result == 1)
             {
                 string script = "function f(){closeWin(); Sys.Application.remove_load(f);}Sys.Application.add_load(f);";

@@ -42,7 +42,7 @@ namespace Web.Tests.Pages
             WebSession s = WebSession.SignIn().Get("Product/Products.aspx");
             Assert.Contains(name, s.Html);
             Assert.Contains("No records to display.", sales.Click("btnSearch").Html);     // and his search his own list
-            s.Set("txtProductName", name).Set("dpDateCreatedTo", "").Click("btnSearch");
+            s.Set("txtProductName", name).Set("dpDateCreatedTo", "").Set("txtUnitPrice", "ten").Click("btnSearch");
             Assert.Contains(name, s.Html);
             Assert.DoesNotContain(other, s.Html);
 

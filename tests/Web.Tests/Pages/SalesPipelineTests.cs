@@ -51,6 +51,12 @@ namespace Web.Tests.Pages
             Assert.Equal("1|t||||a note", Steps(onlyAppointment));
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quotation_issues WHERE contact_id = @onlyAppointment", new { onlyAppointment }));
 
+            // a salesman neither opens nor saves another user's contact
+            WebSession salesman = Salesman().Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=" + id);
+            Assert.Matches("id=\"[^\"]*divError\"[^>]*display:\\s*block", salesman.Html);
+            Assert.Contains("Can not update salespipeline !", salesman.Set("txtNotes", "mine").Click("btnSave").Html);
+            Assert.Equal("2|t|f|||call back in May", Steps(id));
+
             s.Get("SalesPipeline/EditSalesPipeline.aspx?ContactID=-1");
             Assert.Matches("id=\"[^\"]*divError\"[^>]*display:\\s*block", s.Html);
         }
