@@ -33,6 +33,10 @@ namespace Web.Quote
                     assignedtoID = user.ID;
                 }
             }
+            else if (IsPostBack)
+            {
+                Response.Redirect("~/Account/Login.aspx");
+            }
 
             if (!IsPostBack)
             {
@@ -109,7 +113,7 @@ namespace Web.Quote
                 assignedtoID = (x == -1) ? (long?)null : x;
             }
 
-            return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtSubject.Text.Trim(), quoteStageID, txtContactName.Text.Trim(), txtOrganizationName.Text.Trim(), assignedtoID);
+            return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtSubject.Text.Trim(), quoteStageID, txtContactName.Text.Trim(), txtOrganizationName.Text.Trim(), assignedtoID);
         }
 
         protected void RadGrid1_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
@@ -178,7 +182,7 @@ namespace Web.Quote
 
         protected void RadGrid1_PreRender(object sender, EventArgs e)
         {
-            if (user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
+            if (user != null && user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
             {
                 RadGrid1.MasterTableView.GetColumn("ASSIGN_TO").Visible = false;
 

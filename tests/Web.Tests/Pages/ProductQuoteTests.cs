@@ -138,6 +138,12 @@ namespace Web.Tests.Pages
             Assert.Matches("data-gst=\"10\"\\s+data-price=\"12.5\" data-balance=\"3\"", s.Html);
         }
 
+        // The page on the site's next port, which shows an unhandled error itself instead of passing on to the sign-in page.
+        private static string Details(string path)
+        {
+            return new Uri(new UriBuilder(WebSession.BaseUrl) { Port = new Uri(WebSession.BaseUrl).Port + 1 }.Uri, path).ToString();
+        }
+
         [Fact]
         public void QuotesSearchBySubjectAndDelete()
         {
@@ -149,10 +155,14 @@ namespace Web.Tests.Pages
             s.Set("txtSubject", subject).Click("btnSearch");
             Assert.Contains(subject, s.Html);
             Assert.DoesNotContain(other, s.Html);
+            s.Set("dpDateCreatedTo", "").Click("btnSearch");                                       // an empty end date is no end
+            Assert.Contains(subject, s.Html);
 
             s.Click("ctl01$lbtnDelete");
             Assert.Contains("Delete quote successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quote WHERE id = @id", new { id }));
+            s.Get(Details("Quote/Quotes.aspx")).ExpireSession().Click("btnSearch");
+            Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
