@@ -26,6 +26,8 @@ namespace Web.Quote
                 if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
                     assignedToID = user.ID;
             }
+            else if (IsPostBack)
+                Response.Redirect("~/Account/Login.aspx");
 
             if (IsPostBack)
                 return;
@@ -369,18 +371,18 @@ namespace Web.Quote
                     dr["ProductName"] = ddl.SelectedItem.Text;
                     dr["ProductDescription"] = txtProductDescription.Text;
                     dr["GST"] = rntxtGST.Value;
-                    dr["Quantity"] = rntxtQuantity.Value;
+                    dr["Quantity"] = rntxtQuantity.Value ?? 0;
                     dr["UnitPrice"] = rntxtunitprice.Text;
                     dr["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
-                    dr["DiscountPrice"] = rbtnPercent.Checked ? 0 : rntxtDiscountPrice.Value;
-                    dr["DiscountPercent"] = rbtnPercent.Checked ? rntxtDiscountPercent.Value : 0;
+                    dr["DiscountPrice"] = rbtnPercent.Checked ? 0 : rntxtDiscountPrice.Value ?? 0;
+                    dr["DiscountPercent"] = rbtnPercent.Checked ? rntxtDiscountPercent.Value ?? 0 : 0;
                     dr["Image"] = imgt.ImageUrl;
 
                     double? rntxttotalprice = 0;
 
                     rntxttotalprice = rbtnPercent.Checked ? getTotalPrice(rntxtunitprice.Value, rntxtQuantity.Value, rntxtDiscountPercent.Value, null, rntxtGST.Value) : getTotalPrice(rntxtunitprice.Value, rntxtQuantity.Value, null, rntxtDiscountPrice.Value, rntxtGST.Value);
 
-                    dr["Totalprice"] = rntxttotalprice;
+                    dr["Totalprice"] = rntxttotalprice ?? 0;
 
                     break;
                 }
@@ -414,7 +416,7 @@ namespace Web.Quote
                 if (dr["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     dr["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
-                    dr["DiscountPercent"] = rndiscountper.Value;
+                    dr["DiscountPercent"] = rndiscountper.Value ?? 0;
 
                     break;
                 }
@@ -434,7 +436,7 @@ namespace Web.Quote
                 if (dr["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     dr["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
-                    dr["DiscountPrice"] = rndiscountpri.Value;
+                    dr["DiscountPrice"] = rndiscountpri.Value ?? 0;
 
                     break;
                 }
@@ -452,7 +454,7 @@ namespace Web.Quote
             {
                 if (dr["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
-                    dr["Quantity"] = rntxtquantity.Value;
+                    dr["Quantity"] = rntxtquantity.Value ?? 0;
 
                     break;
                 }
@@ -486,12 +488,12 @@ namespace Web.Quote
                     d = rbtnPercent.Checked ? rntxtDiscountPercent.Value : rntxtDiscountPrice.Value;
                     d = rbtnPercent.Checked ? (p * d) / 100 : d;
 
-                    p -= d;
+                    p -= d ?? 0;
 
                     if (p < 0)
                         p = 0;
 
-                    dr["TotalPrice"] = p;
+                    dr["TotalPrice"] = p ?? 0;
 
                     break;
                 }

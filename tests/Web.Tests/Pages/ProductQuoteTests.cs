@@ -189,6 +189,9 @@ namespace Web.Tests.Pages
             Assert.Equal(new[] { 10.0, 0.0 }, lines.Select(l => (double)l.discount_percent));
             Assert.Equal(new[] { 0.0, 20.0 }, lines.Select(l => (double)l.discount_price));
             Assert.Equal(new[] { 198.0, 130.0 }, lines.Select(l => (double)l.price));
+
+            s.Get(Details("Quote/AddNewQuote.aspx")).ExpireSession().Set("txtSubject", subject + "2").Click("btnTop_Save");
+            Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -204,6 +207,10 @@ namespace Web.Tests.Pages
             s.Set("ctl01$Discount", "rbtnPrice").Set("ctl01$rntxtDiscountPrice", "1000").Set("ctl01$rntxtTotalPrice", "0.00").Click("btnAddProduct");
             Assert.Equal("0.00", s.Value("ctl01$rntxtTotalPrice"));
             Assert.Equal("0.00", Footer(s));
+            // a cleared quantity or discount counts as none
+            s.Set("ctl01$rntxtQuantity", "").Set("ctl01$rntxtDiscountPrice", "").Set("ctl01$rntxtTotalPrice", "0.00").Click("ctl01$rntxtQuantity");
+            s.Set("ctl01$rntxtQuantity", "1").Set("ctl01$rntxtTotalPrice", "50.00").Click("btnAddProduct");
+            Assert.Equal("50.00", s.Value("ctl01$rntxtTotalPrice"));
         }
 
         [Fact]
