@@ -15,19 +15,20 @@ namespace Web.Quote
     public partial class EditQuote : System.Web.UI.Page
     {
         #region "Properties"
-        private static string prevPage = String.Empty;
-        private static string requestEdit = string.Empty;
-        private static string itemID = string.Empty;
-        private static long? assignedToID = null;
-        private static USER user;
-        private static ROLE r;
-        private static int rowIndex = 0;
+        private string prevPage { get { return (string)(ViewState["prevPage"] ?? String.Empty); } set { ViewState["prevPage"] = value; } }
+        private string requestEdit { get { return (string)ViewState["requestEdit"]; } set { ViewState["requestEdit"] = value; } }
+        private string itemID { get { return (string)(ViewState["itemID"] ?? string.Empty); } set { ViewState["itemID"] = value; } }
+        private long? assignedToID { get { return (long?)ViewState["assignedToID"]; } set { ViewState["assignedToID"] = value; } }
+        private USER user { get { return (USER)Session["EditQuote.user"]; } set { Session["EditQuote.user"] = value; } }
+        private ROLE r { get { return (ROLE)Session["EditQuote.r"]; } set { Session["EditQuote.r"] = value; } }
+        private int rowIndex { get { return (int)(ViewState["rowIndex"] ?? 0); } set { ViewState["rowIndex"] = value; } }
         #endregion
 
         #region "Event"
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (IsPostBack && user == null) { Response.Redirect("~/Account/Login.aspx"); }
             if (IsPostBack) { return; }
 
             user = (USER)Session["User"];
@@ -205,17 +206,17 @@ namespace Web.Quote
                     r["ProductName"] = ddlProduct.SelectedItem.Text;
                     r["ProductDescription"] = txtProductDescription.Text;
                     r["GST"] = rntxtGST.Value;
-                    r["Quantity"] = rntxtQuantity.Value;
+                    r["Quantity"] = rntxtQuantity.Value ?? 0;
                     r["UnitPrice"] = rntxtUnitPrice.Text;
                     r["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
-                    r["DiscountPrice"] = rbtnPercent.Checked ? 0 : rntxtDiscountPrice.Value;
-                    r["DiscountPercent"] = rbtnPercent.Checked ? rntxtDiscountPercent.Value : 0;
+                    r["DiscountPrice"] = rbtnPercent.Checked ? 0 : rntxtDiscountPrice.Value ?? 0;
+                    r["DiscountPercent"] = rbtnPercent.Checked ? rntxtDiscountPercent.Value ?? 0 : 0;
                     r["Image"] = ImageURL.ImageUrl;
                     double? totalprice = new double?();
                     totalprice = (rbtnPercent.Checked) ? getTotalPrice(rntxtUnitPrice.Value, rntxtQuantity.Value, rntxtDiscountPercent.Value,null, rntxtGST.Value)
                         : getTotalPrice(rntxtUnitPrice.Value, rntxtQuantity.Value, null, rntxtDiscountPrice.Value,rntxtGST.Value);
 
-                    r["Totalprice"] = totalprice;
+                    r["Totalprice"] = totalprice ?? 0;
 
                     break;
                 }
@@ -259,7 +260,7 @@ namespace Web.Quote
                 if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
                 {
                     r["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
-                    r["DiscountPercent"] = rntxtDiscountPercent.Value;
+                    r["DiscountPercent"] = rntxtDiscountPercent.Value ?? 0;
                     break;
                 }
             }
@@ -276,7 +277,7 @@ namespace Web.Quote
                 if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
                 {
                     r["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
-                    r["DiscountPrice"] = rntxtDiscountPrice.Value;
+                    r["DiscountPrice"] = rntxtDiscountPrice.Value ?? 0;
                     break;
                 }
             }
@@ -291,7 +292,7 @@ namespace Web.Quote
             {
                 if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
                 {
-                    r["Quantity"] = rntxtQuantity.Value;
+                    r["Quantity"] = rntxtQuantity.Value ?? 0;
                     break;
                 }
             }
@@ -324,10 +325,10 @@ namespace Web.Quote
                     {
                         discount = rntxtDiscountPrice.Value;
                     }
-                    totalprice =totalprice - discount;
+                    totalprice =totalprice - (discount ?? 0);
                     if (totalprice < 0)
                         totalprice = 0;
-                    r["TotalPrice"] = totalprice;
+                    r["TotalPrice"] = totalprice ?? 0;
                     break;
                 }
             }
@@ -336,8 +337,9 @@ namespace Web.Quote
 
         protected void btn_Delete_ServerClick(object sender, EventArgs e)
         {
-            int ret = QuoteService.DeleteQuote(Convert.ToInt64(requestEdit));
-            int ret1 = ItemService.DeleteItem(Convert.ToInt64(itemID));
+            QUOTE q = QuoteService.GetQuoteByID(Convert.ToInt64(requestEdit));
+            int ret = q == null || !((bool)user.IS_ADMIN || r.IS_MANAGER || q.ASSIGNED_TO == user.ID) ? 0 : QuoteService.DeleteQuote(q.ID);
+            int ret1 = ret == 1 ? ItemService.DeleteItem(Convert.ToInt64(itemID)) : 0;
             if (ret == 1 && ret1 == 1)
             {
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Delete quote successful !','Quotes.aspx');");
@@ -354,7 +356,7 @@ namespace Web.Quote
         private void LoadQuoteInfo(long quoteID)
         {
             QUOTE_DETAIL q = QuoteService.GetQuoteDetailByID(quoteID);
-            if (q != null)
+            if (q != null && ((bool)user.IS_ADMIN || r.IS_MANAGER || q.ASSIGN_TO_ID == user.ID))
             {
                 itemID = q.ITEM_ID.ToString();
                 this.txtSubject.Text = q.SUBJECT;
@@ -510,6 +512,10 @@ namespace Web.Quote
         private int updateQuote()
         {
             QUOTE q = QuoteService.GetQuoteByID(Convert.ToInt64(requestEdit));
+            if (q == null || !((bool)user.IS_ADMIN || r.IS_MANAGER || q.ASSIGNED_TO == user.ID))
+            {
+                return 0;
+            }
             ITEM i = ItemService.GetItemByID(q.ITEM_ID);
             if (i == null)
             {

@@ -218,14 +218,37 @@ namespace Web.Tests.Pages
         {
             long product = NewProduct(Db.Unique("EQ"));
             long id = NewQuote(Db.Unique("Edit"), product);
+            // a salesman's own quote: he sees and changes only his own
+            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
+            string name = SiteTests.NewUser("pw", roleID: role);
+            long own = NewQuote(Db.Unique("Own"), product);
+            Db.Execute("UPDATE quote SET assigned_to = (SELECT id FROM users WHERE user_name = @name) WHERE id = @own", new { name, own });
+            WebSession sales = WebSession.SignIn(name, "pw").Get("Quote/EditQuote.aspx?id=" + id);
+            Assert.Contains("divError\" style=\"display:block", sales.Html);
+            sales.Click("btnTop_Delete");
+            Assert.Contains("Can not delete quote", sales.Html);
+
             WebSession s = WebSession.SignIn().Get("Quote/EditQuote.aspx?id=" + id);
+            sales.Get("Quote/EditQuote.aspx?id=" + own);                                         // opened meanwhile
             s.Set("ctl01$rntxtQuantity", "5").Set("ctl01$rntxtTotalPrice", "50.00").Click("btnTop_Save");
             Assert.Contains("Update quote successful", s.Html);
             long item = Db.Scalar<long>("SELECT item_id FROM quote WHERE id = @id", new { id });
             Assert.Equal(50.0, Db.Scalar<double>("SELECT total_price FROM item WHERE id = @item", new { item }));
             Assert.Equal(5.0, Db.Scalar<double>("SELECT quantity FROM item_detail WHERE item_id = @item", new { item }));
+            Assert.Equal(1L, Db.Scalar<long>("SELECT assigned_to FROM quote WHERE id = @id", new { id }));
 
-            s.Get("Quote/EditQuote.aspx?id=" + id).Click("btnTop_Delete");
+            // product lines: a new product with the price discount cleared, then two added lines, the salesman's page opened between
+            long other = NewProduct(Db.Unique("EQ2"), price: 4);
+            s.Get("Quote/EditQuote.aspx?id=" + id).Set("ctl01$Discount", "rbtnPrice").Set("ctl01$rntxtDiscountPrice", "").Set("ctl01$ddlProduct", other.ToString()).Click("ctl01$ddlProduct");
+            Assert.Equal("20.00", s.Value("ctl01$rntxtTotalPrice"));
+            s.Click("btnAddProduct");
+            sales.Get("Quote/EditQuote.aspx?id=" + own);
+            s.Set("ctl02$rntxtQuantity", "4").Click("btnAddProduct");
+            Assert.Equal(new[] { "5.00", "4.00", "0.00" }, new[] { "ctl01", "ctl02", "ctl03" }.Select(r => s.Value(r + "$rntxtQuantity")));
+
+            s.Get(Details("Quote/EditQuote.aspx?id=" + id)).ExpireSession().Click("btnTop_Delete");
+            Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
+            s = WebSession.SignIn().Get("Quote/EditQuote.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("Delete quote successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quote WHERE id = @id", new { id }));
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM item WHERE id = @item", new { item }));
