@@ -21,7 +21,7 @@ namespace Web.Tests.Pages
         // master sends a user without session to the login page too).
         internal static string Detailed(string path)
         {
-            return new UriBuilder(WebSession.BaseUrl) { Port = new Uri(WebSession.BaseUrl).Port + 1, Path = path }.Uri.ToString();
+            return new Uri(new UriBuilder(WebSession.BaseUrl) { Port = new Uri(WebSession.BaseUrl).Port + 1 }.Uri, path).ToString();
         }
 
         [Fact]

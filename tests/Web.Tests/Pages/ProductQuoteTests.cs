@@ -138,12 +138,6 @@ namespace Web.Tests.Pages
             Assert.Matches("data-gst=\"10\"\\s+data-price=\"12.5\" data-balance=\"3\"", s.Html);
         }
 
-        // The page on the site's next port, which shows an unhandled error itself instead of passing on to the sign-in page.
-        private static string Details(string path)
-        {
-            return new Uri(new UriBuilder(WebSession.BaseUrl) { Port = new Uri(WebSession.BaseUrl).Port + 1 }.Uri, path).ToString();
-        }
-
         [Fact]
         public void QuotesSearchBySubjectAndDelete()
         {
@@ -161,7 +155,7 @@ namespace Web.Tests.Pages
             s.Click("ctl01$lbtnDelete");
             Assert.Contains("Delete quote successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quote WHERE id = @id", new { id }));
-            s.Get(Details("Quote/Quotes.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Quote/Quotes.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -190,7 +184,7 @@ namespace Web.Tests.Pages
             Assert.Equal(new[] { 0.0, 20.0 }, lines.Select(l => (double)l.discount_price));
             Assert.Equal(new[] { 198.0, 130.0 }, lines.Select(l => (double)l.price));
 
-            s.Get(Details("Quote/AddNewQuote.aspx")).ExpireSession().Set("txtSubject", subject + "2").Click("btnTop_Save");
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Quote/AddNewQuote.aspx")).ExpireSession().Set("txtSubject", subject + "2").Click("btnTop_Save");
             Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -246,7 +240,7 @@ namespace Web.Tests.Pages
             s.Set("ctl02$rntxtQuantity", "4").Click("btnAddProduct");
             Assert.Equal(new[] { "5.00", "4.00", "0.00" }, new[] { "ctl01", "ctl02", "ctl03" }.Select(r => s.Value(r + "$rntxtQuantity")));
 
-            s.Get(Details("Quote/EditQuote.aspx?id=" + id)).ExpireSession().Click("btnTop_Delete");
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Quote/EditQuote.aspx?id=" + id)).ExpireSession().Click("btnTop_Delete");
             Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
             s = WebSession.SignIn().Get("Quote/EditQuote.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("Delete quote successful", s.Html);
