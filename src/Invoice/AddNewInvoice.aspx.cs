@@ -19,7 +19,7 @@ namespace Web.Invoice
         private static Nullable<Int64> assignedtoID = null;
         private USER user;
          private ROLE r;
-        private static int rowIndex = 0;
+        private int rowIndex { get { return (int)(ViewState["rowIndex"] ?? 0); } set { ViewState["rowIndex"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             user = (USER)Session["User"];
@@ -164,6 +164,8 @@ namespace Web.Invoice
 
         protected void btn_Save_Click(object sender, EventArgs e)
         {
+            if (user == null)
+                Response.Redirect("~/Account/Login.aspx");
             this.RadGrid1.Rebind();
             int result = addNewInvoice();
             if (result == 1)

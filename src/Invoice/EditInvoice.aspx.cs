@@ -12,14 +12,14 @@ namespace Web.Invoice
     public partial class EditInvoice : System.Web.UI.Page
     {
         private static long InvID;
-        private static USER user;
-        private static ROLE role;
-        private static double[,] arr;
-        private static int size;
+        private USER user { get { return (USER)Session["EditInvoice.user"]; } set { Session["EditInvoice.user"] = value; } }
+        private ROLE role { get { return (ROLE)Session["EditInvoice.role"]; } set { Session["EditInvoice.role"] = value; } }
+        private double[,] arr { get { return (double[,])ViewState["arr"]; } set { ViewState["arr"] = value; } }
+        private int size { get { return (int)(ViewState["size"] ?? 0); } set { ViewState["size"] = value; } }
         private static string prevPage = string.Empty;
-        private static string requestEdit = string.Empty;
+        private string requestEdit { get { return (string)ViewState["requestEdit"] ?? string.Empty; } set { ViewState["requestEdit"] = value; } }
         private static string itemID = string.Empty;
-        private static int rowIndex = 0;
+        private int rowIndex { get { return (int)(ViewState["rowIndex"] ?? 0); } set { ViewState["rowIndex"] = value; } }
         private static long? assignedToID = null;
 
         protected void Page_Load(object sender, EventArgs e)
@@ -279,6 +279,8 @@ namespace Web.Invoice
             long? ownerID = GetAssignedToFilter(currentUser);
 
             INVOICE oldInvoice = InvoiceService.GetInvoiceByID(Convert.ToInt64(Request.QueryString["id"]));
+            if (oldInvoice == null || InvoiceService.GetInvoiceDetailByID(oldInvoice.ID, ownerID) == null)
+                return 0;
             ITEM item = ItemService.GetItemByID(oldInvoice.ITEM_ID);
             if (item == null)
                 item = new ITEM();

@@ -31,10 +31,10 @@ namespace Web.Tests.Pages
         }
 
         // What the product pop-up hands back: the product into the hidden fields, then a click on btnCloseRadWin.
-        private static void Pick(WebSession s, long product, int row)
+        private static void Pick(WebSession s, long product, int row, string balance = "10")
         {
             s.Set("hdntxtProductID", product.ToString()).Set("hdntxtProductName", "Widget").Set("hdntxtProductDes", "").Set("hdntxtProductGST", "10")
-                .Set("hdntxtProductImage", "").Set("hdntxtProductUnitPrice", "100").Set("hdntxtProductBalance", "10").Set("hdntxtCurrentRow", row.ToString()).Click("btnCloseRadWin");
+                .Set("hdntxtProductImage", "").Set("hdntxtProductUnitPrice", "100").Set("hdntxtProductBalance", balance).Set("hdntxtCurrentRow", row.ToString()).Click("btnCloseRadWin");
         }
 
         [Fact]
@@ -91,11 +91,38 @@ namespace Web.Tests.Pages
             Assert.Equal(Regex.Matches(s.Html, "\\$rntxtTotalPrice\" value=\"([^\"]*)\"").Cast<Match>().Sum(m => double.Parse(m.Groups[1].Value)), double.Parse(s.Value("rntxtTotalPriceFooter")));
             s.Click("btnAddProduct").Set("ctl02$rntxtQuantity", "2").Set("ctl02$Discount", "rbtnPrice").Set("ctl02$rntxtDiscountPrice", "5");
             Pick(s, product, 1);
-            s.Click("btnTop_Save");
+            s.Click("btnAddProduct").Click("btnTop_Save");                                          // a spare empty line is left out
             Assert.Contains("Update invoice successful", s.Html);
             Assert.Equal(3, Db.Scalar<double>("SELECT balance FROM product WHERE id = @product", new { product }));
             Assert.Equal(new double?[] { 550, 215 }, Db.Query<double?>("SELECT price FROM item_detail WHERE item_id = @ITEM_ID ORDER BY id", invoice));
             Assert.Equal(765, Db.Scalar<double>("SELECT total_price FROM item WHERE id = @ITEM_ID", invoice));
+        }
+
+        [Fact]
+        public void EditInvoiceKeepsItsOwnRowsAndOnlyItsOwnersSave()
+        {
+            long product = Product();
+            INVOICE invoice = Invoice(product, 3, 330);
+            WebSession s = WebSession.SignIn().Get("Invoice/EditInvoice.aspx?id=" + invoice.ID);
+            WebSession.SignIn().Get("Invoice/EditInvoice.aspx?id=" + Invoice(Product(), 1, 110).ID).Click("btnAddProduct").Click("btnAddProduct");   // another session edits another invoice
+            Pick(s, product, 0, "7");
+            Assert.Equal("10.00", s.Value("ctl01$rntxtBalance"));                                   // 7 in stock + this invoice's 3, as on load
+            Pick(s.Click("btnAddProduct"), product, 1, "7");
+            Assert.Equal("Widget", Regex.Match(s.Html, "ctl02_lblProductName[^>]*>([^<]*)<").Groups[1].Value);
+
+            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
+            s = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Invoice/EditInvoice.aspx?id=" + invoice.ID);
+            Assert.Contains("Can not update this invoice", s.Set("txtCustomerNo", "C1").Click("btnTop_Save").Html);
+            Assert.Equal(1, Db.Scalar<long>("SELECT assigned_to FROM invoice WHERE id = @ID AND customer_no IS NULL", invoice));
+        }
+
+        [Fact]
+        public void AddNewInvoiceKeepsItsOwnRowsWhileAnotherUserAddsRows()
+        {
+            WebSession s = WebSession.SignIn().Get("Invoice/AddNewInvoice.aspx");
+            WebSession.SignIn().Get("Invoice/AddNewInvoice.aspx").Click("btnAddProduct").Click("btnAddProduct");
+            Pick(s.Click("btnAddProduct"), Product(), 1);
+            Assert.Contains("Add new Invoice successful", s.Click("btnTop_Save").Html);
         }
 
         [Fact]
