@@ -99,7 +99,7 @@ namespace Web.Invoice
             DateTime now = DateTime.Now;
             INVOICE invoice = new INVOICE
             {
-                INVOICE_NUMBER = ConfigurationManager.AppSettings["InvoiceNumberFormat"] + now.Hour + now.Minute + now.Millisecond,
+                INVOICE_NUMBER = ConfigurationManager.AppSettings["InvoiceNumberFormat"] + now.ToString("yyyyMMddHHmmssfff"),
                 CUSTOMER_NO = txtCustomerNo.Text.Trim()
             };
             if (hdntxtConID.Value != "")

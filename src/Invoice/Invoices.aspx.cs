@@ -100,7 +100,7 @@ namespace Web.Invoice
                 assignedtoID = ((selectedValue != -1 ? true : selectedValue == null) ? selectedValue : null);
             }
 
-            return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate.Value.AddHours(24),
+            return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24),
                                  status_ID, txtInvoiceNumber.Text.Trim(), txtOrganizationName.Text.Trim(), assignedtoID);
         }
 

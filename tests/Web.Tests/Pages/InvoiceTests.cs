@@ -49,6 +49,7 @@ namespace Web.Tests.Pages
             Assert.Contains("INV-" + token + "-1", s.Html);
             Assert.Contains("INV-" + token + "-2", s.Html);
             Assert.Equal(new[] { orgA, orgB }, Regex.Matches(s.Html, "lblGroupHeader[^>]*>([^<]*)<").Cast<Match>().Select(m => m.Groups[1].Value).ToArray());
+            Assert.Contains("INV-" + token + "-2", s.Set("dpDateCreatedTo", "").Click("btnSearch").Html);      // no end date: no upper bound
         }
 
         [Fact]
@@ -66,6 +67,7 @@ namespace Web.Tests.Pages
             s.Click("btnAddProduct").Click("btnTop_Save");                                          // a spare empty line is left out
             Assert.Contains("Add new Invoice successful", s.Html);
             Assert.Equal("1", s.Value("hdntxtPrint"));
+            Assert.StartsWith("INV-" + DateTime.Now.ToString("yyyyMMdd"), Db.Scalar<string>("SELECT invoice_number FROM invoice WHERE id = @id", new { id = long.Parse(s.Value("hdntxtInvoiceID")) }));
 
             long item = Db.Scalar<long>("SELECT item_id FROM invoice WHERE id = @id", new { id = long.Parse(s.Value("hdntxtInvoiceID")) });
             var lines = Db.Query<ITEM_DETAIL>("SELECT * FROM item_detail WHERE item_id = @item ORDER BY id", new { item });
