@@ -110,12 +110,13 @@ namespace Web.Invoice
  
             Microsoft.Reporting.WebForms.Warning[] warnings; string[] streamIds; string mimeType, encoding, filenameExtension;
             byte[] bytes = this.ReportViewer1.LocalReport.Render("PDF", null, out mimeType, out encoding, out filenameExtension, out streamIds, out warnings);
-            System.IO.FileStream fs = new System.IO.FileStream(HttpContext.Current.Server.MapPath("output.pdf"), System.IO.FileMode.Create);
+            string name = Guid.NewGuid().ToString("N");
+            System.IO.FileStream fs = new System.IO.FileStream(HttpContext.Current.Server.MapPath("output" + name + ".pdf"), System.IO.FileMode.Create);
             fs.Write(bytes, 0, bytes.Length); fs.Close();
 
             iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
-            iTextSharp.text.pdf.PdfReader pdfReader = new iTextSharp.text.pdf.PdfReader(HttpContext.Current.Server.MapPath("output.pdf"));
-            iTextSharp.text.pdf.PdfWriter pdfwriter = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new System.IO.FileStream(HttpContext.Current.Server.MapPath("Print.pdf"), System.IO.FileMode.Create));
+            iTextSharp.text.pdf.PdfReader pdfReader = new iTextSharp.text.pdf.PdfReader(HttpContext.Current.Server.MapPath("output" + name + ".pdf"));
+            iTextSharp.text.pdf.PdfWriter pdfwriter = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new System.IO.FileStream(HttpContext.Current.Server.MapPath("Print" + name + ".pdf"), System.IO.FileMode.Create));
             document.Open();
             iTextSharp.text.pdf.PdfContentByte cb = pdfwriter.DirectContent;
             int pageCount = 0;
@@ -135,7 +136,9 @@ namespace Web.Invoice
             iTextSharp.text.pdf.PdfAction js = iTextSharp.text.pdf.PdfAction.JavaScript("this.print(true);\r", pdfwriter);
             pdfwriter.AddJavaScript(js);
             document.Close();
-            frmPrint.Attributes["src"] = "Print.pdf";
+            pdfReader.Close();
+            System.IO.File.Delete(HttpContext.Current.Server.MapPath("output" + name + ".pdf"));
+            frmPrint.Attributes["src"] = "Print" + name + ".pdf";
         }
     }
 }

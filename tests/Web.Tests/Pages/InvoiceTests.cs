@@ -139,8 +139,9 @@ namespace Web.Tests.Pages
             Assert.Contains("Nguyen " + name, WebUtility.HtmlDecode(s.Html));
             Assert.Contains(words, WebUtility.HtmlDecode(s.Html));
 
-            Assert.Matches("<iframe[^>]*src=\"Print.pdf\"", s.Click("print").Html);
-            string text = PdfText(await s.Get("Invoice/Print.pdf").Response.Content.ReadAsByteArrayAsync());
+            string pdf = Regex.Match(s.Click("print").Html, "<iframe[^>]*src=\"(Print\\w+\\.pdf)\"").Groups[1].Value;
+            WebSession.SignIn().Get("Invoice/InvoiceReport.aspx?InvoiceID=" + Invoice(Product(), 1, 110).ID).Click("print").Click("print");   // another session prints another invoice, twice
+            string text = PdfText(await s.Get("Invoice/" + pdf).Response.Content.ReadAsByteArrayAsync());
             Assert.Contains("Nguyen " + name, text);
             Assert.Contains(words, text);
         }
