@@ -110,7 +110,9 @@ namespace Web.Invoice
  
             Microsoft.Reporting.WebForms.Warning[] warnings; string[] streamIds; string mimeType, encoding, filenameExtension;
             byte[] bytes = this.ReportViewer1.LocalReport.Render("PDF", null, out mimeType, out encoding, out filenameExtension, out streamIds, out warnings);
-            string name = Guid.NewGuid().ToString("N");
+            // One file name of this session's own, so prints of other users never share a file and a session's prints replace each other.
+            string name = (string)Session["InvoiceReport.name"] ?? Guid.NewGuid().ToString("N");
+            Session["InvoiceReport.name"] = name;
             System.IO.FileStream fs = new System.IO.FileStream(HttpContext.Current.Server.MapPath("output" + name + ".pdf"), System.IO.FileMode.Create);
             fs.Write(bytes, 0, bytes.Length); fs.Close();
 
