@@ -7,7 +7,7 @@ namespace Web.Account
 {
     public partial class EditRole : System.Web.UI.Page
     {
-        ROLE role { get { return (ROLE)Session["EditRole.role"]; } set { Session["EditRole.role"] = value; } }
+        ROLE role { get { return (ROLE)Session["EditRole.role" + roleID]; } set { Session["EditRole.role" + roleID] = value; } }
         string prevPage { get { return (string)(ViewState["prevPage"] ?? string.Empty); } set { ViewState["prevPage"] = value; } }
         long roleID { get { return (long)(ViewState["roleID"] ?? 0L); } set { ViewState["roleID"] = value; } }
 

@@ -7,7 +7,7 @@ namespace Web.Product
 {
     public partial class EditProduct : System.Web.UI.Page
     {
-        private PRODUCT proDe { get { return (PRODUCT)Session["EditProduct.proDe"]; } set { Session["EditProduct.proDe"] = value; } }
+        private PRODUCT proDe { get { return (PRODUCT)Session["EditProduct.proDe" + ProID]; } set { Session["EditProduct.proDe" + ProID] = value; } }
         private string prevPage { get { return (string)ViewState["prevPage"] ?? string.Empty; } set { ViewState["prevPage"] = value; } }
         private long ProID { get { return (long)(ViewState["ProID"] ?? 0L); } set { ViewState["ProID"] = value; } }
         private long? assignedToID { get { return (long?)ViewState["assignedToID"]; } set { ViewState["assignedToID"] = value; } }

@@ -13,7 +13,7 @@ namespace Web.Tests.Http
     {
         public const string BaseUrl = "http://127.0.0.1:8080/";
         private readonly HttpClient client;
-        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly CookieContainer cookies;
         private List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         private readonly Dictionary<string, Tuple<string, byte[]>> files = new Dictionary<string, Tuple<string, byte[]>>();
         private string action;
@@ -22,8 +22,13 @@ namespace Web.Tests.Http
         public Uri Url { get; private set; }
         public HttpResponseMessage Response { get; private set; }
 
-        public WebSession()
+        public WebSession() : this(new CookieContainer())
         {
+        }
+
+        private WebSession(CookieContainer cookies)
+        {
+            this.cookies = cookies;
             client = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = true }) { Timeout = TimeSpan.FromMinutes(3) };
         }
 
@@ -34,6 +39,12 @@ namespace Web.Tests.Http
             s.Get("Account/Login.aspx");
             s.Set("txtUsername", user).Set("txtPassword", password).Click("btnLogin");
             return s;
+        }
+
+        // Another tab of the same browser: the same cookies, a page of its own.
+        public WebSession Tab()
+        {
+            return new WebSession(cookies);
         }
 
         // Drops the server session's cookie and keeps the sign-in cookie, as when the session has expired.

@@ -235,6 +235,7 @@ namespace Web.Tests.Pages
             long other = NewRole(name + "b", true);
             s.Get("Account/EditRole.aspx?id=" + id);
             WebSession.SignIn().Get("Account/EditRole.aspx?id=" + other);
+            s.Tab().Get("Account/EditRole.aspx?id=" + other);
             s.Set("txtDescription", "Mine").Click("btnTop_Save");
             Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM role WHERE id = @id AND description = 'Mine'", new { id }));
             Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM role WHERE id = @other AND role_name = @n AND description IS NULL", new { other, n = name + "b" }));

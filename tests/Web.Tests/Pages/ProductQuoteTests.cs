@@ -92,6 +92,7 @@ namespace Web.Tests.Pages
             Db.Execute("UPDATE product SET date_entered = '2020-01-02' WHERE id = @id", new { id });
             WebSession s = WebSession.SignIn().Get("Product/EditProduct.aspx?id=" + id);
             WebSession.SignIn().Get("Product/EditProduct.aspx?id=" + other);                  // another user opens another product
+            s.Tab().Get("Product/EditProduct.aspx?id=" + other);                               // and so does another tab
             s.Set("rntxtUnitprice", "25").Click("btnTop_Save");
             Assert.Contains("Update product successful", s.Html);
             var p = Db.Query<dynamic>("SELECT * FROM product WHERE id = @id", new { id }).Single();
