@@ -13,7 +13,7 @@ namespace Web.Quote
         ROLE r;
         long? assignedToID = null;
         double? sum = 0;
-        static int rowIndex = 0;
+        int rowIndex { get { return (int)(ViewState["rowIndex"] ?? 0); } set { ViewState["rowIndex"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {
