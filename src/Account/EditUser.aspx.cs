@@ -103,7 +103,7 @@ namespace Web.Account
         {
             USER u = UserService.GetUserByID(UserID);
 
-            u.MODIFIED_USER_ID = 1;
+            u.MODIFIED_USER_ID = usersession.ID;
             u.DATE_MODIFIED = DateTime.Now;
             u.USER_NAME = txtUsername.Text;
             u.PRIMARY_EMAIL = txtPrimaryMail.Text;
@@ -160,6 +160,8 @@ namespace Web.Account
 
         protected void btn_Save_Click(object sender, EventArgs e)
         {
+            if (usersession == null)
+                Response.Redirect("~/Account/Login.aspx");
             int i = UpdateUser();
             if (i == 1)
             {

@@ -53,9 +53,9 @@ namespace Web.Account
 
             USER newUser = new USER();
             newUser.DELETED = false;
-            newUser.CREATED_BY = 1;
+            newUser.CREATED_BY = user.ID;
             newUser.DATE_ENTERED = DateTime.Now;
-            newUser.MODIFIED_USER_ID = 1;
+            newUser.MODIFIED_USER_ID = user.ID;
             newUser.DATE_MODIFIED = newUser.DATE_ENTERED;
             newUser.PWD_LAST_CHANGED = newUser.DATE_ENTERED;
             newUser.USER_NAME = txtUsername.Text;
@@ -104,6 +104,8 @@ namespace Web.Account
         //Save button
         protected void btn_Save_Click(object sender, EventArgs e)
         {
+            if (user == null)
+                Response.Redirect("~/Account/Login.aspx");
             int flag = UserService.CheckExist(txtUsername.Text);
             if (flag == 0)
             {

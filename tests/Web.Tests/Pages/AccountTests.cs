@@ -22,6 +22,14 @@ namespace Web.Tests.Pages
             return Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@name, @active, false) RETURNING id", new { name, active });
         }
 
+        // An administrator of its own, whose id is not the seed's administrator's.
+        private static string Admin()
+        {
+            string name = SiteTests.NewUser("pw");
+            Db.Execute("UPDATE users SET is_admin = true WHERE user_name = @name", new { name });
+            return name;
+        }
+
         private static string Message(WebSession s)
         {
             return Regex.Match(s.Html, @"ShowMessage(AndRedirect)?\('([^']*)'").Groups[2].Value;
@@ -93,13 +101,13 @@ namespace Web.Tests.Pages
         [Fact]
         public void RegisterAddsAUserWithPictureAndRefusesATakenName()
         {
-            string name = "reg" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            WebSession s = WebSession.SignIn().Get("Account/Register.aspx");
+            string name = "reg" + Guid.NewGuid().ToString("N").Substring(0, 8), admin = Admin();
+            WebSession s = WebSession.SignIn(admin, "pw").Get("Account/Register.aspx");
             s.Set("txtUsername", name).Set("txtPrimaryMail", name + "@crm.example").Set("txtLastName", "Reg")
                 .Set("txtPassword", "Reg@1").Set("txtConfirmPassword", "Reg@1").Set("ddlRole", "1").Set("chbIsActive", null)
                 .SetFile("AsyncUpload1", "me.png", Png).Click("btnTop_Save");
             Assert.Equal("Add new user successful !", Message(s));
-            string image = Db.Scalar<string>("SELECT image FROM users WHERE user_name = @name AND role_id = 1 AND active = false", new { name });
+            string image = Db.Scalar<string>("SELECT image FROM users WHERE user_name = @name AND role_id = 1 AND active = false AND created_by = @id AND modified_user_id = @id", new { name, id = UserID(admin) });
             Assert.True(File.Exists(Path.Combine(SiteTests.Root(), "src", image.Substring(2))));
             DeletePicture(image);
 
@@ -113,12 +121,12 @@ namespace Web.Tests.Pages
         public void EditUserChangesMailAndPictureAndDeletes()
         {
             string name = SiteTests.NewUser("pw");
-            string page = "Account/EditUser.aspx?id=" + UserID(name);
-            WebSession s = WebSession.SignIn().Get(page);
+            string page = "Account/EditUser.aspx?id=" + UserID(name), admin = Admin();
+            WebSession s = WebSession.SignIn(admin, "pw").Get(page);
             s.Click("lbtnDeleteImage").Click("btnTop_Save");
             Assert.Equal("Update user successful !", Message(s));
             Assert.Equal("~/UserImages/noavatar.png", Db.Scalar<string>("SELECT image FROM users WHERE user_name = @name", new { name }));
-            Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM users WHERE user_name = @name AND created_by IS NULL AND date_entered IS NULL AND pwd_last_changed IS NULL AND date_modified IS NOT NULL", new { name }));
+            Assert.Equal(1, Db.Scalar<int>("SELECT COUNT(*) FROM users WHERE user_name = @name AND created_by IS NULL AND date_entered IS NULL AND pwd_last_changed IS NULL AND date_modified IS NOT NULL AND modified_user_id = @id", new { name, id = UserID(admin) }));
 
             s.Get(page).Set("txtPrimaryMail", name + "@crm.example").SetFile("AsyncUpload1", "me.png", Png).Click("btnTop_Save");
             s.Get(page).Set("txtTitle", "Boss").Click("btnBottom_Save");
