@@ -66,6 +66,9 @@ namespace Web.Tests.Pages
 
             s.Set("txtCompanyName", other).Click("lbtnExportToCSV");
             Assert.Contains("\"" + other + "\",\"\",\"\",\"\",\"CRM Admin\"", s.Html);
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Company/Companies.aspx")).ExpireSession().Click("btnSearch");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -81,6 +84,9 @@ namespace Web.Tests.Pages
 
             Salesman().Get("Company/AddNewCompany.aspx").Set("txtOrganizationName", name + "s").Click("btnTop_Save");
             Assert.Equal(1, Db.Scalar<long>("SELECT count(*) FROM organization o JOIN users u ON u.id = o.created_by WHERE organization_name = @n AND u.id = o.assign_to", new { n = name + "s" }));
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Company/AddNewCompany.aspx")).ExpireSession().Set("txtOrganizationName", name + "x").Click("btnTop_Save");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -124,6 +130,9 @@ namespace Web.Tests.Pages
             s.Click("lbtnDelete");
             Assert.Contains("ShowMessage('Delete contact successful !')", s.Html);
             Assert.Equal(0, Db.Scalar<long>("SELECT count(*) FROM contact WHERE id = @id", new { id }));
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Contact/Contacts.aspx")).ExpireSession().Click("btnSearch");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         // A step is saved when its answer is given and the previous step's Next was clicked.

@@ -78,6 +78,9 @@ namespace Web.Tests.Pages
             Assert.Equal(1062, Db.Scalar<double>("SELECT total_price FROM item WHERE id = @item", new { item }));
             Assert.Equal(0, Db.Scalar<double>("SELECT balance FROM product WHERE id = @product", new { product }));
             Assert.Equal(1062, double.Parse(s.Value("rntxtTotalPriceFooter")));                    // the footer shows the total once
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Invoice/AddNewInvoice.aspx")).ExpireSession().Click("btnTop_Save");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
