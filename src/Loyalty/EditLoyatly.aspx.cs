@@ -19,6 +19,8 @@ namespace Web.Loyalty
         protected void Page_Load(object sender, EventArgs e)
         {
             user = (USER)Session["User"];
+            if (IsPostBack && user == null)
+                Response.Redirect("~/Account/Login.aspx");
             if (IsPostBack)
                 return;
             if (Request.UrlReferrer != null)

@@ -36,6 +36,10 @@ namespace Web.Loyalty
             }
             if (IsPostBack)
             {
+                if (user == null)
+                {
+                    Response.Redirect("~/Account/Login.aspx");
+                }
                 return;
             }
             if (Request.UrlReferrer != null)

@@ -49,6 +49,9 @@ namespace Web.Tests.Pages
             s.Set("txtName", name).Set("rntxtPointToAward", "100").Set("rntxtExchangeRate", "0.5").Set("ddlAssignedTo", admin.ToString()).Click("btnTop_Save");
             Assert.Contains("ShowMessageAndRedirect('Add new loyalty successful !','Loyalty.aspx')", s.Html);
             Assert.Equal(admin, Db.Scalar<long>("SELECT assign_to_id FROM loyalty WHERE name = @name AND points_to_award = 100 AND exchange_rate = 0.5", new { name }));
+
+            s.Get(Detailed("Loyalty/NewLoyalty.aspx")).ExpireSession().Set("txtName", name + "x").Click("btnTop_Save");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -73,6 +76,9 @@ namespace Web.Tests.Pages
             s.Get("Loyalty/Loyalty.aspx").Set("txtLoyaltyName", name).Click("btnSearch").Click("lbtnDelete");
             Assert.Contains("Delete loyalty successful", s.Html);
             Assert.Equal(0L, Db.Scalar<long>("SELECT count(*) FROM loyalty WHERE id = @id", new { id }));
+
+            s.Get(Detailed("Loyalty/EditLoyalty.aspx?id=" + NewLoyalty(name))).ExpireSession().Click("btnBottom_Save");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
