@@ -39,6 +39,10 @@ namespace Web.Product
             }
             if (IsPostBack)
             {
+                if (user == null)
+                {
+                    Response.Redirect("~/Account/Login.aspx");
+                }
                 return;
             }
             if (Request.UrlReferrer != null)

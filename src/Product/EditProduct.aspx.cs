@@ -22,6 +22,10 @@ namespace Web.Product
             RadAjaxManager.GetCurrent(this).AjaxRequest += RadAjaxManager1_AjaxRequest;
             if (IsPostBack)
             {
+                if (user == null)
+                {
+                    Response.Redirect("~/Account/Login.aspx");
+                }
                 return;
             }
 

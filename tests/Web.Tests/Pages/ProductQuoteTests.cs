@@ -83,6 +83,9 @@ namespace Web.Tests.Pages
             Assert.Null(q.manufacturer_id);
             Assert.Null(q.usage_unit_id);
             Assert.Equal(NoImage, (string)q.image);
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Product/AddNewProduct.aspx")).ExpireSession().Set("txtProductName", plain + "x").Click("btnTop_Save");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
@@ -109,6 +112,9 @@ namespace Web.Tests.Pages
             s.Get("Product/EditProduct.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("Delete product successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM product WHERE id = @id", new { id }));
+
+            s.Get(LoyaltyEmailTemplateTests.Detailed("Product/EditProduct.aspx?id=" + other)).ExpireSession().Click("btnTop_Save");
+            Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
         [Fact]
