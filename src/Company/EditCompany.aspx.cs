@@ -21,7 +21,7 @@ namespace Web.Edit
         long OrgID { get { return (long)(ViewState["OrgID"] ?? 0L); } set { ViewState["OrgID"] = value; } }
         long? assignedToID { get { return (long?)ViewState["assignedToID"]; } set { ViewState["assignedToID"] = value; } }
         CRM.DataAccess.Entities.ROLE r { get { return (CRM.DataAccess.Entities.ROLE)Session["EditCompany.r"]; } set { Session["EditCompany.r"] = value; } }
-        string prevPage { get { return (string)ViewState["prevPage"] ?? string.Empty; } set { ViewState["prevPage"] = value; } }
+        string prevPage { get { return (string)ViewState["PrevPage"] ?? string.Empty; } set { ViewState["PrevPage"] = value; } }
        
 
         protected void Page_Load(object sender, EventArgs e)
