@@ -56,6 +56,13 @@ namespace Web.Tests.Http
             return this;
         }
 
+        // The page on the site's second port, where an error shows its details instead of ErrorPage (whose
+        // master sends a user without session to the login page too).
+        public static string Detailed(string path)
+        {
+            return new Uri(new UriBuilder(BaseUrl) { Port = new Uri(BaseUrl).Port + 1 }.Uri, path).ToString();
+        }
+
         public WebSession Get(string path)
         {
             return Load(client.GetAsync(new Uri(new Uri(BaseUrl), path)).Result);

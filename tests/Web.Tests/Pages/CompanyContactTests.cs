@@ -67,7 +67,7 @@ namespace Web.Tests.Pages
             s.Set("txtCompanyName", other).Click("lbtnExportToCSV");
             Assert.Contains("\"" + other + "\",\"\",\"\",\"\",\"CRM Admin\"", s.Html);
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Company/Companies.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(WebSession.Detailed("Company/Companies.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -85,7 +85,7 @@ namespace Web.Tests.Pages
             Salesman().Get("Company/AddNewCompany.aspx").Set("txtOrganizationName", name + "s").Click("btnTop_Save");
             Assert.Equal(1, Db.Scalar<long>("SELECT count(*) FROM organization o JOIN users u ON u.id = o.created_by WHERE organization_name = @n AND u.id = o.assign_to", new { n = name + "s" }));
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Company/AddNewCompany.aspx")).ExpireSession().Set("txtOrganizationName", name + "x").Click("btnTop_Save");
+            s.Get(WebSession.Detailed("Company/AddNewCompany.aspx")).ExpireSession().Set("txtOrganizationName", name + "x").Click("btnTop_Save");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -131,7 +131,7 @@ namespace Web.Tests.Pages
             Assert.Contains("ShowMessage('Delete contact successful !')", s.Html);
             Assert.Equal(0, Db.Scalar<long>("SELECT count(*) FROM contact WHERE id = @id", new { id }));
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Contact/Contacts.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(WebSession.Detailed("Contact/Contacts.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 

@@ -79,7 +79,7 @@ namespace Web.Tests.Pages
             Assert.Equal(0, Db.Scalar<double>("SELECT balance FROM product WHERE id = @product", new { product }));
             Assert.Equal(1062, double.Parse(s.Value("rntxtTotalPriceFooter")));                    // the footer shows the total once
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Invoice/AddNewInvoice.aspx")).ExpireSession().Click("btnTop_Save");
+            s.Get(WebSession.Detailed("Invoice/AddNewInvoice.aspx")).ExpireSession().Click("btnTop_Save");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -115,8 +115,7 @@ namespace Web.Tests.Pages
             Pick(s.Click("btnAddProduct"), product, 1, "7");
             Assert.Equal("Widget", Regex.Match(s.Html, "ctl02_lblProductName[^>]*>([^<]*)<").Groups[1].Value);
 
-            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
-            s = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Invoice/EditInvoice.aspx?id=" + invoice.ID);
+            s = CompanyContactTests.Salesman().Get("Invoice/EditInvoice.aspx?id=" + invoice.ID);
             Assert.Contains("Can not update this invoice", s.Set("txtCustomerNo", "C1").Click("btnTop_Save").Html);
             Assert.Equal(1, Db.Scalar<long>("SELECT assigned_to FROM invoice WHERE id = @ID AND customer_no IS NULL", invoice));
         }

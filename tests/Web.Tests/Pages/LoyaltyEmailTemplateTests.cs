@@ -17,13 +17,6 @@ namespace Web.Tests.Pages
             return Db.Scalar<long>("INSERT INTO email_template (template_name, subject, description, message) VALUES (@name, @subject, 'test', 'Hello') RETURNING id", new { name, subject });
         }
 
-        // The page on the site's second port, where an error shows its details instead of ErrorPage (whose
-        // master sends a user without session to the login page too).
-        internal static string Detailed(string path)
-        {
-            return new Uri(new UriBuilder(WebSession.BaseUrl) { Port = new Uri(WebSession.BaseUrl).Port + 1 }.Uri, path).ToString();
-        }
-
         [Fact]
         public void LoyaltySearchByNameListsOnlyThatProgramme()
         {
@@ -35,7 +28,7 @@ namespace Web.Tests.Pages
             Assert.Contains(name, s.Html);
             Assert.DoesNotContain(other, s.Html);
 
-            s.Get(Detailed("Loyalty/Loyalty.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(WebSession.Detailed("Loyalty/Loyalty.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -50,7 +43,7 @@ namespace Web.Tests.Pages
             Assert.Contains("ShowMessageAndRedirect('Add new loyalty successful !','Loyalty.aspx')", s.Html);
             Assert.Equal(admin, Db.Scalar<long>("SELECT assign_to_id FROM loyalty WHERE name = @name AND points_to_award = 100 AND exchange_rate = 0.5", new { name }));
 
-            s.Get(Detailed("Loyalty/NewLoyalty.aspx")).ExpireSession().Set("txtName", name + "x").Click("btnTop_Save");
+            s.Get(WebSession.Detailed("Loyalty/NewLoyalty.aspx")).ExpireSession().Set("txtName", name + "x").Click("btnTop_Save");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -60,8 +53,7 @@ namespace Web.Tests.Pages
             string name = Db.Unique("loy");
             long id = NewLoyalty(name);
             // a salesman may not open or save the administrator's programme
-            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
-            WebSession sales = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Loyalty/EditLoyalty.aspx?id=" + id);
+            WebSession sales = CompanyContactTests.Salesman().Get("Loyalty/EditLoyalty.aspx?id=" + id);
             Assert.NotEqual(name, sales.Value("txtName"));
             sales.Set("txtName", name + "x").Click("btnBottom_Save");
             Assert.Contains("ShowMessage('Can not update loyalty !')", sales.Html);
@@ -77,7 +69,7 @@ namespace Web.Tests.Pages
             Assert.Contains("Delete loyalty successful", s.Html);
             Assert.Equal(0L, Db.Scalar<long>("SELECT count(*) FROM loyalty WHERE id = @id", new { id }));
 
-            s.Get(Detailed("Loyalty/EditLoyalty.aspx?id=" + NewLoyalty(name))).ExpireSession().Click("btnBottom_Save");
+            s.Get(WebSession.Detailed("Loyalty/EditLoyalty.aspx?id=" + NewLoyalty(name))).ExpireSession().Click("btnBottom_Save");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 

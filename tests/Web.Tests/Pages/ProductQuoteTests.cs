@@ -37,8 +37,7 @@ namespace Web.Tests.Pages
             NewProduct(name);
             NewProduct(other);
             // a salesman's visit (his own products only) leaves the administrator's list whole
-            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
-            WebSession sales = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("Product/Products.aspx");
+            WebSession sales = CompanyContactTests.Salesman().Get("Product/Products.aspx");
             WebSession s = WebSession.SignIn().Get("Product/Products.aspx");
             Assert.Contains(name, s.Html);
             Assert.Contains("No records to display.", sales.Click("btnSearch").Html);     // and his search his own list
@@ -51,7 +50,7 @@ namespace Web.Tests.Pages
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM product WHERE product_name = @name", new { name }));
             Assert.True(File.Exists(Path.Combine(SiteTests.Root(), "src", "ProductImages", "no_image_for_this_product.gif")));
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Product/Products.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(WebSession.Detailed("Product/Products.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -84,7 +83,7 @@ namespace Web.Tests.Pages
             Assert.Null(q.usage_unit_id);
             Assert.Equal(NoImage, (string)q.image);
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Product/AddNewProduct.aspx")).ExpireSession().Set("txtProductName", plain + "x").Click("btnTop_Save");
+            s.Get(WebSession.Detailed("Product/AddNewProduct.aspx")).ExpireSession().Set("txtProductName", plain + "x").Click("btnTop_Save");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -113,7 +112,7 @@ namespace Web.Tests.Pages
             Assert.Contains("Delete product successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM product WHERE id = @id", new { id }));
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Product/EditProduct.aspx?id=" + other)).ExpireSession().Click("btnTop_Save");
+            s.Get(WebSession.Detailed("Product/EditProduct.aspx?id=" + other)).ExpireSession().Click("btnTop_Save");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -162,7 +161,7 @@ namespace Web.Tests.Pages
             s.Click("ctl01$lbtnDelete");
             Assert.Contains("Delete quote successful", s.Html);
             Assert.Equal(0, Db.Scalar<int>("SELECT count(*) FROM quote WHERE id = @id", new { id }));
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Quote/Quotes.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(WebSession.Detailed("Quote/Quotes.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -191,7 +190,7 @@ namespace Web.Tests.Pages
             Assert.Equal(new[] { 0.0, 20.0 }, lines.Select(l => (double)l.discount_price));
             Assert.Equal(new[] { 198.0, 130.0 }, lines.Select(l => (double)l.price));
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Quote/AddNewQuote.aspx")).ExpireSession().Set("txtSubject", subject + "2").Click("btnTop_Save");
+            s.Get(WebSession.Detailed("Quote/AddNewQuote.aspx")).ExpireSession().Set("txtSubject", subject + "2").Click("btnTop_Save");
             Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
         }
 
@@ -247,7 +246,7 @@ namespace Web.Tests.Pages
             s.Set("ctl02$rntxtQuantity", "4").Click("btnAddProduct");
             Assert.Equal(new[] { "5.00", "4.00", "0.00" }, new[] { "ctl01", "ctl02", "ctl03" }.Select(r => s.Value(r + "$rntxtQuantity")));
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("Quote/EditQuote.aspx?id=" + id)).ExpireSession().Click("btnTop_Delete");
+            s.Get(WebSession.Detailed("Quote/EditQuote.aspx?id=" + id)).ExpireSession().Click("btnTop_Delete");
             Assert.EndsWith("Account/Login.aspx", s.Url.AbsolutePath);
             s = WebSession.SignIn().Get("Quote/EditQuote.aspx?id=" + id).Click("btnTop_Delete");
             Assert.Contains("Delete quote successful", s.Html);

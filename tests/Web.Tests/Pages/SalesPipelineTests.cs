@@ -15,8 +15,7 @@ namespace Web.Tests.Pages
             NewContact(no, owner: owner, step: "1", appointment: false);
             NewContact(quoted, owner: owner, step: "2", appointment: true, quotation: true);
             long template = LoyaltyEmailTemplateTests.NewTemplate(Db.Unique("tpl"), "Offer");
-            long role = Db.Scalar<long>("INSERT INTO role (role_name, active, is_manager) VALUES (@n, true, false) RETURNING id", new { n = Db.Unique("Sales") });
-            WebSession sales = WebSession.SignIn(SiteTests.NewUser("pw", roleID: role), "pw").Get("SalesPipeline/SalesPipeline.aspx");
+            WebSession sales = Salesman().Get("SalesPipeline/SalesPipeline.aspx");
             WebSession s = WebSession.SignIn().Get("SalesPipeline/SalesPipeline.aspx");
             Assert.DoesNotContain("No records to display.", s.Html);
             s.Set("ddlStatus", "1").Set("Answer", "rbtnYes").Set("ddlAssignedTo", owner.ToString()).Click("btnSearch");
@@ -30,7 +29,7 @@ namespace Web.Tests.Pages
             s.Set("ddlEmailTemplate", template.ToString()).Click("lbtnEmail");
             Assert.Matches("parent\\.location='mailto:" + yes + "@mail\\.example\\?Subject=Offer(&|\\\\u0026)Body=Hello';", s.Html);
 
-            s.Get(LoyaltyEmailTemplateTests.Detailed("SalesPipeline/SalesPipeline.aspx")).ExpireSession().Click("btnSearch");
+            s.Get(WebSession.Detailed("SalesPipeline/SalesPipeline.aspx")).ExpireSession().Click("btnSearch");
             Assert.EndsWith("/Account/Login.aspx", s.Url.AbsolutePath);
         }
 
