@@ -77,7 +77,7 @@ namespace Web
                     liManagerUser.Visible = user.IS_ADMIN == true;
                     hrBelowManagerUsers.Visible = liManagerUser.Visible;
 
-                    liManagerRole.Visible = user.IS_ADMIN == true ? true : false;
+                    liManagerRole.Visible = user.IS_ADMIN == true;
                     hrBelowManagerRoles.Visible = liManagerRole.Visible;
                 }
             }
@@ -123,7 +123,6 @@ namespace Web
 
         protected void RadScriptManager1_AsyncPostBackError(object sender, AsyncPostBackErrorEventArgs e)
         {
-            string strErrorMessage = e.Exception.Message;
         }
 
         protected void RadAjaxManager1_AjaxRequest(object sender, AjaxRequestEventArgs e)

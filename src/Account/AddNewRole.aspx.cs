@@ -41,8 +41,8 @@ namespace Web.Account
 
         protected void btn_Save_Click(object sender, EventArgs e)
         {
-            int x=RoleService.CheckExist(txtRoleName.Text.Trim());
-            if (x == 0)
+            int count=RoleService.CheckExist(txtRoleName.Text.Trim());
+            if (count == 0)
             {
                 int i = addNewRole();
                 if (i == 1)
@@ -54,7 +54,7 @@ namespace Web.Account
                     RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not add new Role !');");
                 }
             }
-            else if(x==1)
+            else if(count==1)
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Role Name already exists !');");
 
         }

@@ -41,9 +41,9 @@ namespace Web.Account
                     USER u = new USER();
                     u.ID = Convert.ToInt64(requestEdit);
                     u.USER_HASH = RSAEncryption.PrivateEncryption(txtPassword.Text);
-                    int x = UserService.ChangePassword(u);
+                    int result = UserService.ChangePassword(u);
 
-                    if (x == 1)
+                    if (result == 1)
                     {
 
 

@@ -11,7 +11,6 @@ namespace Web.Account
     public partial class Roles : System.Web.UI.Page
     {
         private List<ROLE> lRole { get { return (List<ROLE>)Session["Roles.lRole"]; } set { Session["Roles.lRole"] = value; } }
-        private static USER user;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack && (Session["User"] == null || ((USER)Session["User"]).IS_ADMIN != true)) Response.Redirect("~/Account/Login.aspx");
@@ -22,7 +21,7 @@ namespace Web.Account
             {
                 if (user.IS_ADMIN == true)
                 {
-                    lRole = bindGrid("", null, null);
+                    lRole = getDataSource("", null, null);
                     RadGrid1.DataSource = lRole;
                     RadGrid1.DataBind();
                 }
@@ -37,7 +36,7 @@ namespace Web.Account
             }
         }
         //To bind grid.
-        private List<ROLE> bindGrid(string RoleName, bool? isActive, bool? isManager)
+        private List<ROLE> getDataSource(string RoleName, bool? isActive, bool? isManager)
         {
             List<ROLE> lst = RoleService.GetRoleByCondition(RoleName, isActive, isManager);
 
@@ -120,7 +119,7 @@ namespace Web.Account
                 isMaganer = null;
             }
 
-            lRole = bindGrid(txtRoleName.Text.Trim(), isActive, isMaganer);
+            lRole = getDataSource(txtRoleName.Text.Trim(), isActive, isMaganer);
             RadGrid1.DataSource = lRole;
             RadGrid1.DataBind();
         }
@@ -150,8 +149,7 @@ namespace Web.Account
             GridDataItem gi = (GridDataItem)cb.NamingContainer;
             long RoleID = (long)gi.GetDataKeyValue("ID");
 
-            ROLE role = new ROLE();
-            role = RoleService.GetRoleByID(RoleID);
+            ROLE role = RoleService.GetRoleByID(RoleID);
             role.ACTIVE = active;
             int flag = RoleService.UpdateRole(role);
             if (flag != 1)
@@ -161,20 +159,17 @@ namespace Web.Account
         //Update isManager
         protected void chbIsManager_CheckedChanged(object sender, EventArgs e)
         {
-            bool bError = false;
             System.Web.UI.WebControls.CheckBox cb = (System.Web.UI.WebControls.CheckBox)sender;
             bool check = cb.Checked;
             GridDataItem gi = (GridDataItem)cb.NamingContainer;
             long RoleID = (long)gi.GetDataKeyValue("ID");
 
 
-            ROLE role = new ROLE();
-            role = RoleService.GetRoleByID(RoleID);
+            ROLE role = RoleService.GetRoleByID(RoleID);
             role.IS_MANAGER = check;
             int flag = RoleService.UpdateRole(role);
 
-            if (flag != 1) { bError = true; }
-            if (bError)
+            if (flag != 1)
             {
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not update is manager status for this role !');");
             }

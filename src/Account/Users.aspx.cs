@@ -14,7 +14,6 @@ namespace Web.Account
     public partial class Users : System.Web.UI.Page
     {
         List<USER_DETAIL> UserDetails { get { return (List<USER_DETAIL>)Session["Users.UserDetails"] ?? new List<USER_DETAIL>(); } set { Session["Users.UserDetails"] = value; } }
-        static USER user = new USER();
 
         private USER CurrentUser
         {
@@ -32,7 +31,7 @@ namespace Web.Account
             {
                 #region Render Grid
 
-                List<USER_DETAIL> uds = bindGrid("", null, "", "", null);
+                List<USER_DETAIL> uds = getDataSource("", null, "", "", null);
                 LoadRole();
                 LoadEmailTemplate();
                 UserDetails = LoadListUser(uds);
@@ -45,7 +44,7 @@ namespace Web.Account
             }
             else
             {
-                RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessageAndRedirect('Please login before continue !','Login.aspx');");
+                RadAjaxManager.GetCurrent(Page).ResponseScripts.Add("ShowMessageAndRedirect('Please login before continue !','Login.aspx');");
             }
         }
 
@@ -100,7 +99,7 @@ namespace Web.Account
         /// <param name="officephone">Office phone</param>
         /// <param name="RoleID">Role identify</param>
         /// <returns>List of USER_DETAILS</returns>
-        private List<USER_DETAIL> bindGrid(string UserName, bool? isAdmin, string primaryemail, string officephone, long? RoleID)
+        private List<USER_DETAIL> getDataSource(string UserName, bool? isAdmin, string primaryemail, string officephone, long? RoleID)
         {
             List<USER_DETAIL> result = UserService.GetUserByCondition(UserName, isAdmin, primaryemail, officephone, RoleID);
             if (result == null)
@@ -143,11 +142,11 @@ namespace Web.Account
                     {
                         UserDetails.Remove(UserDetails.Where(x => x.UserID == userID).FirstOrDefault());
                         if (imgurl != "~/UserImages/noavatar.png") System.IO.File.Delete(Server.MapPath(imgurl));                    
-                        RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessage('Delete user successful !');");
+                        RadAjaxManager.GetCurrent(Page).ResponseScripts.Add("ShowMessage('Delete user successful !');");
                     }
                     else
                     {
-                        RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessage('Can not delete this user !');");
+                        RadAjaxManager.GetCurrent(Page).ResponseScripts.Add("ShowMessage('Can not delete this user !');");
                     }
                     break;
             }
@@ -170,7 +169,7 @@ namespace Web.Account
             {
                 RoleID = Convert.ToInt64(ddlRole.SelectedValue);
             }
-            List<USER_DETAIL> uds = bindGrid(txtUserName.Text.Trim(), iAdmin, txtEmail.Text.Trim(), txtPhone.Text.Trim(), RoleID);
+            List<USER_DETAIL> uds = getDataSource(txtUserName.Text.Trim(), iAdmin, txtEmail.Text.Trim(), txtPhone.Text.Trim(), RoleID);
 
             UserDetails = LoadListUser(uds);
             RadGrid1.DataSource = UserDetails;
@@ -193,7 +192,7 @@ namespace Web.Account
             EMAIL_TEMPLATE EmpTemp = new EMAIL_TEMPLATE();
             EmpTemp.SUBJECT = " ";
             EmpTemp.MESSAGE = " ";
-            EMAIL_TEMPLATE resultTemp = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue.ToString()));
+            EMAIL_TEMPLATE resultTemp = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue));
             if (resultTemp != null)
             {
                 EmpTemp = resultTemp;
@@ -217,12 +216,10 @@ namespace Web.Account
             }
         }
         
-        static bool check = false;
         protected void RadGrid1_ItemDataBound(object sender, GridItemEventArgs e)
         {
-            if (e.Item is GridDataItem && !check)
+            if (e.Item is GridDataItem)
             {
-                check = false;
                 GridDataItem item = e.Item as GridDataItem;
                 RadComboBox combo = (RadComboBox)item.FindControl("ddlRoleName");
                 combo.DataSource = RoleService.GetRoles();
@@ -239,49 +236,46 @@ namespace Web.Account
 
         protected void ddlRoleName_SelectedIndexChanged(object sender, RadComboBoxSelectedIndexChangedEventArgs e)
         {
-            RadComboBox ddlRole1 = sender as RadComboBox;
-            GridDataItem item = ddlRole1.Parent.Parent as GridDataItem;
-            USER result = new USER();
+            RadComboBox ddlRoleName = sender as RadComboBox;
+            GridDataItem item = ddlRoleName.Parent.Parent as GridDataItem;
             long userID = (long)item.GetDataKeyValue("UserID");
-            result = UserService.GetUserByID(userID);
+            USER result = UserService.GetUserByID(userID);
             result.ROLE_ID = Convert.ToInt64(e.Value);
             int p = UserService.UpdateUser(result);
             if (p != 1)
             {
-                RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessage('Can not update role for this user !');");
+                RadAjaxManager.GetCurrent(Page).ResponseScripts.Add("ShowMessage('Can not update role for this user !');");
             }
         }
 
         protected void chbActive_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox ddltype = (CheckBox)sender;
-            bool valueActive = ddltype.Checked;
-            GridDataItem item = (GridDataItem)ddltype.NamingContainer;
+            CheckBox chb = (CheckBox)sender;
+            bool valueActive = chb.Checked;
+            GridDataItem item = (GridDataItem)chb.NamingContainer;
             long userID = (long)item.GetDataKeyValue("UserID");
-            USER result = new USER();
-            result = UserService.GetUserByID(userID);
+            USER result = UserService.GetUserByID(userID);
             result.ACTIVE = valueActive;
             int r = UserService.UpdateUser(result);
             if (r != 1)
             {
-                RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessage('Can not update status for this user !');");
+                RadAjaxManager.GetCurrent(Page).ResponseScripts.Add("ShowMessage('Can not update status for this user !');");
             }
         }
 
         protected void chbIsAdmin_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox ddltype = (CheckBox)sender;
-            bool valueActive = ddltype.Checked;
-            GridDataItem item = (GridDataItem)ddltype.NamingContainer;
+            CheckBox chb = (CheckBox)sender;
+            bool isAdmin = chb.Checked;
+            GridDataItem item = (GridDataItem)chb.NamingContainer;
             long userID = (long)item.GetDataKeyValue("UserID");
-            USER result = new USER();
-            result = UserService.GetUserByID(userID);
-            result.IS_ADMIN = valueActive;
+            USER result = UserService.GetUserByID(userID);
+            result.IS_ADMIN = isAdmin;
             int r = UserService.UpdateUser(result);
             if (r != 1)
             {
-                ddltype.Checked = !(ddltype.Checked);
-                RadAjaxManager ajaxManager = RadAjaxManager.GetCurrent(Page); ajaxManager.ResponseScripts.Add("ShowMessage('Can not update access right for this user !');");
+                chb.Checked = !(chb.Checked);
+                RadAjaxManager.GetCurrent(Page).ResponseScripts.Add("ShowMessage('Can not update access right for this user !');");
             }
         }
 
