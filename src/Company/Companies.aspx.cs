@@ -178,11 +178,11 @@ namespace Web.Company
             switch (e.CommandName)
             {
                 case "Edit":
-                    Response.Redirect("EditCompany.aspx?id=" + ((GridEditableItem)dataItem).GetDataKeyValue("ID").ToString()); 
+                    Response.Redirect("EditCompany.aspx?id=" + dataItem.GetDataKeyValue("ID").ToString()); 
                     break;
 
                 case "Delete":
-                    long orgID = Convert.ToInt64(((GridEditableItem)dataItem).GetDataKeyValue("ID").ToString());
+                    long orgID = Convert.ToInt64(dataItem.GetDataKeyValue("ID").ToString());
                     if (orgs != null)
                         orgs.Remove(orgs.Where(x => x.ID == orgID).FirstOrDefault());
                     int result = OrganizationService.DeleteOrganization(orgID);

@@ -35,7 +35,6 @@ namespace Web.Edit
             {
                 prevPage = Request.UrlReferrer.ToString();
                 hdntxtPrevPage.Value = prevPage;
-                ViewState["PrevPage"] = prevPage;
             }
 
 
@@ -54,7 +53,6 @@ namespace Web.Edit
                 if (sOrgID != null)
                 {
                     OrgID = Convert.ToInt64(sOrgID);
-                    ViewState["OrgID"] = OrgID;
                     LoadAllUser();
                     LoadOrgIndustry();
                     LoadOrgRating();
@@ -164,15 +162,9 @@ namespace Web.Edit
 
         }
 
-        private long GetOrgID()
-        {
-            object value = ViewState["OrgID"];
-            return value != null ? (long)value : 0;
-        }
-
         private int UpdateOrganization()
         {
-            org.ID = GetOrgID();
+            org.ID = OrgID;
             DateTime currentDate = DateTime.Now;
             CRM.DataAccess.Entities.ORGANIZATION stored = OrganizationService.GetOrganizationByID(org.ID) ?? org;
             org.CREATED_BY = stored.CREATED_BY;
@@ -246,7 +238,7 @@ namespace Web.Edit
 
         protected void btn_Cancel_Click(object sender, EventArgs e)
         {
-            Response.Redirect(Convert.ToString(ViewState["PrevPage"]));
+            Response.Redirect(prevPage);
         }
 
         protected void btn_Save_Click(object sender, EventArgs e)
@@ -263,7 +255,7 @@ namespace Web.Edit
 
         protected void btn_Delete_ServerClick(object sender, EventArgs e)
         {
-            long orgID = GetOrgID();
+            long orgID = OrgID;
             org = OrganizationService.GetOrganizationByID(orgID);
             int result = OrganizationService.DeleteOrganization(orgID);
             if (result == 1)

@@ -82,11 +82,11 @@ namespace Web.EmailTemplate
             {
                 // Edit goes to the edit page and passes only the data key "ID". That page reads it
                 // back from the query string.
-                Response.Redirect("EditEmailTemplate.aspx?id=" + ((GridEditableItem)item).GetDataKeyValue("ID").ToString());
+                Response.Redirect("EditEmailTemplate.aspx?id=" + item.GetDataKeyValue("ID").ToString());
             }
             else if (e.CommandName == "Delete")
             {
-                long emailID = Convert.ToInt64(((GridEditableItem)item).GetDataKeyValue("ID").ToString());
+                long emailID = Convert.ToInt64(item.GetDataKeyValue("ID").ToString());
                 
                 // The entry is removed from the cached list before the database delete. If the
                 // delete fails, the row stays gone from the grid until the next search.

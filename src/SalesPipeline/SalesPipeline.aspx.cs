@@ -177,7 +177,7 @@ namespace Web.SalesPipeline
                 GridDataItem item = header.GetChildItems()[0] as GridDataItem;
 
                 // obtain the raw data from the item object 
-                string lineType = ((GridEditableItem)item).GetDataKeyValue("STATUS_FINAL_STEP").ToString().Trim();
+                string lineType = item.GetDataKeyValue("STATUS_FINAL_STEP").ToString().Trim();
 
                 string groupingText = header.DataCell.Text;
 
