@@ -91,11 +91,6 @@ namespace Web.Invoice
         }
         private int addNewInvoice()
         {
-            Nullable<long> organizationID = null;
-            Nullable<long> contactID = null;
-            Nullable<Int64> statusID = null;
-            Nullable<Int64> assignedID = null;
-
             DateTime now = DateTime.Now;
             INVOICE invoice = new INVOICE
             {
@@ -104,8 +99,7 @@ namespace Web.Invoice
             };
             if (hdntxtConID.Value != "")
             {
-                contactID = Convert.ToInt64(hdntxtConID.Value);
-                invoice.CONTACT_ID = contactID;
+                invoice.CONTACT_ID = Convert.ToInt64(hdntxtConID.Value);
             }
             invoice.INVOICE_DATE = this.dpInvoiceDate.SelectedDate;
             invoice.DUE_DATE = this.dpDueDate.SelectedDate;
@@ -116,13 +110,11 @@ namespace Web.Invoice
             invoice.SALES_COMMISSION = this.rntxtCommission.Value;
             if (hdntxtOrgID.Value != "")
             {
-                organizationID = Convert.ToInt64(hdntxtOrgID.Value);
-                invoice.ORGANIZATION_ID = organizationID.Value;
+                invoice.ORGANIZATION_ID = Convert.ToInt64(hdntxtOrgID.Value);
             }
             if (ddlStatus.SelectedValue != "-1")
             {
-                statusID = Convert.ToInt64(ddlStatus.SelectedValue);
-                invoice.STATUS_ID = statusID;
+                invoice.STATUS_ID = Convert.ToInt64(ddlStatus.SelectedValue);
             }
 
             if (!user.IS_ADMIN.Value && !r.IS_MANAGER)
@@ -134,8 +126,7 @@ namespace Web.Invoice
                     invoice.ASSIGNED_TO = null;
                 else
                 {
-                    assignedID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
-                    invoice.ASSIGNED_TO = assignedID;
+                    invoice.ASSIGNED_TO = Convert.ToInt64(ddlAssignedTo.SelectedValue);
                 }
             invoice.OFFICE_ADDRESS = txtOfficeAddress.Text.Trim();
             invoice.HOME_ADDRESS = txtHomeAddress.Text.Trim();
@@ -184,7 +175,7 @@ namespace Web.Invoice
             List<ITEM_DETAIL> list = new List<ITEM_DETAIL>();
             this.RadGrid1.AllowPaging = false;
             this.RadGrid1.Rebind();
-            Nullable<double> sum = 0;
+            Nullable<double> total = 0;
             foreach (GridDataItem item in this.RadGrid1.Items)
             {
                 if (!long.TryParse(Convert.ToString(item.GetDataKeyValue("ProductID")), out long productID) || productID < 1) continue;
@@ -205,10 +196,10 @@ namespace Web.Invoice
                     GST = gst.Value,
                     UNIT_PRICE = unitprice.Value
                 };
-                sum = sum + it.PRICE;
+                total = total + it.PRICE;
                 list.Add(it);
             }
-            i.TOTAL_PRICE = sum;
+            i.TOTAL_PRICE = total;
             this.RadGrid1.AllowPaging = true;
             this.RadGrid1.Rebind();
             return list;
@@ -416,16 +407,13 @@ namespace Web.Invoice
             foreach (GridDataItem item in this.RadGrid1.Items)
             {
 
-                var lblProductDescription = (TextBox)item.FindControl("txtProductDescription");
                 var rntxtGST = (RadNumericTextBox)item.FindControl("rntxtGST");
-                var image = ((item["GridImageColumn"]).Controls[0] as Image);
                 var rntxtUnitPrice = (RadNumericTextBox)item.FindControl("rntxtUnitPrice");
                 var rntxtQuantity = (RadNumericTextBox)item.FindControl("rntxtQuantity");
                 var rntxtBalance = (RadNumericTextBox)item.FindControl("rntxtBalance");
                 var rntxtCurrentBalance = (RadNumericTextBox)item.FindControl("rntxtCurrentBalance");
                 var rntxtDiscountPercent = (RadNumericTextBox)item.FindControl("rntxtDiscountPercent");
                 var rntxtDiscountPrice = (RadNumericTextBox)item.FindControl("rntxtDiscountPrice");
-                var rntxtTotalPrice = (RadNumericTextBox)item.FindControl("rntxtTotalPrice");
                 var rbtnPercent = (RadButton)item.FindControl("rbtnPercent");
                 foreach (DataRow row in dt.Rows)
                 {
@@ -640,7 +628,6 @@ namespace Web.Invoice
             DataTable dt = (DataTable)ViewState["Products"];
             RadNumericTextBox r = sender as RadNumericTextBox;
             GridDataItem item = r.Parent.Parent as GridDataItem;
-            var rntxtBalance = (RadNumericTextBox)item.FindControl("rntxtBalance");
             foreach (DataRow row in dt.Rows)
             {
                 if (row["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
@@ -656,7 +643,6 @@ namespace Web.Invoice
             DataTable dt = (DataTable)ViewState["Products"];
             RadNumericTextBox r = sender as RadNumericTextBox;
             GridDataItem item = r.Parent.Parent as GridDataItem;            
-            var rntxtCurrentBalance = (RadNumericTextBox)item.FindControl("rntxtCurrentBalance");
             foreach (DataRow row in dt.Rows)
             {
                 if (row["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
@@ -672,10 +658,6 @@ namespace Web.Invoice
             DataTable dt = (DataTable)ViewState["Products"];
             RadNumericTextBox r = sender as RadNumericTextBox;
             GridDataItem item = r.Parent.Parent as GridDataItem;
-            var rntxtCurrentBalance = (RadNumericTextBox)item.FindControl("rntxtCurrentBalance");
-            var rntxtBalance = (RadNumericTextBox)item.FindControl("rntxtBalance");            
-            var rntxtTotalPrice = (RadNumericTextBox)item.FindControl("rntxtTotalPrice");
-
             foreach (DataRow row in dt.Rows)
             {
                 if (row["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
@@ -695,7 +677,6 @@ namespace Web.Invoice
             var rbtnPercent = (RadButton)item.FindControl("rbtnPercent");
             var rntxtUnitPrice = (RadNumericTextBox)item.FindControl("rntxtUnitPrice");
             var rntxtQuantity = (RadNumericTextBox)item.FindControl("rntxtQuantity");
-            var rntxtBalance = (RadNumericTextBox)item.FindControl("rntxtBalance");
             var rntxtDiscountPercent = (RadNumericTextBox)item.FindControl("rntxtDiscountPercent");
             var rntxtDiscountPrice = (RadNumericTextBox)item.FindControl("rntxtDiscountPrice");
             var rntxtGST = (RadNumericTextBox)item.FindControl("rntxtGST");
@@ -757,9 +738,8 @@ namespace Web.Invoice
             if (e.Item is GridDataItem)
             {
                 GridDataItem item = (GridDataItem)e.Item;
-                LinkButton lbtnDateOfOccurrenceExpand = (LinkButton)item.FindControl("lbtnProductSearch");
-                LinkButton lbtnDateOfOccurrenceCollapse = (LinkButton)item.FindControl("lbtnProductClear");
-                lbtnDateOfOccurrenceExpand.OnClientClick = String.Format("return openProductSearchWindow('{0}')", e.Item.ItemIndexHierarchical);
+                LinkButton lbtnProductSearch = (LinkButton)item.FindControl("lbtnProductSearch");
+                lbtnProductSearch.OnClientClick = String.Format("return openProductSearchWindow('{0}')", e.Item.ItemIndexHierarchical);
             }
         }
 

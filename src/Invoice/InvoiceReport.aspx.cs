@@ -122,15 +122,10 @@ namespace Web.Invoice
             document.Open();
             iTextSharp.text.pdf.PdfContentByte cb = pdfwriter.DirectContent;
             int pageCount = 0;
-            int totalPage = 0;
             int pagesToExtract = pdfReader.NumberOfPages;
-            iTextSharp.text.Rectangle pageSize = pdfReader.GetPageSize(1);
-            float width = pageSize.Width;
-            float height = pageSize.Height;
             while (pageCount < pagesToExtract)
             {
                 document.NewPage();
-                totalPage += 1;
                 pageCount += 1;
                 iTextSharp.text.pdf.PdfImportedPage page = pdfwriter.GetImportedPage(pdfReader, pageCount);
                 cb.AddTemplate(page, 0, 0);

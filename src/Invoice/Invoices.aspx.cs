@@ -32,8 +32,8 @@ namespace Web.Invoice
             {
                 //Loading form default
                 DateTime dtime = DateTime.Now;
-                DateTime dtonFromMonth = dtime.AddMonths(-3);
-                dpDateCreatedFrom.SelectedDate = new DateTime(dtonFromMonth.Year, dtonFromMonth.Month, 1);
+                DateTime threeMonthsAgo = dtime.AddMonths(-3);
+                dpDateCreatedFrom.SelectedDate = new DateTime(threeMonthsAgo.Year, threeMonthsAgo.Month, 1);
                 dpDateCreatedTo.SelectedDate = DateTime.Now;
 
 
@@ -96,8 +96,8 @@ namespace Web.Invoice
                 status_ID = Convert.ToInt64(ddlStatus.SelectedValue);
             if (divAssignTo.Visible)
             {
-                Nullable<Int64> selectedValue = Convert.ToInt64(ddlAssignedTo.SelectedValue);
-                assignedtoID = ((selectedValue != -1 ? true : selectedValue == null) ? selectedValue : null);
+                long selectedValue = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+                assignedtoID = selectedValue == -1 ? (long?)null : selectedValue;
             }
 
             return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24),

@@ -253,7 +253,7 @@ namespace Web.Quote
                 ddlProduct.DataSource = ProductService.GetAllProduct(assignedToID);
                 ddlProduct.DataBind();
 
-                var img = (System.Web.UI.WebControls.Image)((Telerik.Web.UI.GridDataItem)dataItem)["GridImageColumn"].Controls[0];
+                var img = (System.Web.UI.WebControls.Image)dataItem["GridImageColumn"].Controls[0];
                 var txtProductDescription = (System.Web.UI.WebControls.TextBox)dataItem.FindControl("txtProductDescription");
                 var rntxtGST = (Telerik.Web.UI.RadNumericTextBox)dataItem.FindControl("rntxtGST");
                 var rntxtUnitPrice = (Telerik.Web.UI.RadNumericTextBox)dataItem.FindControl("rntxtUnitPrice");
@@ -348,7 +348,7 @@ namespace Web.Quote
             DataTable dt = (DataTable)ViewState["Products"];
             var txtProductDescription = (System.Web.UI.WebControls.TextBox)item.FindControl("txtProductDescription");
             var rntxtGST = (Telerik.Web.UI.RadNumericTextBox)item.FindControl("rntxtGST");
-            var imgt = (System.Web.UI.WebControls.Image)((Telerik.Web.UI.GridDataItem)item)["GridImageColumn"].Controls[0];
+            var imgt = (System.Web.UI.WebControls.Image)item["GridImageColumn"].Controls[0];
             var rntxtunitprice = (Telerik.Web.UI.RadNumericTextBox)item.FindControl("rntxtUnitPrice");
             var rntxtQuantity = (Telerik.Web.UI.RadNumericTextBox)item.FindControl("rntxtQuantity");
             var rntxtDiscountPercent = (Telerik.Web.UI.RadNumericTextBox)item.FindControl("rntxtDiscountPercent");
@@ -378,11 +378,11 @@ namespace Web.Quote
                     dr["DiscountPercent"] = rbtnPercent.Checked ? rntxtDiscountPercent.Value ?? 0 : 0;
                     dr["Image"] = imgt.ImageUrl;
 
-                    double? rntxttotalprice = 0;
+                    double? totalPrice = 0;
 
-                    rntxttotalprice = rbtnPercent.Checked ? getTotalPrice(rntxtunitprice.Value, rntxtQuantity.Value, rntxtDiscountPercent.Value, null, rntxtGST.Value) : getTotalPrice(rntxtunitprice.Value, rntxtQuantity.Value, null, rntxtDiscountPrice.Value, rntxtGST.Value);
+                    totalPrice = rbtnPercent.Checked ? getTotalPrice(rntxtunitprice.Value, rntxtQuantity.Value, rntxtDiscountPercent.Value, null, rntxtGST.Value) : getTotalPrice(rntxtunitprice.Value, rntxtQuantity.Value, null, rntxtDiscountPrice.Value, rntxtGST.Value);
 
-                    dr["Totalprice"] = rntxttotalprice ?? 0;
+                    dr["Totalprice"] = totalPrice ?? 0;
 
                     break;
                 }

@@ -113,10 +113,10 @@ namespace Web.Quote
                 ddlProduct.DataBind();
                 TextBox txtProductDescription = (TextBox)item.FindControl("txtProductDescription");
                 RadNumericTextBox rntxtGST = (RadNumericTextBox)item.FindControl("rntxtGST");
-                Image ImageURL = (Image)((GridEditableItem)item)["GridImageColumn"].Controls[0];
+                Image productImage = (Image)item["GridImageColumn"].Controls[0];
                 RadNumericTextBox rntxtUnitPrice = (RadNumericTextBox)item.FindControl("rntxtUnitPrice");
                 RadButton rbtnPercent = (RadButton)item.FindControl("rbtnPercent");
-                RadButton rblPrice = (RadButton)item.FindControl("rbtnPrice");
+                RadButton rbtnPrice = (RadButton)item.FindControl("rbtnPrice");
                 RadNumericTextBox rntxtQuantity = (RadNumericTextBox)item.FindControl("rntxtQuantity");
                 Panel divDiscountPercent = (Panel)item.FindControl("divDiscountPercent");
                 Panel divDiscountPrice = (Panel)item.FindControl("divDiscountPrice");
@@ -126,13 +126,13 @@ namespace Web.Quote
                 rntxtQuantity.Attributes.Add("onclick", "Select('" + e.Item.ItemIndex + "');");
                 rntxtDiscountPercent.Attributes.Add("onclick", "Select('" + e.Item.ItemIndex + "');");
                 rntxtDiscountPrice.Attributes.Add("onclick", "Select('" + e.Item.ItemIndex + "');");
-                RadComboBoxItem ddli2 = ddlProduct.FindItemByValue(((GridEditableItem)item).GetDataKeyValue("ProductID").ToString());
-                if (ddli2 != null)
+                RadComboBoxItem productItem = ddlProduct.FindItemByValue(item.GetDataKeyValue("ProductID").ToString());
+                if (productItem != null)
                 {
                     ddlProduct.ClearSelection();
-                    ddli2.Selected = true;
+                    productItem.Selected = true;
                     PRODUCT product = ProductService.GetProductByID(Convert.ToInt64(ddlProduct.SelectedValue));
-                    ImageURL.ImageUrl = product.IMAGE;
+                    productImage.ImageUrl = product.IMAGE;
                     txtProductDescription.Text = product.DESCRIPTION;
                     rntxtGST.Value = product.GST_PERCENT == null ? 0 : product.GST_PERCENT;
                     rntxtUnitPrice.Value = product.UNIT_PRICE == null ? 0 : product.UNIT_PRICE;
@@ -140,9 +140,9 @@ namespace Web.Quote
 
                 foreach (DataRow r in tblProducts.Rows)
                 {
-                    if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
+                    if (r["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                     {
-                        rblPrice.Checked = r["DiscountType"].ToString() == "Pri" ? true : false;
+                        rbtnPrice.Checked = r["DiscountType"].ToString() == "Pri" ? true : false;
                         rbtnPercent.Checked = r["DiscountType"].ToString() == "Per" ? true : false;
                         rntxtQuantity.Value = Convert.ToDouble(r["Quantity"].ToString());
                         rntxtDiscountPrice.Value = Convert.ToDouble(r["DiscountPrice"].ToString());
@@ -185,7 +185,7 @@ namespace Web.Quote
             DataTable tblProducts = (DataTable)ViewState["Products"];
             TextBox txtProductDescription = (TextBox)item.FindControl("txtProductDescription");
             RadNumericTextBox rntxtGST = (RadNumericTextBox)item.FindControl("rntxtGST");
-            Image ImageURL = (Image)((GridEditableItem)item)["GridImageColumn"].Controls[0];
+            Image productImage = (Image)item["GridImageColumn"].Controls[0];
             RadNumericTextBox rntxtUnitPrice = (RadNumericTextBox)item.FindControl("rntxtUnitPrice");
             RadNumericTextBox rntxtQuantity = (RadNumericTextBox)item.FindControl("rntxtQuantity");
             RadNumericTextBox rntxtDiscountPercent = (RadNumericTextBox)item.FindControl("rntxtDiscountPercent");
@@ -194,11 +194,11 @@ namespace Web.Quote
             RadButton rbtnPercent = (RadButton)item.FindControl("rbtnPercent");
             foreach (DataRow r in tblProducts.Rows)
             {
-                if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
+                if (r["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     PRODUCT product = ProductService.GetProductByID(Convert.ToInt64(ddlProduct.SelectedValue));
                     txtProductDescription.Text = product.DESCRIPTION;
-                    ImageURL.ImageUrl = product.IMAGE;
+                    productImage.ImageUrl = product.IMAGE;
                     rntxtUnitPrice.Text = (product.UNIT_PRICE == null ? 0 : product.UNIT_PRICE).ToString();
                     rntxtGST.Value = product.GST_PERCENT == null ? 0 : product.GST_PERCENT;
 
@@ -211,7 +211,7 @@ namespace Web.Quote
                     r["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
                     r["DiscountPrice"] = rbtnPercent.Checked ? 0 : rntxtDiscountPrice.Value ?? 0;
                     r["DiscountPercent"] = rbtnPercent.Checked ? rntxtDiscountPercent.Value ?? 0 : 0;
-                    r["Image"] = ImageURL.ImageUrl;
+                    r["Image"] = productImage.ImageUrl;
                     double? totalprice = new double?();
                     totalprice = (rbtnPercent.Checked) ? getTotalPrice(rntxtUnitPrice.Value, rntxtQuantity.Value, rntxtDiscountPercent.Value,null, rntxtGST.Value)
                         : getTotalPrice(rntxtUnitPrice.Value, rntxtQuantity.Value, null, rntxtDiscountPrice.Value,rntxtGST.Value);
@@ -257,7 +257,7 @@ namespace Web.Quote
             RadButton rbtnPercent = (RadButton)item.FindControl("rbtnPercent"); 
             foreach (DataRow r in tblProducts.Rows)
             {
-                if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
+                if (r["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     r["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
                     r["DiscountPercent"] = rntxtDiscountPercent.Value ?? 0;
@@ -274,7 +274,7 @@ namespace Web.Quote
             RadButton rbtnPercent = (RadButton)item.FindControl("rbtnPercent");
             foreach (DataRow r in tblProducts.Rows)
             {
-                if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
+                if (r["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     r["DiscountType"] = rbtnPercent.Checked ? "Per" : "Pri";
                     r["DiscountPrice"] = rntxtDiscountPrice.Value ?? 0;
@@ -290,7 +290,7 @@ namespace Web.Quote
             GridDataItem item = rntxtQuantity.Parent.Parent as GridDataItem;
             foreach (DataRow r in tblProducts.Rows)
             {
-                if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
+                if (r["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     r["Quantity"] = rntxtQuantity.Value ?? 0;
                     break;
@@ -311,7 +311,7 @@ namespace Web.Quote
             RadNumericTextBox rntxtGST = (RadNumericTextBox)item.FindControl("rntxtGST");
             foreach (DataRow r in tblProducts.Rows)
             {
-                if (r["ID"].ToString() == ((GridEditableItem)item).GetDataKeyValue("ID").ToString())
+                if (r["ID"].ToString() == item.GetDataKeyValue("ID").ToString())
                 {
                     double? totalprice = 0;
                     double? discount = 0;
@@ -522,42 +522,42 @@ namespace Web.Quote
                 i = new ITEM();
             }
 
-            QUOTE q2u = new QUOTE();
-            q2u.ID = q.ID;
+            QUOTE updatedQuote = new QUOTE();
+            updatedQuote.ID = q.ID;
             DateTime now = DateTime.Now;
-            q2u.DATE_MODIFIED = now;
-            q2u.DATE_ENTERED = q.DATE_ENTERED;
-            q2u.SUBJECT = txtSubject.Text;
+            updatedQuote.DATE_MODIFIED = now;
+            updatedQuote.DATE_ENTERED = q.DATE_ENTERED;
+            updatedQuote.SUBJECT = txtSubject.Text;
             if (hdntxtConID.Value != "")
-                q2u.CONTACT_ID = Convert.ToInt64(hdntxtConID.Value);
-            q2u.QUOTE_STAGE_ID = Convert.ToInt64(ddlQuoteStage.SelectedValue);
-            q2u.VALID_UNTIL = dpValidUntil.SelectedDate;
+                updatedQuote.CONTACT_ID = Convert.ToInt64(hdntxtConID.Value);
+            updatedQuote.QUOTE_STAGE_ID = Convert.ToInt64(ddlQuoteStage.SelectedValue);
+            updatedQuote.VALID_UNTIL = dpValidUntil.SelectedDate;
             if (hdntxtOrgID.Value != "")
-                q2u.ORGANIZATION_ID = Convert.ToInt64(hdntxtOrgID.Value);
+                updatedQuote.ORGANIZATION_ID = Convert.ToInt64(hdntxtOrgID.Value);
             if (!(bool)user.IS_ADMIN && !r.IS_MANAGER)
             {
-                q2u.ASSIGNED_TO = user.ID;
+                updatedQuote.ASSIGNED_TO = user.ID;
             }
             else if (ddlAssignedTo.SelectedItem == null)
-                q2u.ASSIGNED_TO = null;
+                updatedQuote.ASSIGNED_TO = null;
             else
-                q2u.ASSIGNED_TO = Convert.ToInt64(ddlAssignedTo.SelectedValue);
-            q2u.OFFICE_ADDRESS = txtOfficeAddress.Text.Trim();
-            q2u.HOME_ADDRESS = txtHomeAddress.Text.Trim();
-            q2u.OFFICE_PO_BOX = txtOfficePOBox.Text.Trim();
-            q2u.HOME_PO_BOX = txtHomePOBox.Text.Trim();
-            q2u.OFFICE_CITY = txtOfficeCity.Text.Trim();
-            q2u.HOME_CITY = txtHomeCity.Text.Trim();
-            q2u.OFFICE_STATE = txtOfficeState.Text.Trim();
-            q2u.HOME_STATE = txtHomeState.Text.Trim();
-            q2u.OFFICE_POSTAL_CODE = txtOfficePostalCode.Text.Trim();
-            q2u.HOME_POSTAL_CODE = txtHomePostalCode.Text.Trim();
-            q2u.OFFICE_COUNTRY = txtOfficeCountry.Text.Trim();
-            q2u.HOME_COUNTRY = txtHomeCountry.Text.Trim();
+                updatedQuote.ASSIGNED_TO = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+            updatedQuote.OFFICE_ADDRESS = txtOfficeAddress.Text.Trim();
+            updatedQuote.HOME_ADDRESS = txtHomeAddress.Text.Trim();
+            updatedQuote.OFFICE_PO_BOX = txtOfficePOBox.Text.Trim();
+            updatedQuote.HOME_PO_BOX = txtHomePOBox.Text.Trim();
+            updatedQuote.OFFICE_CITY = txtOfficeCity.Text.Trim();
+            updatedQuote.HOME_CITY = txtHomeCity.Text.Trim();
+            updatedQuote.OFFICE_STATE = txtOfficeState.Text.Trim();
+            updatedQuote.HOME_STATE = txtHomeState.Text.Trim();
+            updatedQuote.OFFICE_POSTAL_CODE = txtOfficePostalCode.Text.Trim();
+            updatedQuote.HOME_POSTAL_CODE = txtHomePostalCode.Text.Trim();
+            updatedQuote.OFFICE_COUNTRY = txtOfficeCountry.Text.Trim();
+            updatedQuote.HOME_COUNTRY = txtHomeCountry.Text.Trim();
             List<ITEM_DETAIL> itemList = GetItemList(ref i);
 
-            i.DATE_MODIFIED = (DateTime?)now;
-            return QuoteService.UpdateQuote(q2u, i, itemList);
+            i.DATE_MODIFIED = now;
+            return QuoteService.UpdateQuote(updatedQuote, i, itemList);
         }
 
         private List<ITEM_DETAIL> GetItemList(ref ITEM i)

@@ -44,9 +44,9 @@ namespace Web.Quote
                 {
                     // gan gia tri default cho date created from date created to
                     DateTime now = DateTime.Now;
-                    DateTime before5Months = now.AddMonths(-3);
+                    DateTime threeMonthsAgo = now.AddMonths(-3);
 
-                    dpDateCreatedFrom.SelectedDate = new DateTime(before5Months.Year, before5Months.Month, 1);
+                    dpDateCreatedFrom.SelectedDate = new DateTime(threeMonthsAgo.Year, threeMonthsAgo.Month, 1);
                     dpDateCreatedTo.SelectedDate = DateTime.Now;
 
                     if (user.IS_ADMIN.Value == false && r.IS_MANAGER == false)
@@ -109,8 +109,8 @@ namespace Web.Quote
 
             if (divAssignedTo.Visible)
             {
-                var x = Convert.ToInt64(ddlAssignedTo.SelectedValue);
-                assignedtoID = (x == -1) ? (long?)null : x;
+                var selectedValue = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+                assignedtoID = (selectedValue == -1) ? (long?)null : selectedValue;
             }
 
             return getDataSource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtSubject.Text.Trim(), quoteStageID, txtContactName.Text.Trim(), txtOrganizationName.Text.Trim(), assignedtoID);
