@@ -115,14 +115,14 @@ namespace Web.Company
             et.SUBJECT = " ";
             et.MESSAGE = " ";
 
-            var template = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue.ToString()));
+            var template = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue));
             if (template != null)
             {
                 et = template;
             }
 
             string email = CurrentLink.Text;
-            string strscript = "" + "parent.location='mailto:" + HttpUtility.JavaScriptStringEncode(email) + "?" + "Subject=" + HttpUtility.JavaScriptStringEncode(et.SUBJECT) +
+            string strscript = "parent.location='mailto:" + HttpUtility.JavaScriptStringEncode(email) + "?Subject=" + HttpUtility.JavaScriptStringEncode(et.SUBJECT) +
                 "&Body=" + HttpUtility.JavaScriptStringEncode(et.MESSAGE.Replace(" ", "%20").Replace("\r\n", "%0A")) + "';";
 
             System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "", strscript, true);

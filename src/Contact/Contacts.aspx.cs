@@ -156,9 +156,9 @@ namespace Web.Contact
             // to themselves.
             if (divAssignTo.Visible)
             {
-                var ddlAssign = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+                var assignID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
                 // "-1" is the "Select an option" placeholder and means no assignee filter.
-                assignedtoID = (ddlAssign == -1) ? null : (long?)ddlAssign;
+                assignedtoID = (assignID == -1) ? null : (long?)assignID;
             }
             contactDetails = getDatasource(dpDateCreatedFrom.SelectedDate, dpDateCreatedTo.SelectedDate == null ? (DateTime?)null : dpDateCreatedTo.SelectedDate.Value.AddHours(24), txtFirstName.Text.Trim(), txtLastName.Text.Trim(), null, txtOrganizationName.Text.Trim(), txtEmail.Text.Trim(), txtPhone.Text.Trim(), assignedtoID);
             RadGrid1.DataSource = contactDetails;
@@ -178,7 +178,7 @@ namespace Web.Contact
             EMAIL_TEMPLATE emailTemplate = new EMAIL_TEMPLATE();
             emailTemplate.SUBJECT = " ";
             emailTemplate.MESSAGE = " ";
-            EMAIL_TEMPLATE template = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue.ToString()));
+            EMAIL_TEMPLATE template = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue));
             if (template != null)
             {
                 emailTemplate = template;
@@ -261,8 +261,8 @@ namespace Web.Contact
             RadGrid1.ExportSettings.OpenInNewWindow = true;
             RadGrid1.ExportSettings.UseItemStyles = true;
             var now = DateTime.Now;
-            // Month and day are not zero-padded, so for example 2 March and 23 January give the
-            // same name part "20xx23".
+            // Month and day are not zero-padded, so for example 11 January and 1 November give the
+            // same name part "20xx111".
             RadGrid1.ExportSettings.FileName = "Contacts_" + now.Year + now.Month + now.Day ;
             // The tool column is hidden so the edit and delete buttons do not appear in the CSV.
             RadGrid1.MasterTableView.GetColumn("TOOLS").Display = false;

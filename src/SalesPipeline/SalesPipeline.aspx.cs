@@ -78,7 +78,7 @@ namespace Web.SalesPipeline
             et.SUBJECT = " ";
             et.MESSAGE = " ";
 
-            EMAIL_TEMPLATE etTemp = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue.ToString()));
+            EMAIL_TEMPLATE etTemp = EmailTemplateService.GetEmailTemplateByID(Convert.ToInt64(ddlEmailTemplate.SelectedValue));
 
             if (etTemp != null)
             {
@@ -135,23 +135,23 @@ namespace Web.SalesPipeline
         
         protected void btnSearch_ServerClick(object sender, EventArgs e)
         {
-            string stepNote = null;
-            bool? tempValue=null;
+            string finalStep = null;
+            bool? stepAnswer=null;
 
             if (ddlStatus.SelectedValue != "0")
             {
-                stepNote = ddlStatus.SelectedValue;
+                finalStep = ddlStatus.SelectedValue;
             }
 
             if (rbtnAll.Checked == false)
             {
-                tempValue = rbtnYes.Checked;
+                stepAnswer = rbtnYes.Checked;
             }
 
-            long tempID = divAssignTo.Visible ? Convert.ToInt64(ddlAssignedTo.SelectedValue) : ((USER)Session["User"]).ID;
-            assignedtoID = tempID == -1 ? null : (long?)tempID;
+            long assignID = divAssignTo.Visible ? Convert.ToInt64(ddlAssignedTo.SelectedValue) : ((USER)Session["User"]).ID;
+            assignedtoID = assignID == -1 ? null : (long?)assignID;
 
-            contactDetails = getDatasource(assignedtoID, stepNote, tempValue);
+            contactDetails = getDatasource(assignedtoID, finalStep, stepAnswer);
 
             RadGrid1.DataSource = contactDetails;
             RadGrid1.DataBind();
@@ -177,14 +177,12 @@ namespace Web.SalesPipeline
                 GridDataItem item = header.GetChildItems()[0] as GridDataItem;
 
                 // obtain the raw data from the item object 
-                string lineType = item.GetDataKeyValue("STATUS_FINAL_STEP").ToString().Trim();
-
-                string groupingText = header.DataCell.Text;
+                string finalStep = item.GetDataKeyValue("STATUS_FINAL_STEP").ToString().Trim();
 
                 string summaryText = string.Empty;
 
                 // Show the stage name according to the raw data 
-                switch (lineType)
+                switch (finalStep)
                 {
                     case "1":
                         summaryText = "Appointment";
