@@ -36,10 +36,9 @@ namespace Web.Contact
             {
                 LoadLoyalty();
                 LoadStatus();
-                LoaSalutationType();
+                LoadSalutationType();
                 LoadLeadSource(); 
                 LoadAllUser();
-                LoadStatus();
             }
         }
         void LoadLoyalty()
@@ -71,7 +70,7 @@ namespace Web.Contact
             ddlLeadSource.DataSource = LeadSourceService.GetAllLeadSource();
             ddlLeadSource.DataBind();
         }
-        void LoaSalutationType()
+        void LoadSalutationType()
         {
             ddlSalutationType.DataSource = SalutationService.GetAllSalutatioin();
             ddlSalutationType.DataBind();

@@ -82,7 +82,7 @@ namespace Web.Loyalty
             }
         }
 
-        int updateInvoice()
+        int updateLoyalty()
         {
             requestEdit = Request.QueryString["id"].Trim();
             loy = LoyaltyService.GetLoyaltyByID(Convert.ToInt64(requestEdit));
@@ -90,36 +90,35 @@ namespace Web.Loyalty
             {
                 return 0;
             }
-            LOYALTY loy1 = new LOYALTY();
-            loy1.ID = loy.ID;
-            DateTime dtime = DateTime.Now;
-            loy1.DATE_MODIFIED = dtime;
-            loy1.DATE_CREATED = loy.DATE_CREATED;
-            loy1.NAME = txtName.Text;
-            loy1.DESCRIPTION = txtDescription.Text;
-            loy1.POINTS_TO_AWARD = rntxtPointToAward.Value;
-            loy1.EXCHANGE_RATE = rntxtExchangeRate.Value;
+            LOYALTY updated = new LOYALTY();
+            updated.ID = loy.ID;
+            updated.DATE_MODIFIED = DateTime.Now;
+            updated.DATE_CREATED = loy.DATE_CREATED;
+            updated.NAME = txtName.Text;
+            updated.DESCRIPTION = txtDescription.Text;
+            updated.POINTS_TO_AWARD = rntxtPointToAward.Value;
+            updated.EXCHANGE_RATE = rntxtExchangeRate.Value;
 
             if (user.IS_ADMIN.Value || RoleService.GetRoleByID(user.ROLE_ID.Value).IS_MANAGER)
             {
                 if (ddlAssignedTo.SelectedValue != "-1")
                 {
-                    loy1.ASSIGN_TO_ID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
-                    loy1.ASSIGN_TO_NAME = ddlAssignedTo.SelectedItem.Text;
+                    updated.ASSIGN_TO_ID = Convert.ToInt64(ddlAssignedTo.SelectedValue);
+                    updated.ASSIGN_TO_NAME = ddlAssignedTo.SelectedItem.Text;
                 }
             }
             else
             {
-                loy1.ASSIGN_TO_ID = user.ID;
-                loy1.ASSIGN_TO_NAME = user.SUR_NAME + " " + user.NAME;
+                updated.ASSIGN_TO_ID = user.ID;
+                updated.ASSIGN_TO_NAME = user.SUR_NAME + " " + user.NAME;
             }
 
-            return LoyaltyService.UpdateLoyalty(loy1);
+            return LoyaltyService.UpdateLoyalty(updated);
         }
 
         protected void btn_Save_Click(object sender, EventArgs e)
         {
-            int result = updateInvoice();
+            int result = updateLoyalty();
             if (result == 1)
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Update loyalty successful !','Loyalty.aspx');");
             else

@@ -94,11 +94,11 @@ namespace Web.Loyalty
             int rs = addNewLoyalty();
             if(rs == 1)
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('" + "Add new loyalty successful !" + "','" + "Loyalty.aspx" + "');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Add new loyalty successful !','Loyalty.aspx');");
             }
             else
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('" + "Can not add new loyalty !" + "');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not add new loyalty !');");
             }
         }
     }

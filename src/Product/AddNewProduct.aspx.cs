@@ -172,11 +172,11 @@ namespace Web.Product
             int rs = addNewProduct();
             if(rs == 1)
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('" + "Add new product successful !" + "','" + "Products.aspx" + "');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Add new product successful !','Products.aspx');");
             }
             else
             {
-                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('" + "Can not add new product !" + "');");
+                RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessage('Can not add new product !');");
             }
         }
 

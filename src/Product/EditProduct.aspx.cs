@@ -265,11 +265,11 @@ namespace Web.Product
 
             proDe.DESCRIPTION = txtDescription.Text.Trim();
 
-            var LogoPath = proDe.IMAGE;
+            var oldImage = proDe.IMAGE;
 
             if (AsyncUpload1.UploadedFiles.Count > 0)
             {
-                if (LogoPath != defaultImage)
+                if (oldImage != defaultImage)
                 {
                     System.IO.File.Delete(Server.MapPath(proDe.IMAGE));
                 }
@@ -278,7 +278,7 @@ namespace Web.Product
                 AsyncUpload1.UploadedFiles[0].SaveAs(Server.MapPath(pathchange));
                 proDe.IMAGE = pathchange;
             }
-            else if (clickdelete && LogoPath != defaultImage)
+            else if (clickdelete && oldImage != defaultImage)
             {
                 System.IO.File.Delete(Server.MapPath(proDe.IMAGE));
                 proDe.IMAGE = defaultImage;
