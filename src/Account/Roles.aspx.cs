@@ -35,7 +35,7 @@ namespace Web.Account
                 RadAjaxManager.GetCurrent(this).ResponseScripts.Add("ShowMessageAndRedirect('Please login before continue !','Login.aspx');");
             }
         }
-        //To bind grid.
+        //Roles by condition, for the grid.
         private List<ROLE> getDataSource(string RoleName, bool? isActive, bool? isManager)
         {
             List<ROLE> lst = RoleService.GetRoleByCondition(RoleName, isActive, isManager);
